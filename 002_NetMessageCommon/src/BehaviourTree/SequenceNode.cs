@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+
+namespace BehaviourTree
+{
+	/// <summary>
+	/// 顺序节点
+	/// </summary>
+	public class SequenceNode : ParentNode
+	{
+		protected readonly List<ConditionNode> conditionNodes = new List<ConditionNode>();
+
+		public SequenceNode(BehaviorTree behaviorTree)
+			: base(behaviorTree)
+		{
+		}
+
+		virtual public void AddCondNode(ConditionNode node)
+		{
+			lock (locker)
+			{
+				if (!conditionNodes.Contains(node))
+				{
+					conditionNodes.Add(node);
+				}
+
+				SetParentNode(node, this);
+			}
+		}
+
+		virtual public void RemoveCondNode(Node node)
+		{
+			lock (locker)
+			{
+				var condNode = node as ConditionNode;
+
+				if (condNode != null && conditionNodes.Contains(condNode))
+				{
+					conditionNodes.Remove(condNode);
+				}
+
+				SetParentNode(node, null);
+			}
+		}
+
+		/// <summary>
+		/// Conditions are checked in order; Inactive ones are skipped and the first other result
+		/// decides; with no conditions, the result is Running.
+		/// </summary>
+		virtual protected TaskState OnConditionNodesUpdate()
+		{
+			for (int i = 0, cnt = conditionNodes.Count; i < cnt; i++)
+			{
+				var node = conditionNodes[i];
+
+				var status = node.Update();
+
+				//条件节点返回Failure时不继续Sequence
+				if (status == TaskState.Inactive)
+				{
+					continue;
+				}
+
+				return status;
+			}
+
+			return TaskState.Running;
+		}
+
+		virtual protected TaskState OnChildrenNodesUpdate()
+		{
+			for (int i = 0, cnt = childrenNodes.Count; i < cnt; i++)
+			{
+				var child = childrenNodes[i];
+
+				var status = child.Update();
+
+				// Every non-failure state continues, so the sequence reports Running even after
+				// all children succeed; only Failure stops it.
+				switch (status)
+				{
+					case TaskState.Inactive:
+					case TaskState.Success:
+					case TaskState.Running:
+						//这里，只有当子节点遇到强制暂停才跳过，否则也报告Sequence Running
+						continue;
+				}
+
+				if (status == TaskState.Failure)
+				{
+					return TaskState.Failure;
+				}
+			}
+
+			return TaskState.Running;
+		}
+
+		override public TaskState Update()
+		{
+			lock (locker)
+			{
+				//先进行条件节点Udpate
+				var condStatus = OnConditionNodesUpdate();
+
+				//只有条件节点返回Success时才继续执行子节点
+				if (condStatus == TaskState.Success)
+				{
+					condStatus = OnChildrenNodesUpdate();
+				}
+
+				return condStatus;
+			}
+		}
+	}
+}
