@@ -708,7 +708,7 @@ public class AccountDataModule : DataModule
                     // the matching version entry points to the server list. A finished server list
                     // raises ServerListConfigLoadSuccess. If no version entry matches, the chain
                     // stops at the version list.
-                    if (info.HttpFileLoaderInfoType == HttpFileLoaderModule.HttpFileLoaderInfoType.VersionList)
+                    if (info.HttpFileLoaderInfoType == HttpFileLoaderModule.HttpFileLoaderInfoType.VersionListConfig)
                     {
                         Singleton<GameApp>.getSingleton().InitVersionListConfig(info.LocalSavePath);
                         VersionConfig versionConfig = Singleton<VersionListConfig>.getSingleton().MatchVersionConfig(GameVersion.Version);
@@ -732,7 +732,7 @@ public class AccountDataModule : DataModule
             case EventId.LocalFIleLoaderServiceLoadFileFromLocalSuccess:
                 {
                     LocalFileLoaderModule.LocalFileLoaderInfo info = eventObject.m_eventData as LocalFileLoaderModule.LocalFileLoaderInfo;
-                    if (info.LocalFileLoaderInfoType == LocalFileLoaderModule.LocalFileLoaderInfoType.LocalConfig)
+                    if (info.LocalFileLoaderInfoType == LocalFileLoaderModule.LocalFileLoaderInfoType.StreamingAssets)
                     {
                         if (info.SubPath.Equals(Singleton<SaleChannelConfig>.getSingleton().GetConfigFilePath()))
                         {
@@ -982,7 +982,7 @@ public class AccountDataModule : DataModule
                 continue;
             }
             var mission_Mission = LocalModelManager.Instance.GetMission_MissionModelInstance().GetElementById(missionInfo.MissionTemplateId);
-            if (mission_Mission.MissionActivityType == (int)missionActivityType && missionInfo.MissionStatusType == MissionStatusType.Completed)
+            if (mission_Mission.MissionActivityType == (int)missionActivityType && missionInfo.MissionStatusType == MissionStatusType.MCT_Complete)
             {
                 canGetReward = true;
                 ++count;

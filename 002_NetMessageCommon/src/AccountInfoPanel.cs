@@ -166,9 +166,9 @@ internal class AccountInfoPanel : ViewModule
         m_txtPlayerName.text = GameUtil.getAccountDataModule().NickName;
         m_txtPositionName.text = accountModule.CurGradeTemplate.Title;
         m_txtLevel.text = accountModule.CurGradeTemplate.Grade.ToString();
-        m_txtScore.text = accountModule.PlayerAttribute[PlayerAttributeKey.EXPERIENCE].ToString();
-        m_txtFood.text = accountModule.PlayerAttribute[PlayerAttributeKey.FOOD].ToString();
-        m_txtCoin.text = accountModule.PlayerAttribute[PlayerAttributeKey.GOLD].ToString();
+        m_txtScore.text = accountModule.PlayerAttribute[PlayerAttributeKey.Experience].ToString();
+        m_txtFood.text = accountModule.PlayerAttribute[PlayerAttributeKey.Diamond].ToString();
+        m_txtCoin.text = accountModule.PlayerAttribute[PlayerAttributeKey.Gold].ToString();
         m_txtHuDou.text = accountModule.PlayerAttribute[PlayerAttributeKey.HUDOU].ToString();
 
         // Total games is the sum of wins, losses and draws; with no games the rate is 0 to avoid
@@ -180,12 +180,12 @@ internal class AccountInfoPanel : ViewModule
         m_txtRecord.text = "胜" + accountModule.PlayerAttribute[PlayerAttributeKey.WINCOUNT]
                             + " 负" + accountModule.PlayerAttribute[PlayerAttributeKey.FAILCOUNT]
                             + " 平" + accountModule.PlayerAttribute[PlayerAttributeKey.DRAWCOUNT];
-        m_txtWinStreak.text = "单机赛" + accountModule.GameTypeWinStreakCount[GameType.GAMETYPE_SYS] +
-            "   玩家赛" + accountModule.GameTypeWinStreakCount[GameType.GAMETYPE_PLAYER];
+        m_txtWinStreak.text = "单机赛" + accountModule.GameTypeWinStreakCount[GameType.SingleGame] +
+            "   玩家赛" + accountModule.GameTypeWinStreakCount[GameType.Pvp];
 
         // Both currency texts repeat values already shown in the food and coin fields.
-        m_textDiamond.text = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.FOOD].ToString();
-        m_textGold.text = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.GOLD].ToString();
+        m_textDiamond.text = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.Diamond].ToString();
+        m_textGold.text = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.Gold].ToString();
 
         // Only items whose template type is an attack card are listed; the card's template id
         // comes from the item's first effect parameter.

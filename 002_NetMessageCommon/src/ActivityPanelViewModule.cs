@@ -254,10 +254,10 @@ internal class ActivityPanelViewModule : ViewModule
         String iconResName = string.Empty;
         switch (key)
         {
-            case NetMessageCommon.PlayerAttributeKey.PlayerAttributeGold:
+            case NetMessageCommon.PlayerAttributeKey.Gold:
                 iconResName = "goldicon";
                 break;
-            case NetMessageCommon.PlayerAttributeKey.PlayerAttributeFood:
+            case NetMessageCommon.PlayerAttributeKey.Diamond:
                 iconResName = "foodicon";
                 break;
             default:

@@ -236,8 +236,8 @@ internal class CardInfoViewModule : ViewModule
         ClearAll();
 
         // The indexer throws if the account has no diamond or gold entry.
-        m_textDiamond.text = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.PlayerAttributeKey_DIAMOND].ToString();
-        m_textGold.text = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.PlayerAttributeKey_GOLD].ToString();
+        m_textDiamond.text = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.Diamond].ToString();
+        m_textGold.text = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.Gold].ToString();
 
         // Private cards are never listed; the filter runs on every refresh, so page counts follow
         // the selected camp.
@@ -375,7 +375,7 @@ internal class CardInfoViewModule : ViewModule
         // have fewer pages.
         toggleViewMode(CardInfoPanelShowMode.ShowCardList);
 
-        m_selectCampType = (int)NetMessageCommon.CampType.CampType_WEI;
+        m_selectCampType = (int)NetMessageCommon.CampType.Wei;
 
         m_curPage = 1;
         Refresh();
@@ -391,7 +391,7 @@ internal class CardInfoViewModule : ViewModule
 
         toggleViewMode(CardInfoPanelShowMode.ShowCardList);
 
-        m_selectCampType = (int)NetMessageCommon.CampType.CampType_SHU;
+        m_selectCampType = (int)NetMessageCommon.CampType.Shu;
 
         m_curPage = 1;
         Refresh();
@@ -407,7 +407,7 @@ internal class CardInfoViewModule : ViewModule
 
         toggleViewMode(CardInfoPanelShowMode.ShowCardList);
 
-        m_selectCampType = (int)NetMessageCommon.CampType.CampType_WU;
+        m_selectCampType = (int)NetMessageCommon.CampType.Wu;
 
         m_curPage = 1;
         Refresh();
@@ -424,7 +424,7 @@ internal class CardInfoViewModule : ViewModule
         toggleViewMode(CardInfoPanelShowMode.ShowCardList);
 
         // The Han button maps to CampType_QUN.
-        m_selectCampType = (int)NetMessageCommon.CampType.CampType_QUN;
+        m_selectCampType = (int)NetMessageCommon.CampType.Han;
 
         m_curPage = 1;
         Refresh();

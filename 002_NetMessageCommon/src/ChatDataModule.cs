@@ -77,32 +77,32 @@ public class ChatDataModule : DataModule,Module,EventObserver {
         }
     }
 
-    public string OnGetModuleName()
+    public override string OnGetModuleName()
     {    
         return DataModuleName.ChatDataModule;
     }
              
-    public void OnSubscribeEvents(EventSystem eventSystem)
+    public override void OnSubscribeEvents(EventSystem eventSystem)
     {
 
-        eventSystem.subscribeEvent( NetMessageType.GCNewChatGroup, this);
-        eventSystem.subscribeEvent( NetMessageType.GCUpdateChatGroup, this);        
-        eventSystem.subscribeEvent( NetMessageType.GCUpdateChatRecord, this);        
+        eventSystem.subscribeEvent( EventId.GCNewChatGroup, this);
+        eventSystem.subscribeEvent( EventId.GCUpdateChatGroup, this);        
+        eventSystem.subscribeEvent( EventId.GCUpdateChatRecord, this);        
     }
     
-    public void OnHandleEvent(EventObject eventObject)
+    public override void OnHandleEvent(EventObject eventObject)
     {
         int eventId = eventObject.m_eventId;
         switch( eventId )
         {
-        case NetMessageType.GCNewChatGroup:
+        case EventId.GCNewChatGroup:
             GCNewChatGroup newChatGroup = eventObject.m_eventData as GCNewChatGroup;
             if( !newChatGroup.result)
             {
                 GameUtil.showPromptForSystemMessage(newChatGroup.failReason);
             }
             break;
-        case NetMessageType.GCUpdateChatGroup:
+        case EventId.GCUpdateChatGroup:
             // Set before the group list is read, so InitChatGroupInfo will not request groups
             // again after any group update.
             m_hasInitChatGroupInfo = true;
@@ -135,7 +135,7 @@ public class ChatDataModule : DataModule,Module,EventObserver {
             SortChatGroup();
             
             break;
-        case NetMessageType.GCUpdateChatRecord:
+        case EventId.GCUpdateChatRecord:
             GCUpdateChatRecord updateChatRecord = eventObject.m_eventData as GCUpdateChatRecord;
             foreach(ChatRecordInfo recordInfo in updateChatRecord.chatRecordInfos)
             {
@@ -254,7 +254,7 @@ public class ChatDataModule : DataModule,Module,EventObserver {
         // raises no event.
         if(isChanged)
         {
-            GameUtil.DispatchEvent(EvtType.ChatChatGroupInfoChanged,null);           
+            GameUtil.DispatchEvent(EventId.ChatChatGroupInfoChanged,null);           
         }
     }
     public ChatGroupInfo GetChatGroup(int groupIndex)
@@ -296,7 +296,7 @@ public class ChatDataModule : DataModule,Module,EventObserver {
     public ChatGroupInfo GetChatGroupByUserIds(List<long> userIds)
     {
         ChatGroupInfo chatGroup = ChatGroupInfos.Find((p)=>{
-            return (p.ChatGroupType == ChatGroupType.PrivateChatGroup || p.ChatGroupType == ChatGroupType.Undefined) && IsSameMembersInGroup(p, userIds);
+            return (p.ChatGroupType == ChatGroupType.PrivateChatGroup || p.ChatGroupType == ChatGroupType.CustomChatGroup) && IsSameMembersInGroup(p, userIds);
         });
         return chatGroup;
     }
@@ -412,7 +412,7 @@ public class ChatDataModule : DataModule,Module,EventObserver {
         if(chatGroupInfo != null)
         {
             if(chatGroupInfo.ChatGroupType == ChatGroupType.PrivateChatGroup 
-                || chatGroupInfo.ChatGroupType == ChatGroupType.Undefined){
+                || chatGroupInfo.ChatGroupType == ChatGroupType.CustomChatGroup){
                 SendPrivateChat(messageText, chatGroupIndex, giftTotalGold, giftCount);
             }else{
                 SendPublicChat(messageText, chatGroupInfo.ChatGroupType, giftTotalGold, giftCount);    

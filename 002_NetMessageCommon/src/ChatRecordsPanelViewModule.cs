@@ -181,7 +181,7 @@ public class ChatRecordsPanelViewModule : ViewModule
                     long wantToAddUserId = (long)eventObject.m_eventData;
                     ChatDataModule chatModule = GameUtil.getChatDataModule();
                     ChatGroupInfo chatGroup = chatModule.GetChatGroup(GroupIndex);
-                    if (chatGroup.ChatGroupType == ChatGroupType.OneByOne)
+                    if (chatGroup.ChatGroupType == ChatGroupType.PrivateChatGroup)
                     {
                         List<long> wantToCreateGroupUserIds = new List<long>();
                         foreach (long userId in chatGroup.UserIdList)
@@ -407,14 +407,14 @@ public class ChatRecordsPanelViewModule : ViewModule
     {
         ChatDataModule chatModule = GameUtil.getChatDataModule();
         ChatGroupInfo chatGroup = chatModule.GetChatGroup(GroupIndex);
-        if (chatGroup.ChatGroupType == ChatGroupType.WorldGroupType ||
+        if (chatGroup.ChatGroupType == ChatGroupType.WorldChatGroup ||
                 chatGroup.ChatGroupType == ChatGroupType.WorldGroupTypeForTime)
         {
             GameUtil.showPromptForSystemMessage(
                 GameLogic.GameLocalString.getStringWithoutFormat("QuitChatGroupForWorldIsDisabled"));
             return;
         }
-        else if (chatGroup.ChatGroupType == ChatGroupType.OneByOne)//分组是一对一的话，并且双方都还之间是好友关系，则无法退出
+        else if (chatGroup.ChatGroupType == ChatGroupType.PrivateChatGroup)//分组是一对一的话，并且双方都还之间是好友关系，则无法退出
         {
             if (chatGroup.UserIdList.Count == 2)
             {

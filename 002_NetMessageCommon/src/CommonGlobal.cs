@@ -16,7 +16,7 @@ public class LogUtil
     #region Debug
     public static void debug(object message)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.debug))
+        if (fitLevel(NetMessageCommon.LogLevel.Debug))
         {
             LogUtilServer.All.Debug("[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + message);
         }
@@ -24,7 +24,7 @@ public class LogUtil
 
     public static void debug(object message, params object[] args)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.debug))
+        if (fitLevel(NetMessageCommon.LogLevel.Debug))
         {
             LogUtilServer.All.Debug("[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + string.Format(message.ToString(), args));
         }
@@ -33,14 +33,14 @@ public class LogUtil
     #region Info
     public static void Info(object message)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.info))
+        if (fitLevel(NetMessageCommon.LogLevel.Info))
         {
             LogUtilServer.All.Info("[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + message);
         }
     }
     public static void Info(object message, params object[] args)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.info))
+        if (fitLevel(NetMessageCommon.LogLevel.Info))
         {
             LogUtilServer.All.InfoFormat("[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + string.Format(message.ToString(), args));
            
@@ -50,7 +50,7 @@ public class LogUtil
     #region Error
     public static void ErrorWithoutStack(object message)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.error))
+        if (fitLevel(NetMessageCommon.LogLevel.ErrorWithoutStack))
         {
             LogUtilServer.All.Error("<color=#FFFF00>[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + "[ERROR]  " + message + "</color>");
         }
@@ -58,7 +58,7 @@ public class LogUtil
 
     public static void ErrorWithoutStack(object message, params object[] args)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.error))
+        if (fitLevel(NetMessageCommon.LogLevel.ErrorWithoutStack))
         {
             string format = "[ERROR]  " + message.ToString();
             LogUtilServer.All.Info("<color=#FFFF00>[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + string.Format(format, args) + "</color>");
@@ -74,7 +74,7 @@ public class LogUtil
     {
         // Uses the exception level rather than error, so this can be filtered separately from
         // ErrorWithoutStack.
-        if (fitLevel(NetMessageCommon.LogLevel.exception))
+        if (fitLevel(NetMessageCommon.LogLevel.Error))
         {
             var stackTrace = new System.Diagnostics.StackTrace(true);
             message = message + "\n";
@@ -85,7 +85,7 @@ public class LogUtil
 
     public static void Error(object message, params object[] args)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.exception))
+        if (fitLevel(NetMessageCommon.LogLevel.Error))
         {
             string format = "[ERROR]  " + message.ToString();
             UnityEngine.Debug.LogError("[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + string.Format(format, args));
@@ -104,7 +104,7 @@ public class LogUtil
     #region Warning
     public static void Warning(object message)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.warning))
+        if (fitLevel(NetMessageCommon.LogLevel.Warning))
         {
             UnityEngine.Debug.LogWarning("[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + "[WARNING]  " + message);
         }
@@ -112,7 +112,7 @@ public class LogUtil
 
     public static void Warning(object message, params object[] args)
     {
-        if (fitLevel(NetMessageCommon.LogLevel.warning))
+        if (fitLevel(NetMessageCommon.LogLevel.Warning))
         {
             string format = "[WARNING]  " + message.ToString();
             UnityEngine.Debug.LogWarning("[" + TimeUtil.NowDateTime().ToLocalTime() + "] " + string.Format(format, args));
@@ -124,10 +124,10 @@ public class LogUtil
         // Only debug and info are written; any other level is silently dropped.
         switch (logLevel)
         {
-            case NetMessageCommon.LogLevel.debug:
+            case NetMessageCommon.LogLevel.Debug:
                 LogUtil.debug(message);
                 break;
-            case NetMessageCommon.LogLevel.info:
+            case NetMessageCommon.LogLevel.Info:
                 LogUtil.Info(message);
                 break;
             default:
@@ -140,7 +140,7 @@ public class LogUtil
     /// Each stamp records the milliseconds since the previous stamp. Stamps are buffered until
     /// LogTimeStampFlush unless immediatelyWrite is true.
     /// </summary>
-    public static void LogTimeStamp(string flag, bool immediatelyWrite = false, LogLevel logLevel = LogLevel.info)
+    public static void LogTimeStamp(string flag, bool immediatelyWrite = false, LogLevel logLevel = LogLevel.Info)
     {
         DateTime now = TimeUtil.NowDateTime();
         string log = string.Format("TimeStamp : \t{0,-45}\t", flag);
@@ -171,7 +171,7 @@ public class LogUtil
         m_lastTimeStampTime = DateTime.MinValue;
     }
 
-    public static void LogTimeStampFlush(LogLevel logLevel = LogLevel.info)
+    public static void LogTimeStampFlush(LogLevel logLevel = LogLevel.Info)
     {
         foreach (string log in m_timeStampLogs)
         {

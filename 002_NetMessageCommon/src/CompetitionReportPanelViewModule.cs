@@ -221,7 +221,7 @@ class CompetitionReportPanelViewModule : ViewModule
             m_AwardArea.SetActive(true);
 
             // The prize comes from account data, not from the game-end bounds used for experience.
-            Int64 awardValue = GameUtil.getAccountDataModule().CompetitionResultAttr[PlayerAttributeKey.Money];
+            Int64 awardValue = GameUtil.getAccountDataModule().CompetitionResultAttr[PlayerAttributeKey.Gold];
             m_Award_value.GetComponent<Text>().text = plusSign(awardValue);
             //奖励指示箭头
             SetValueChangeArraw(m_AwardUpDownArrow.GetComponent<Image>(), awardValue);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using NetMessageCommon;
-using GameCommonResourceHandler;
 using GameLogic;
 
 /// <summary>

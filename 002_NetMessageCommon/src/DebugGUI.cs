@@ -373,7 +373,7 @@ public class DebugGUI : MonoBehaviour
         m_turnOnOffBackgroundMusic = GUILayout.Toggle(m_turnOnOffBackgroundMusic, "music On/Off", GUILayout.Height(buttonHeight));
         if (m_turnOnOffBackgroundMusic != boolTemp)
         {
-            Singleton<AudioEffectManager>.getSingleton().SetAudioEffectEnable(AudioEffectType.Background, m_turnOnOffBackgroundMusic);
+            Singleton<AudioEffectManager>.getSingleton().SetAudioEffectEnable(AudioEffectType.BACKGROUNDMUSIC, m_turnOnOffBackgroundMusic);
         }
         boolTemp = m_turnOnOffFps;
         m_turnOnOffFps = GUILayout.Toggle(m_turnOnOffFps, "FPS On/Off", GUILayout.Height(buttonHeight));
@@ -938,7 +938,7 @@ public class DebugGUI : MonoBehaviour
             userSeats.Add(141813);
             userSeats.Add(141814);
             userSeats.Add(141815);
-            GameUtil.getChatDataModule().SendNewChatGroup(ChatGroupType.PrivateChat, userSeats);
+            GameUtil.getChatDataModule().SendNewChatGroup(ChatGroupType.PrivateChatGroup, userSeats);
         }
 
         if (GUILayout.Button("SendMail", GUILayout.Height(buttonHeight)))

@@ -6,12 +6,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using UIExtend;
 
 using NetMessageCommon;
 using LocalModels.Bean;
 using GameLogic;
-using LuaInterface;
 
 
 // 游戏上下文信息
@@ -284,13 +282,13 @@ public class GameDataModule : DataModule
     }
 
     // 模块名称
-    public string OnGetModuleName()
+    public override string OnGetModuleName()
     {
         return DataModuleName.GameDataModule;
     }
 
     // 订阅事件
-    public void OnSubscribeEvents(EventSystem eventSystem)
+    public override void OnSubscribeEvents(EventSystem eventSystem)
     {
         // 服务器通知游戏服务器就绪
         eventSystem.subscribeEvent(EventId.GCGameServerReady, this);
@@ -396,7 +394,7 @@ public class GameDataModule : DataModule
     }
 
     // 处理事件
-    public void OnHandleEvent(EventObject eventObject)
+    public override void OnHandleEvent(EventObject eventObject)
     {
         int eventId = eventObject.m_eventId;
 

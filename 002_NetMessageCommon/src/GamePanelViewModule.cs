@@ -48,11 +48,11 @@ public class GamePanelViewModule : ViewModule
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.UpdateGame, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.SHOW_CONTEND_STRATEGY_PLAYER_SELECT_CAMP, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.SHOW_CONTEND_STRATEGY_PLAYER_PROGRESS, this );
-        eventSystem.subscribeEvent( (int)EventID.SelectCard, this );
-        eventSystem.subscribeEvent( (int)EventID.SelectOneCardWithAllowedAction, this );
-        eventSystem.subscribeEvent( (int)EventID.RefreshCheckPanel, this );
-        eventSystem.subscribeEvent( (int)EventID.GetSelfStartGameInfo, this );
-        eventSystem.subscribeEvent( (int)EventID.CaptureCardSelected, this );
+        eventSystem.subscribeEvent( (int)EventId.SelectCard, this );
+        eventSystem.subscribeEvent( (int)EventId.SelectOneCardWithAllowedAction, this );
+        eventSystem.subscribeEvent( (int)EventId.RefreshCheckPanel, this );
+        eventSystem.subscribeEvent( (int)EventId.GetSelfStartGameInfo, this );
+        eventSystem.subscribeEvent( (int)EventId.CaptureCardSelected, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.GAME_END, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.SHOW_QUICK_CHAT, this );
 
@@ -92,7 +92,7 @@ public class GamePanelViewModule : ViewModule
                 }
                 break;
 
-            case ((int)EventID.SelectCard):
+            case ((int)EventId.SelectCard):
                 // While trust AI plays for the local player, card taps are ignored entirely and
                 // nothing is sent to the server.
                 if (GameUtil.getGameDataModule().getSelf().TrustAiRunning)
@@ -122,7 +122,7 @@ public class GamePanelViewModule : ViewModule
                         && GameUtil.getGameDataModule().getSelf().AllowSelectCards)
                     {
                         // A -1 card id is passed, the same value START_GAME uses.
-                        GameUtil.DispatchEvent((int)EventID.ShowActionPanel, -1);
+                        GameUtil.DispatchEvent((int)EventId.ShowActionPanel, -1);
                         // When AllowSelectCardsActionTypes equals 8, only the -1 event above is
                         // sent and the action select panel is not opened.
                         if(GameUtil.getGameDataModule().getSelf().AllowSelectCardsActionTypes != 8)
@@ -131,12 +131,12 @@ public class GamePanelViewModule : ViewModule
                 }
                 else if (ret == 1)
                 {
-                    GameUtil.SelectOneCard2Server(cardTemplateId, NetMessageCommon.ActionType.OnlySelect);
+                    GameUtil.SelectOneCard2Server(cardTemplateId, NetMessageCommon.ActionType.Selected);
                 }
                 else if (ret == 2)
                 {
                     // 触发弹出60帧 选择操作界面的特效
-                    GameUtil.DispatchEvent((int)EventID.ShowActionPanel, cardTemplateId);
+                    GameUtil.DispatchEvent((int)EventId.ShowActionPanel, cardTemplateId);
 
                     GameUtil.ShowActionSelectActionPanelViewModule(cardTemplateId, actionTypes, failReasons);
                 }
@@ -173,12 +173,12 @@ public class GamePanelViewModule : ViewModule
 
             case( (int)NetMessageCommon.MessageTagCommand.START_GAME ):
                 {
-                    GameUtil.DispatchEvent((int)EventID.ShowActionPanel, -1);
+                    GameUtil.DispatchEvent((int)EventId.ShowActionPanel, -1);
                     Refresh();
                 }
                 break;
 
-            case( (int)EventID.GetSelfStartGameInfo ):
+            case( (int)EventId.GetSelfStartGameInfo ):
                 {
                     // Nothing
                 }
@@ -228,13 +228,13 @@ public class GamePanelViewModule : ViewModule
                 }
                 break;
 
-            case ((int)EventID.RefreshCheckPanel):
+            case ((int)EventId.RefreshCheckPanel):
                 {
                     Refresh();
                 }
                 break;
 
-            case ((int)EventID.CaptureCardSelected):
+            case ((int)EventId.CaptureCardSelected):
                 {
 					refreshAttackButton();
                     Refresh();
@@ -360,7 +360,7 @@ public class GamePanelViewModule : ViewModule
             // The info panel is labelled "seat N" with the seat index. The nickname goes only to
             // the head panel.
             m_playerInfoPanelList[i].SetUserName("seat "+seatIndex);
-            m_playerInfoPanelList[i].SetGold( playerInfo.PlayerAttribute[NetMessageCommon.PlayerAttributeKey.Money] );
+            m_playerInfoPanelList[i].SetGold( playerInfo.PlayerAttribute[NetMessageCommon.PlayerAttributeKey.Gold] );
             m_playerInfoPanelList[i].SetEnergy(playerInfo.PlayerAttribute[NetMessageCommon.PlayerAttributeKey.Energy]);
             // Hand cards render as the owner's view only for the local seat.
             m_playerInfoPanelList[i].SetHandCards(playerInfo.CardsInHand, seatIndex == GameUtil.getGameDataModule().SelfSeatIndex);
@@ -614,18 +614,18 @@ public class GamePanelViewModule : ViewModule
                     if (GameUtil.getGameDataModule().getSelf().TrustAiRunning)
                     {
                         playerInfoPanel.showEndTurnButton(false);
-                        GameUtil.DispatchEvent((int)EventID.RefreshEndTurnButtonVisibleInFightPanel, false);
+                        GameUtil.DispatchEvent((int)EventId.RefreshEndTurnButtonVisibleInFightPanel, false);
                     }
                     else
                     {
                         playerInfoPanel.showEndTurnButton(GameUtil.getGameDataModule().IsShowButton[3]);
-                        GameUtil.DispatchEvent((int)EventID.RefreshEndTurnButtonVisibleInFightPanel, GameUtil.getGameDataModule().IsShowButton[3]);
+                        GameUtil.DispatchEvent((int)EventId.RefreshEndTurnButtonVisibleInFightPanel, GameUtil.getGameDataModule().IsShowButton[3]);
                     }
                 }
                 else
                 {
                     playerInfoPanel.showEndTurnButton(false);
-                    GameUtil.DispatchEvent((int)EventID.RefreshEndTurnButtonVisibleInFightPanel, false);
+                    GameUtil.DispatchEvent((int)EventId.RefreshEndTurnButtonVisibleInFightPanel, false);
                 }
             }
             else

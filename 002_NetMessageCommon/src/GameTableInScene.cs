@@ -433,24 +433,24 @@ public class GameTableInScene : MonoBehaviour, EventObserver
         eventSystem.subscribeEvent(ProtoMessageType.GC_MOVE_CARDS, this);
         eventSystem.subscribeEvent(ProtoMessageType.GCSyncCardsInfo, this);
         eventSystem.subscribeEvent(ProtoMessageType.GC_TRIm_CARD, this);
-        eventSystem.subscribeEvent((int)EventID.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
-        eventSystem.subscribeEvent((int)EventID.STRATEGY_CARD_MASK_EVENT, this);
+        eventSystem.subscribeEvent((int)EventId.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
+        eventSystem.subscribeEvent((int)EventId.STRATEGY_CARD_MASK_EVENT, this);
 
         eventSystem.subscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_RESULT, this);
         eventSystem.subscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_END, this);
 
-        eventSystem.subscribeEvent((int)EventID.Card_IsSelectedChange, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_ATTACK_START, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_ATTACK_SUCCESSFUL, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_PASSIVE_SKILL_START, this);
-        eventSystem.subscribeEvent((int)EventID.ANIMATION_PASSIVE_SKILL_END, this);
+        eventSystem.subscribeEvent((int)EventId.Card_IsSelectedChange, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_ATTACK_START, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_ATTACK_SUCCESSFUL, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START, this);
+        eventSystem.subscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_END, this);
 
         eventSystem.subscribeEvent(ProtoMessageType.GC_PLAY_CARD_EFFECT, this);
-        eventSystem.subscribeEvent((int)EventID.GC_REMAIN_CARD_REFRESH, this);
+        eventSystem.subscribeEvent((int)EventId.GC_REMAIN_CARD_REFRESH, this);
     }
 
     private void OnUnsubscribeEvents(EventSystem eventSystem)
@@ -461,30 +461,30 @@ public class GameTableInScene : MonoBehaviour, EventObserver
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_MOVE_CARDS, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GCSyncCardsInfo, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_TRIm_CARD, this);
-        eventSystem.unsubscribeEvent((int)EventID.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
-        eventSystem.unsubscribeEvent((int)EventID.STRATEGY_CARD_MASK_EVENT, this);
+        eventSystem.unsubscribeEvent((int)EventId.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
+        eventSystem.unsubscribeEvent((int)EventId.STRATEGY_CARD_MASK_EVENT, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_RESULT, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_END, this);
 
-        eventSystem.unsubscribeEvent((int)EventID.Card_IsSelectedChange, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_ATTACK_START, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_ATTACK_SUCCESSFUL, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_PASSIVE_SKILL_START, this);
-        eventSystem.unsubscribeEvent((int)EventID.ANIMATION_PASSIVE_SKILL_END, this);
+        eventSystem.unsubscribeEvent((int)EventId.Card_IsSelectedChange, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_ATTACK_START, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_ATTACK_SUCCESSFUL, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START, this);
+        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_END, this);
 
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_PLAY_CARD_EFFECT, this);
-        eventSystem.unsubscribeEvent((int)EventID.GC_REMAIN_CARD_REFRESH, this);
+        eventSystem.unsubscribeEvent((int)EventId.GC_REMAIN_CARD_REFRESH, this);
     }
     public void OnHandleEvent(EventObject eventObject)
     {
-        EventID eventId = (EventID)eventObject.m_eventId;
+        EventId eventId = (EventId)eventObject.m_eventId;
         switch (eventId)
         {
-            case EventID.GC_INIT_GAME_STATE:
+            case EventId.GC_INIT_GAME_STATE:
                 {
                     // 功能 发送数据界面消失过程中，。界面已经构建完成
                     this.Init();
@@ -493,7 +493,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     GameUtil.GetGameTableInScene().IsShowMoveAnimation = false;
                 }
                 break;
-            case EventID.GC_MOVE_CARDS:
+            case EventId.GC_MOVE_CARDS:
                 {
                     GCMoveCards gcMoveCards = eventObject.m_eventData as GCMoveCards;
 
@@ -517,7 +517,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     this.RefreshRemainCardCount();
                 }
                 break;
-            case EventID.GC_SYNC_CACHED_MESSAGE:
+            case EventId.GC_SYNC_CACHED_MESSAGE:
                 {
                     GCSyncCachedMessage gcSyncCachedMessage = eventObject.m_eventData as GCSyncCachedMessage;
                     if (gcSyncCachedMessage.flag == true)
@@ -530,7 +530,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     }
                 }
                 break;
-            case EventID.GC_GAME_DEALER_COMPLETE:
+            case EventId.GC_GAME_DEALER_COMPLETE:
                 {
                     GCGameDealerComplete gcGameDealerComplete = eventObject.m_eventData as GCGameDealerComplete;
                     // Cards are moved into the dealer pile from last to first, so the final list
@@ -551,7 +551,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     RefreshRemainCardCount();
                 }
                 break;
-            case EventID.GCSyncCardsInfo:
+            case EventId.GCSyncCardsInfo:
                 {
                     GCSyncCardsInfo data = eventObject.m_eventData as GCSyncCardsInfo;
                     if (data.position == CardPositionType.Dealer)
@@ -572,13 +572,13 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     }
                 }
                 break;
-            case EventID.GC_TRIm_CARD:
+            case EventId.GC_TRIm_CARD:
                 {
                     GCTrimCard gcTrimCard = eventObject.m_eventData as GCTrimCard;
                     this.GetPlayerInfoInSceneBySeatIndex(gcTrimCard.seatIndex).TrimAllCardItems();
                 }
                 break;
-            case EventID.GC_PLAY_CARD_EFFECT:
+            case EventId.GC_PLAY_CARD_EFFECT:
                 {
                     GCPlayCardEffect data = eventObject.m_eventData as GCPlayCardEffect;
                     PlayerInfoInScene PlayerInfoInSceneBySeatIndex = this.GetPlayerInfoInSceneBySeatIndex(GameUtil.getGameDataModule().SelfSeatIndex);
@@ -595,7 +595,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     }
                 }
                 break;
-            case EventID.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER:
+            case EventId.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER:
                 {
                     CardMoveInfo moveInfo = eventObject.m_eventData as CardMoveInfo;
                     if (moveInfo.m_sourceCardPositionType == CardPositionType.Dealer)
@@ -607,13 +607,13 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     }
                 }
                 break;
-            case EventID.GC_REMAIN_CARD_REFRESH:
+            case EventId.GC_REMAIN_CARD_REFRESH:
                 {
                     this.RefreshRemainCardCount();
                 }
                 break;
 
-            case EventID.GC_NORMAL_ATTACK_RESULT:
+            case EventId.GC_NORMAL_ATTACK_RESULT:
                 {
                     // The card to hide is chosen by the game data module, not by the message; a
                     // missing asset means the id is unknown and is treated as bad server data.
@@ -630,7 +630,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     }
                 }
                 break;
-            case EventID.GC_NORMAL_ATTACK_END:
+            case EventId.GC_NORMAL_ATTACK_END:
                 {
                     GCNormalAttackEnd GCNormalAttackEnd = eventObject.m_eventData as GCNormalAttackEnd;
                     if (GCNormalAttackEnd.hasCompleted)
@@ -742,14 +742,14 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     this.m_attackCardItemList[0].CardAvatarAsset.RunAnimationCardBackToCardFace();
                 }
                 break;
-            case EventID.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER:
+            case EventId.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER:
                 {
                     // Defender is null when both ATK values are equal, so this handler assumes the
                     // draw case never reaches the card-face-attacked animation.
                     this.m_normalAttackResultInfo.cardAvatarAssetDefender.RunAnimationCardFaceAttacked(this.m_normalAttackResultInfo.cardAvatarAssetAttacker.CardInfo.cardTemplateId);
                 }
                 break;
-            case EventID.ANIMATION_PASSIVE_SKILL_START_COMPLITE:
+            case EventId.ANIMATION_PASSIVE_SKILL_START_COMPLITE:
                 {
 
                     // Both references are null when passiveSkillCardTransferId is -1, so this
@@ -758,25 +758,25 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                 }
                 break;
 
-            case EventID.ANIMATION_ATTACK_START:
+            case EventId.ANIMATION_ATTACK_START:
                 {
                     // 表现2 1 牌攻击一方攻击动画
                     this.m_normalAttackResultInfo.cardAvatarAssetAttacker.PlayAnimationCardFaceNormalAttackEffect();
                 }
                 break;
-            case EventID.ANIMATION_NORMAL_ATTACK_SKILL_START:
+            case EventId.ANIMATION_NORMAL_ATTACK_SKILL_START:
                 {
                     // 表现2 2 策略牌退场动画
                     this.m_strategyCardItemList[0].CardAvatarAsset.PlayAnimationCardFaceUseSkillEffect();
                 }
                 break;
-            case EventID.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START:
+            case EventId.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START:
                 {
                     // 表现2 3 影通技能释放动画
                     this.m_normalAttackResultInfo.cardAvatarAssetUsePassiveSkill.PlayAnimationCardFaceUsePassiveSkillEffect();
                 }
                 break;
-            case EventID.ANIMATION_ATTACK_SUCCESSFUL:
+            case EventId.ANIMATION_ATTACK_SUCCESSFUL:
                 {
                     // 3 成功执行 攻击方执行回退动画 防守方执行击退动画  影通牌动画  被捕获动画
                     if (this.NormalAttackResultInfo.normalFightResult == 0)
@@ -790,14 +790,14 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     }
                 }
                 break;
-            case EventID.ANIMATION_PASSIVE_SKILL_START:
+            case EventId.ANIMATION_PASSIVE_SKILL_START:
                 {
                     if (this.NormalAttackResultInfo.passiveSkillCardTransferId == -1)
                     {
                         // With no passive-skill card the skill stage is skipped by raising the end
                         // event directly, which still restores animation direction and unblocks
                         // socket dispatch.
-                        GameUtil.DispatchEvent(EventID.ANIMATION_PASSIVE_SKILL_END);
+                        GameUtil.DispatchEvent(EventId.ANIMATION_PASSIVE_SKILL_END);
                     }
                     else
                     {
@@ -809,7 +809,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     }
                 }
                 break;
-            case EventID.ANIMATION_PASSIVE_SKILL_END:
+            case EventId.ANIMATION_PASSIVE_SKILL_END:
                 {
                     // Restores both cards to unmirrored animation and left-facing effect anchors,
                     // undoing the setup done when the attack started, then resumes message
@@ -821,13 +821,13 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     GameUtil.setSocketClientBlockReciveDispatch(false);
                 }
                 break;
-            case EventID.STRATEGY_CARD_MASK_EVENT:
+            case EventId.STRATEGY_CARD_MASK_EVENT:
                 {
                     bool data = (bool)eventObject.m_eventData;
                     this.m_strategyCardMask.SetActive(data);
                 }
                 break;
-            case EventID.Card_IsSelectedChange:
+            case EventId.Card_IsSelectedChange:
                 {
                     int id = (int)eventObject.m_eventData;
                     this.HighlightSelectedCardInHand(id);

@@ -68,15 +68,15 @@ public class GiftDetailPanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)EventID.RefreshChatRecordInfo, this);
-        eventSystem.subscribeEvent((int)EventID.OpenedGiftsUpdate, this);
+        eventSystem.subscribeEvent((int)EventId.RefreshChatRecordInfo, this);
+        eventSystem.subscribeEvent((int)EventId.OpenedGiftsUpdate, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)EventID.RefreshChatRecordInfo:
+            case (int)EventId.RefreshChatRecordInfo:
                 // Events arriving after close are ignored, because closing nulls the record. The
                 // record is re-fetched by RecordIndex from its group's list so the panel shows the
                 // updated copy. If Find matches nothing, the field becomes null.
@@ -91,7 +91,7 @@ public class GiftDetailPanelViewModule : ViewModule
                     Refresh();
                 }
                 break;
-            case (int)EventID.OpenedGiftsUpdate:
+            case (int)EventId.OpenedGiftsUpdate:
                 Refresh();
                 break;
             default:

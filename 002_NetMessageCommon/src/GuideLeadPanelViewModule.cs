@@ -155,7 +155,7 @@ internal class GuideLeadPanelViewModule : ViewModule
 
     public void EnterGameGuideRoom()
     {
-        m_curSelectedGameConfigId = FindGameConfigId(GameType.GameTypePailedge3, 0, 0);
+        m_curSelectedGameConfigId = FindGameConfigId(GameType.Guidemode, 0, 0);
         SendMatchGame(m_curSelectedGameConfigId);
     }
 

@@ -3,7 +3,6 @@ using NetMessageCommon;
 using GameLogic;
 using System;
 using UnityEngine;
-using H3D.Extend.UIExtend;
 
 /// <summary>
 /// Client-side lobby state: the ordered game-mode list, the server's room list and the guide stage
@@ -133,12 +132,12 @@ public class HallDataModule : DataModule
         get { return m_disscusUrl; }
     }
 
-    public string OnGetModuleName()
+    public override string OnGetModuleName()
     {
         return DataModuleName.HallDataModule;
     }
 
-    public void OnSubscribeEvents(EventSystem eventSystem)
+    public override void OnSubscribeEvents(EventSystem eventSystem)
     {
         eventSystem.subscribeEvent(EventId.GC_ROOM_LIST, this);
         eventSystem.subscribeEvent(EventId.GC_CUR_POSITION, this);
@@ -146,7 +145,7 @@ public class HallDataModule : DataModule
         eventSystem.subscribeEvent(EventId.GC_SUBMIT_CLIENT_INFO, this);
     }
 
-    public void OnHandleEvent(EventObject eventObject)
+    public override void OnHandleEvent(EventObject eventObject)
     {
         int eventId = eventObject.m_eventId;
         switch (eventId)
@@ -214,7 +213,7 @@ public class HallDataModule : DataModule
                             && Singleton<LoadTestUnitManager>.getSingleton().LoadTestRunning)
                         {
                             LogUtil.Info("AutoSelectTable. enterRoom()" );
-                            m_curSelectedGameConfigId = FindGameConfigIdByGameType(GameType.Single);
+                            m_curSelectedGameConfigId = FindGameConfigIdByGameType(GameType.SingleGame);
                             SendMatchGame(m_curSelectedGameConfigId, -1);
                         }
                     }

@@ -106,21 +106,21 @@ public class HallPanelViewModule : ViewModule
 
 	public override void OnSubscribeEvents(EventSystem eventSystem)
 	{
-		eventSystem.subscribeEvent(EventID.ID_GC_GAME_CONFIG_INFO, this);	//游戏数据消息
-		eventSystem.subscribeEvent(EventID.ID_GC_CURRENT_LOCATION, this);	//当前位置信息返回
-		eventSystem.subscribeEvent(EventID.ID_GC_UPDATE_ACCOUNT_INFO, this);	//服务器通知客户端更新账户信息
-        eventSystem.subscribeEvent(EventID.ID_GC_MATCH_GAME_PROGRESSING, this);
-		eventSystem.subscribeEvent(EventID.ID_LOCAL_OPEN_COMPETITION_PROMOTION, this);
-		eventSystem.subscribeEvent(EventID.ID_LOCAL_OPEN_COMPETITION_PROMOTION_NEWER, this);
-        eventSystem.subscribeEvent(EventID.ID_GC_COMPETITION_RESULT, this);
-        eventSystem.subscribeEvent(EventID.ID_GC_MATCH_GAME, this);
+		eventSystem.subscribeEvent(EventId.ID_GC_GAME_CONFIG_INFO, this);	//游戏数据消息
+		eventSystem.subscribeEvent(EventId.ID_GC_CURRENT_LOCATION, this);	//当前位置信息返回
+		eventSystem.subscribeEvent(EventId.ID_GC_UPDATE_ACCOUNT_INFO, this);	//服务器通知客户端更新账户信息
+        eventSystem.subscribeEvent(EventId.ID_GC_MATCH_GAME_PROGRESSING, this);
+		eventSystem.subscribeEvent(EventId.ID_LOCAL_OPEN_COMPETITION_PROMOTION, this);
+		eventSystem.subscribeEvent(EventId.ID_LOCAL_OPEN_COMPETITION_PROMOTION_NEWER, this);
+        eventSystem.subscribeEvent(EventId.ID_GC_COMPETITION_RESULT, this);
+        eventSystem.subscribeEvent(EventId.ID_GC_MATCH_GAME, this);
     }
 
 	public override void OnHandleEvent(EventObject eventObject)
 	{
 		switch(eventObject.m_eventId)
 		{
-            case EventID.ID_GC_MATCH_GAME_PROGRESSING:
+            case EventId.ID_GC_MATCH_GAME_PROGRESSING:
                 {
                     GCMatchGameProgressing msg = eventObject.m_eventData as GCMatchGameProgressing;
                     // The sign-up count feeds the "matching player" text in the competition detail
@@ -129,7 +129,7 @@ public class HallPanelViewModule : ViewModule
                     Refresh();
                     break;
                 }
-		    case EventID.ID_LOCAL_OPEN_COMPETITION_PROMOTION:
+		    case EventId.ID_LOCAL_OPEN_COMPETITION_PROMOTION:
 			    {
 				    // The state must be set before opening, because OnOpen calls Refresh, which
 				    // picks the panel from hallMenuStatus.
@@ -138,7 +138,7 @@ public class HallPanelViewModule : ViewModule
     				
 				    break;
 			    }
-		    case EventID.ID_LOCAL_OPEN_COMPETITION_PROMOTION_NEWER:
+		    case EventId.ID_LOCAL_OPEN_COMPETITION_PROMOTION_NEWER:
 			    {
 				    hallMenuStatus = HallMenuStatus.Newer;
 				    // switchHallShowMode sets Newer again and then refreshes.
@@ -146,7 +146,7 @@ public class HallPanelViewModule : ViewModule
     				
 				    break;
 			    }
-            case EventID.ID_GC_COMPETITION_RESULT:
+            case EventId.ID_GC_COMPETITION_RESULT:
                 {
                     // The result is only stored here. It is shown when the view next refreshes in
                     // PromotionWait state.
@@ -154,13 +154,13 @@ public class HallPanelViewModule : ViewModule
                     competitionResult = msg;
                     break;
                 }
-		    case EventID.ID_GC_GAME_CONFIG_INFO:
+		    case EventId.ID_GC_GAME_CONFIG_INFO:
 			    {
 				    checkIfShowGuideStage();
 				    updateButtonStats();
                     break;
 			    }
-		    case EventID.ID_GC_CURRENT_LOCATION:
+		    case EventId.ID_GC_CURRENT_LOCATION:
 			    GCCurPosition msgCurPos = eventObject.m_eventData as GCCurPosition;
 			    
 			    //关闭Loading界面
@@ -180,8 +180,8 @@ public class HallPanelViewModule : ViewModule
 				    if (AccountPositionUtil.IsPointToSeat(GameUtil.getAccountDataModule().TargetPosition))
 				    {
 					    CloseThisViewModule();
-					    GameUtil.DispatchEvent(EventID.ID_LOCAL_SHOW_HALL_UI, false);
-					    GameUtil.DispatchEvent(EventID.ID_LOCAL_ENTER_GAME, true);
+					    GameUtil.DispatchEvent(EventId.ID_LOCAL_SHOW_HALL_UI, false);
+					    GameUtil.DispatchEvent(EventId.ID_LOCAL_ENTER_GAME, true);
 				    }
 				    else
 				    {
@@ -204,7 +204,7 @@ public class HallPanelViewModule : ViewModule
 				    }
 			    } 
 			    break;
-		    case EventID.ID_GC_UPDATE_ACCOUNT_INFO:
+		    case EventId.ID_GC_UPDATE_ACCOUNT_INFO:
 			    GCAccountInfo accountInfoMsg = eventObject.m_eventData as GCAccountInfo;
 			    
 			    // The gain effects compare the balances before and after the change, so they run
@@ -213,7 +213,7 @@ public class HallPanelViewModule : ViewModule
 			    showFoodUpEffect();
 			    Refresh();
 			    break;
-            case EventID.ID_GC_MATCH_GAME:
+            case EventId.ID_GC_MATCH_GAME:
                 {
                     GCMatchGameInfo msg2 = eventObject.m_eventData as GCMatchGameInfo;
 
@@ -229,7 +229,7 @@ public class HallPanelViewModule : ViewModule
                         }
                         else if(!Singleton<ViewModuleManager>.getSingleton().isOpened(ViewModuleName.MatchGamePanelViewModule))
                         {
-                            GameUtil.DispatchEvent(EventID.ID_LOCAL_SHOW_HALL_UI, true);
+                            GameUtil.DispatchEvent(EventId.ID_LOCAL_SHOW_HALL_UI, true);
                         }
                     }
                     // A fail reason is shown even when matched is true, and the view refreshes in
@@ -486,8 +486,8 @@ public class HallPanelViewModule : ViewModule
 		if (Singleton<ViewModuleManager>.getSingleton().isOpened(ViewModuleName.ShopViewModule))
 			return;
 		
-		long lastFood = GameUtil.getAccountDataModule().PlayerAttributeBeforeChange[PlayerAttributeKey.Food];
-		long currentFood = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.Food];
+		long lastFood = GameUtil.getAccountDataModule().PlayerAttributeBeforeChange[PlayerAttributeKey.Diamond];
+		long currentFood = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.Diamond];
 		
 		if (currentFood > lastFood)
 		{
@@ -642,7 +642,7 @@ public class HallPanelViewModule : ViewModule
 	{
         GameUtil.PlaySound("UI/xuanfangjian", false);
         // The guide game's config is looked up by game type, not by a runtime entry.
-        GameUtil.getHallDataModule().CurSelectedGameConfigId = GameUtil.getHallDataModule().FindGameConfigIdByGameType(NetMessageCommon.GameType.InvitingGuideGame);
+        GameUtil.getHallDataModule().CurSelectedGameConfigId = GameUtil.getHallDataModule().FindGameConfigIdByGameType(NetMessageCommon.GameType.Guidemode);
         
         SendMatchGame(GameUtil.getHallDataModule().CurSelectedGameConfigId, -1);
 	}
@@ -695,13 +695,13 @@ public class HallPanelViewModule : ViewModule
 	public void OnChargeGoldBtnClick()
 	{
 		GameUtil.PlaySound("UI/U02_anniu", false);
-		GameUtil.DispatchEvent(EventID.ID_CG_ASK_FOR_CHARGE_INFO, (int)ResourceType.Gold);
+		GameUtil.DispatchEvent(EventId.ID_CG_ASK_FOR_CHARGE_INFO, (int)ResourceType.Gold);
 	}
 	
 	public void OnChargeFoodBtnClick()
 	{
 		GameUtil.PlaySound("UI/U02_anniu", false);
-		GameUtil.DispatchEvent(EventID.ID_CG_ASK_FOR_CHARGE_INFO, (int)ResourceType.Food);
+		GameUtil.DispatchEvent(EventId.ID_CG_ASK_FOR_CHARGE_INFO, (int)ResourceType.Food);
 	}
 
 	public void OnButtonShowShop()
@@ -1042,7 +1042,7 @@ public class HallPanelViewModule : ViewModule
 
 				// Guide games, single games and Normal competitions are never listed. Only configs
 				// of the selected competition type remain.
-				if (currentRoomConfigInfo.GameType == (int)NetMessageCommon.GameType.InvitingGuideGame)
+				if (currentRoomConfigInfo.GameType == (int)NetMessageCommon.GameType.Guidemode)
 				{
 					continue;
 				}
@@ -1148,7 +1148,7 @@ public class HallPanelViewModule : ViewModule
 			foreach (GameConfigRunTimeInfo currentInfo in runInfo)
 			{
 				GameConfig_GameConfig currentRoomConfigInfo = GameUtil.GetGameConfigTemplate(currentInfo.gameConfigId);
-				if (currentRoomConfigInfo.GameType == (int)NetMessageCommon.GameType.InvitingGuideGame)
+				if (currentRoomConfigInfo.GameType == (int)NetMessageCommon.GameType.Guidemode)
 				{
 					continue;
 				}
@@ -1432,7 +1432,7 @@ public class HallPanelViewModule : ViewModule
 	{
 		// Food is shown in the field named for diamonds, and gold in the field created from the
 		// food count object.
-		m_textDiamond.text = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.Food].ToString();
+		m_textDiamond.text = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.Diamond].ToString();
 		m_textGold.text = GameUtil.getAccountDataModule().PlayerAttribute[PlayerAttributeKey.Gold].ToString();
 		
 		// Every refresh destroys and rebuilds the room and stage buttons. The lists are cleared so

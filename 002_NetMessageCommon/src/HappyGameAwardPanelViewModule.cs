@@ -36,13 +36,13 @@ class HappyGameAwardPanelViewModule : ViewModule
     }
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent(EventID.ID_GC_HAPPYGAME_SELFEND, this);
+        eventSystem.subscribeEvent(EventId.ID_GC_HAPPYGAME_SELFEND, this);
     }
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case EventID.ID_GC_HAPPYGAME_SELFEND:
+            case EventId.ID_GC_HAPPYGAME_SELFEND:
                 var gcGameEnd= eventObject.m_eventData as GCGameEnd ;
                 if (gcGameEnd != null)
                 {

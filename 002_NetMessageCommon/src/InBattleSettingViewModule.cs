@@ -61,13 +61,13 @@ class InBattleSettingViewModule : ViewModule
     }
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent(EventID.ID_UI_REQUEST_NORMAL, this);
+        eventSystem.subscribeEvent(EventId.ID_UI_REQUEST_NORMAL, this);
     }
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case EventID.ID_UI_REQUEST_NORMAL:
+            case EventId.ID_UI_REQUEST_NORMAL:
                 Refresh();
                 break;
         }
@@ -105,7 +105,7 @@ class InBattleSettingViewModule : ViewModule
 
 	private void toggleButtonStatus()
 	{
-		float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.BackGroundMusic);
+		float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC);
 		if (bgMusicVolume > 0)
 		{
 			m_BGMusicBtn_OFF.SetActive(true);
@@ -117,7 +117,7 @@ class InBattleSettingViewModule : ViewModule
 			m_BGMusicBtn_ON.SetActive(true);
 		}
 		
-		float soundVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.Sound);
+		float soundVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.DEFAULTAUDIOEFFECT);
 		if (soundVolume > 0)
 		{
 			m_SoundBtn_OFF.SetActive(true);
@@ -163,11 +163,11 @@ class InBattleSettingViewModule : ViewModule
 	{
 		GameUtil.PlaySound("UI/A14_shezhi1");
 
-		float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.BackGroundMusic);
+		float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC);
 		if (bgMusicVolume > 0)
-			Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.BackGroundMusic, 0f);
+			Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC, 0f);
 		else
-			Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.BackGroundMusic, 1);
+			Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC, 1);
 
 		toggleButtonStatus();
 	}
@@ -175,7 +175,7 @@ class InBattleSettingViewModule : ViewModule
 	{
 		GameUtil.PlaySound("UI/A14_shezhi1");
 
-		float soundVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.Sound);
+		float soundVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.DEFAULTAUDIOEFFECT);
 		if (soundVolume > 0)
 			Singleton<AudioEffectManager>.getSingleton().SetAllAudioEffect(0f);
 		else

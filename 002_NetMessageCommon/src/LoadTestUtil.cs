@@ -26,7 +26,7 @@ public class LoadTestUtil
             var type = Singleton<ClientServerCommon.CGMessageRegister>.getSingleton().getMessageType(msg);
             var message = new NetMessage(type, msg, 0);
             loadTestUnit.SocketClient.SendMessage(msg);
-            CommonDll.Util.LogUtilServer.All.Info("LoadTestUnit send msg. " + message.MessageId);
+            LogUtilServer.All.Info("LoadTestUnit send msg. " + message.MessageId);
         }
 
         /// <summary>

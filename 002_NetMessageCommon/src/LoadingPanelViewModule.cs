@@ -37,14 +37,14 @@ public class LoadingPanelViewModule : ViewModule
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
         //加载模块成功
-        eventSystem.subscribeEvent(EventID.ID_UI_LOADINGPANEL_FINISH, this);
+        eventSystem.subscribeEvent(EventId.ID_UI_LOADINGPANEL_FINISH, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case EventID.ID_UI_LOADINGPANEL_FINISH:
+            case EventId.ID_UI_LOADINGPANEL_FINISH:
                 {
                     bool isOpen = (bool)eventObject.m_eventData;
                     if (isOpen)
@@ -94,7 +94,7 @@ public class LoadingPanelViewModule : ViewModule
     {
         if (GameUtil.getGameDataModule().GameType == GameType.GameType_NewOldState)
         {
-            GameUtil.DispatchEvent(EventID.ID_UI_NEWOLD_PANEL_EXIT, null);
+            GameUtil.DispatchEvent(EventId.ID_UI_NEWOLD_PANEL_EXIT, null);
         }
 
         m_animation.Stop();

@@ -76,15 +76,15 @@ public class LoginPanelViewModule : ViewModule
 	}
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent(EventID.ID_GC_LOGIN, this);
-        eventSystem.subscribeEvent(EventID.ID_UI_REFRESH_CONFIG, this);
-        eventSystem.subscribeEvent(EventID.ID_UI_REFRESH_CONFIG_FAILD, this);
+        eventSystem.subscribeEvent(EventId.ID_GC_LOGIN, this);
+        eventSystem.subscribeEvent(EventId.ID_UI_REFRESH_CONFIG, this);
+        eventSystem.subscribeEvent(EventId.ID_UI_REFRESH_CONFIG_FAILD, this);
     }
 	public override void OnHandleEvent(EventObject eventObject)
 	{
         switch (eventObject.m_eventId)
         {
-            case EventID.ID_UI_REFRESH_CONFIG:
+            case EventId.ID_UI_REFRESH_CONFIG:
                 {
                     Refresh();
 
@@ -96,14 +96,14 @@ public class LoginPanelViewModule : ViewModule
                     }
                     break;
                 }
-            case EventID.ID_UI_REFRESH_CONFIG_FAILD:
+            case EventId.ID_UI_REFRESH_CONFIG_FAILD:
                 {
                    
                     m_isLoadFailed = true;
                     Refresh();
                     break;
                 }
-            case EventID.ID_GC_LOGIN:
+            case EventId.ID_GC_LOGIN:
                 {
                     GCLogin gcLogin = eventObject.m_eventData as GCLogin;
                     if (gcLogin.result == true)

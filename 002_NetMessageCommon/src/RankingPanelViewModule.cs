@@ -222,15 +222,15 @@ public class RankingPanelViewModule : ViewModule
         else
         {
             var self = new AccountInfoForPublish();
-            self.diamond = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.DIAMOND];
-            self.drawCount = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.TOTAL];
-            self.gold = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.GOLDCOIN];
+            self.diamond = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.Diamond];
+            self.drawCount = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.DRAWCOUNT];
+            self.gold = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.Gold];
             self.goldVocher = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.GOLDVOCHER];
-            self.lostCount = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.LOOSE];
+            self.lostCount = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.FAILCOUNT];
             self.nickName = GameUtil.getAccountDataModule().NickName;
             self.score = GameUtil.getAccountDataModule().Score;
             self.userId = GameUtil.getAccountDataModule().UserId;
-            self.winCount = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.WIN];
+            self.winCount = GameUtil.getAccountDataModule().PlayerAttribute[NetMessageCommon.PlayerAttributeKey.WINCOUNT];
             // With a full list of 30, the last ranked row is replaced by the player's row so the
             // total stays 30; otherwise it is appended as one extra row.
             if (tmp.Count >= MAX_COUNT)

@@ -14,12 +14,12 @@ public class RecommendDataModule : DataModule
 {
     public List<RecommendInfo> m_recommendTypeEnableList = new List<RecommendInfo>();
 
-    public string OnGetModuleName()
+    public override string OnGetModuleName()
     {
         return DataModuleName.RecommendDataModule;
     }
 
-    public void OnSubscribeEvents(EventSystem eventSystem)
+    public override void OnSubscribeEvents(EventSystem eventSystem)
     {
     }
 
@@ -93,7 +93,7 @@ public class RecommendDataModule : DataModule
         return -1;
     }
 
-    public void OnHandleEvent(EventObject eventObject)
+    public override void OnHandleEvent(EventObject eventObject)
     {
 
     }

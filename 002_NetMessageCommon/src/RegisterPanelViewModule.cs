@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using NetMessageCommon;
 using GameLogic;
-using ViewModuleCommon;
 
 
 /// <summary>

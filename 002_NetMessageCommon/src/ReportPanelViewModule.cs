@@ -300,7 +300,7 @@ public class ReportPanelViewModule : ViewModule
             return;
         }
 
-        if (GameUtil.getGameDataModule().GameType == GameType.GameType_Guide)
+        if (GameUtil.getGameDataModule().GameType == GameType.Guidemode)
         {
             if (dicBounds.ContainsKey(PlayerAttributeKey.GuideIsFirstTimeFinished)
                 && dicBounds[PlayerAttributeKey.GuideIsFirstTimeFinished].value > 0
@@ -319,7 +319,7 @@ public class ReportPanelViewModule : ViewModule
         {
             Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.HallPanelViewModule);
         }
-        else if (GameUtil.getGameDataModule().GameType == GameType.GameType_Simple)
+        else if (GameUtil.getGameDataModule().GameType == GameType.SingleGame)
         {
             Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.SettlePanelViewModule);
         }

@@ -50,17 +50,17 @@ public class RoomDataModule : DataModule
         
     }
 
-    public string OnGetModuleName()
+    public override string OnGetModuleName()
     {
         return DataModuleName.RoomDataModule;
     }
 
-    public void OnSubscribeEvents(EventSystem eventSystem)
+    public override void OnSubscribeEvents(EventSystem eventSystem)
     {
         eventSystem.subscribeEvent(EventId.GC_ENTER_ROOM, this);
     }
 
-    public void OnHandleEvent(EventObject eventObject)
+    public override void OnHandleEvent(EventObject eventObject)
     {
         int eventId = eventObject.m_eventId;
         switch (eventId)

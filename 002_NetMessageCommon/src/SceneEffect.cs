@@ -225,7 +225,7 @@ public class SceneEffect : MonoBehaviour
         {
             if (m_lastPlayEffectTemplate.EffectSound != null && m_lastPlayEffectTemplate.EffectSound.Length > 0)
             {
-                GameUtil.StopSound(AudioEffectType.AET_SCENE);
+                GameUtil.StopSound(AudioEffectType.SCENEEFFECT);
             }
         }
     }

@@ -88,7 +88,7 @@ class SettingPanelViewModule : ViewModule
     /// </summary>
     private void toggleButtonStatus()
     {
-        float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.AudioEffectType_BGM);
+        float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC);
         if (bgMusicVolume > 0.0f)
         {
             m_BGMusicBtn_OFF.SetActive(true);
@@ -100,7 +100,7 @@ class SettingPanelViewModule : ViewModule
             m_BGMusicBtn_ON.SetActive(true);
         }
 
-        float soundMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.AudioEffectType_SoundEffect);
+        float soundMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.DEFAULTAUDIOEFFECT);
         if (soundMusicVolume > 0.0f)
         {
             m_SoundBtn_OFF.SetActive(true);
@@ -169,14 +169,14 @@ class SettingPanelViewModule : ViewModule
     {
         GameUtil.PlaySound("UI/A14_shezhi1");
 
-        float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.AudioEffectType_BGM);
+        float bgMusicVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC);
         if (bgMusicVolume > 0.0f)
         {
-            Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.AudioEffectType_BGM, 0.0f);
+            Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC, 0.0f);
         }
         else
         {
-            Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.AudioEffectType_BGM, 1.0f);
+            Singleton<AudioEffectManager>.getSingleton().SetAudioEffectVolume(AudioEffectType.BACKGROUNDMUSIC, 1.0f);
         }
         toggleButtonStatus();
     }
@@ -185,7 +185,7 @@ class SettingPanelViewModule : ViewModule
     {
         GameUtil.PlaySound("UI/A14_shezhi1");
 
-        float audioVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.AudioEffectType_SoundEffect);
+        float audioVolume = Singleton<AudioEffectManager>.getSingleton().GetAudioEffectVolume(AudioEffectType.DEFAULTAUDIOEFFECT);
         if (audioVolume > 0.0f)
         {
             // Sound sets every audio effect at once, but its state is read only from the

@@ -213,8 +213,8 @@ public class SettlePanelViewModule : ViewModule
         // 3v3 results are not drawn here, so the panel keeps whatever the last refresh wrote.
         if (GameUtil.getGameDataModule().GameType == GameType.GameType_3v3) return;
 
-        long boundScore = dicBounds[PlayerAttributeKey.SCORE].value;
-        long totalScore = dicTotal[PlayerAttributeKey.SCORE].value;
+        long boundScore = dicBounds[PlayerAttributeKey.Score].value;
+        long totalScore = dicTotal[PlayerAttributeKey.Score].value;
 
         GameLogic.Player self = GameUtil.getGameDataModule ().getSelf ();
 
@@ -293,20 +293,20 @@ public class SettlePanelViewModule : ViewModule
         if (m_msgGameEnd.winnerSeatIndex != -1 && m_msgGameEnd.winnerSeatIndex == self.SeatIndex) {
             m_giveGoldEffectUIPanel.SetActive (true);
             m_giveGoldUiEffect.SetActive(true);
-            m_objNumMoneyUp.GetComponent<Text>().text = plusSign(dicBoundsSum[PlayerAttributeKey.MONEY].value);
-            m_objNumFoodGet.GetComponent<Text>().text = plusSign(dicBoundsSum[PlayerAttributeKey.FOOT_NUM].value);
-            SetValueChangeArraw(m_objValueChangeArrow1.GetComponent<Image>(),dicBoundsSum[PlayerAttributeKey.MONEY].value);
-            SetValueChangeArraw(m_objValueChangeArrow2.GetComponent<Image>(),dicBoundsSum[PlayerAttributeKey.FOOT_NUM].value);
+            m_objNumMoneyUp.GetComponent<Text>().text = plusSign(dicBoundsSum[PlayerAttributeKey.Gold].value);
+            m_objNumFoodGet.GetComponent<Text>().text = plusSign(dicBoundsSum[PlayerAttributeKey.Diamond].value);
+            SetValueChangeArraw(m_objValueChangeArrow1.GetComponent<Image>(),dicBoundsSum[PlayerAttributeKey.Gold].value);
+            SetValueChangeArraw(m_objValueChangeArrow2.GetComponent<Image>(),dicBoundsSum[PlayerAttributeKey.Diamond].value);
         } else {
             m_giveGoldEffectUIPanel.SetActive (false);
             m_giveGoldUiEffect.SetActive(false);
-            m_objNumMoneyUp.GetComponent<Text>().text = plusSign(dicBounds[PlayerAttributeKey.MONEY].value);
-            m_objNumFoodGet.GetComponent<Text>().text = plusSign(dicBounds[PlayerAttributeKey.FOOT_NUM].value);
-            SetValueChangeArraw(m_objValueChangeArrow1.GetComponent<Image>(),dicBounds[PlayerAttributeKey.MONEY].value);
-            SetValueChangeArraw(m_objValueChangeArrow2.GetComponent<Image>(),dicBounds[PlayerAttributeKey.FOOT_NUM].value);
+            m_objNumMoneyUp.GetComponent<Text>().text = plusSign(dicBounds[PlayerAttributeKey.Gold].value);
+            m_objNumFoodGet.GetComponent<Text>().text = plusSign(dicBounds[PlayerAttributeKey.Diamond].value);
+            SetValueChangeArraw(m_objValueChangeArrow1.GetComponent<Image>(),dicBounds[PlayerAttributeKey.Gold].value);
+            SetValueChangeArraw(m_objValueChangeArrow2.GetComponent<Image>(),dicBounds[PlayerAttributeKey.Diamond].value);
         }
 
-        m_objNumPointUp.GetComponent<Text>().text = plusSign(dicBounds[PlayerAttributeKey.SCORE].value);
+        m_objNumPointUp.GetComponent<Text>().text = plusSign(dicBounds[PlayerAttributeKey.Score].value);
         // Only the first fragment key found, checked in the order 1, 2, 3, is shown. Its value
         // also drives the fourth arrow, and when none is present the arrow shows "unchanged".
         long changePiece = 0;
@@ -329,7 +329,7 @@ public class SettlePanelViewModule : ViewModule
             m_objPieceNumUpTo.GetComponent<Text>().text = "0";
             changePiece = 0;
         }
-        SetValueChangeArraw(m_objValueChangeArrow3.GetComponent<Image>(), dicBounds[PlayerAttributeKey.SCORE].value);
+        SetValueChangeArraw(m_objValueChangeArrow3.GetComponent<Image>(), dicBounds[PlayerAttributeKey.Score].value);
         SetValueChangeArraw(m_objValueChangeArrow4.GetComponent<Image>(), changePiece);
     }
     /**

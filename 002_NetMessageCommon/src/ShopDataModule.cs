@@ -49,12 +49,12 @@ public class ShopDataModule : DataModule
         get { return m_allProductIds; }
     }
 
-    public string OnGetModuleName()
+    public override string OnGetModuleName()
     {
         return DataModuleName.ShopDataModule;
     }
 
-    public void OnSubscribeEvents(EventSystem eventSystem)
+    public override void OnSubscribeEvents(EventSystem eventSystem)
     {
         eventSystem.subscribeEvent(EventId.REQUEST_SHOP_ITEMS, this);
         eventSystem.subscribeEvent(EventId.GC_SHOP_ITEM_IDS, this);
@@ -62,7 +62,7 @@ public class ShopDataModule : DataModule
         eventSystem.subscribeEvent(EventId.GC_USE_ITEM, this);
     }
 
-    public void OnHandleEvent(EventObject eventObject)
+    public override void OnHandleEvent(EventObject eventObject)
     {
         int eventId = eventObject.m_eventId;
         switch (eventId)

@@ -61,12 +61,12 @@ public class TableDataModule : DataModule
 
     }
 
-    public string OnGetModuleName()
+    public override string OnGetModuleName()
     {
         return DataModuleName.RoomDataModule;
     }
 
-    public void OnSubscribeEvents(EventSystem eventSystem)
+    public override void OnSubscribeEvents(EventSystem eventSystem)
     {
         eventSystem.subscribeEvent(EventId.GC_TABLE_DETAIL_INFO, this);
         eventSystem.subscribeEvent(EventId.GC_SIT_DOWN, this);
@@ -78,7 +78,7 @@ public class TableDataModule : DataModule
         eventSystem.subscribeEvent(EventId.GC_SWAP_MONTON_CARD, this);
     }
 
-    public void OnHandleEvent(EventObject eventObject)
+    public override void OnHandleEvent(EventObject eventObject)
     {
         int eventId = eventObject.m_eventId;
         switch (eventId)

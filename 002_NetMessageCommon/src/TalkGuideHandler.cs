@@ -19,7 +19,7 @@ public class TalkGuideHandler : IGuideHandler
     {
         // Talk audio is stopped on end whether or not a sound started, so narration never outlasts
         // its step.
-        GameUtil.StopSound(AudioEffectType.E_AUDIO_TALK);
+        GameUtil.StopSound(AudioEffectType.GUIDETALK);
         GameUtil.DispatchEvent(NetMessageCommon.GameEvent.OnGuideTalkEnd, guideTemplate.Id);
     }
 }

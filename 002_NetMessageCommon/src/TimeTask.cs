@@ -20,7 +20,7 @@ public class TimeTask
     private bool replaceByEventId;
     private bool replaceByEventData;
 
-    public LogLevel logLevel = LogLevel.LL_DEBUG;
+    public LogLevel logLevel = LogLevel.Debug;
     
     public TimeTask()
     {

@@ -48,7 +48,7 @@ public class TimeTaskManager
         return list;
     }
 
-    public void addTimeTask(double expireTime,int eventId,object eventData,bool replaceByEventId = true,bool replaceByEventData = true,NetMessageCommon.LogLevel logLevel = NetMessageCommon.LogLevel.LL_DEBUG)
+    public void addTimeTask(double expireTime,int eventId,object eventData,bool replaceByEventId = true,bool replaceByEventData = true,NetMessageCommon.LogLevel logLevel = NetMessageCommon.LogLevel.Debug)
     {
         TimeTask task = new TimeTask();
 

@@ -1,6 +1,5 @@
 using GameLogic;
 using LocalModels.Bean;
-using LocalModels.SharedClasses;
 using NetMessageCommon;
 using System;
 using System.Collections.Generic;

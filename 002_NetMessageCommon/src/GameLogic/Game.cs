@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using LocalModels.Bean;
 using NetMessageCommon;
-using CommonTools;
 
 namespace GameLogic
 {
@@ -44,7 +43,7 @@ namespace GameLogic
 		}
 		
 
-		private NetMessageCommon.PlayerAttributeKey m_playerAttributeKeyUseInGame = NetMessageCommon.PlayerAttributeKey.Golden;
+		private NetMessageCommon.PlayerAttributeKey m_playerAttributeKeyUseInGame = NetMessageCommon.PlayerAttributeKey.Gold;
 		public NetMessageCommon.PlayerAttributeKey PlayerAttributeKeyUseInGame {
 			get {
 				return m_playerAttributeKeyUseInGame;
@@ -396,7 +395,7 @@ namespace GameLogic
 			int needPlayerCount = 0;
 			
 			switch (gameType) {
-			case NetMessageCommon.GameType.Goldmode_Normal:
+			case NetMessageCommon.GameType.Pvp:
 				needPlayerCount = GameConstant.PLAYER_COUNT;
 				break;
 				

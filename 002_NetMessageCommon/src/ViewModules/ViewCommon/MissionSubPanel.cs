@@ -80,10 +80,10 @@ namespace ViewModules.ViewCommon
             String toReturn = String.Empty;
             switch(key)
             {
-                case PlayerAttributeKey.PlayerAttributeKeyGold:
+                case PlayerAttributeKey.Gold:
                     toReturn = "goldicon";
                     break;
-                case PlayerAttributeKey.PlayerAttributeKeyDiamond:
+                case PlayerAttributeKey.Diamond:
                     toReturn = "foodicon";
                     break;
                 default:
@@ -175,7 +175,7 @@ namespace ViewModules.ViewCommon
                 float width_changed_of_process = switch_value * m_ProcessBar_Back.GetComponent<RectTransform>().rect.width;
 
                 //if MissionStatus_HASREWARED , set widtch = to full size of background
-                if (info.MissionStatusType == MissionStatusType.MissionStatusType_HASREWARED)
+                if (info.MissionStatusType == MissionStatusType.MCT_UnFetchRewards)
                 {
                     width_changed_of_process = m_ProcessBar_Back.GetComponent<RectTransform>().rect.width;
                 }
@@ -184,7 +184,7 @@ namespace ViewModules.ViewCommon
                                                                                         width_changed_of_process);
 
                 //update get award button state
-                if (info.MissionStatusType == MissionStatusType.MissionStatusType_READY)
+                if (info.MissionStatusType == MissionStatusType.MCT_Complete)
                 {
                     m_GetRewardBtn.SetActive(true);
                     m_GetRewardBtnGray.SetActive(false);
@@ -251,7 +251,7 @@ namespace ViewModules.ViewCommon
             if(missionInfos.Count > 0)
             {
                 MissionInfo info = missionInfos[0];
-                if (info.MissionStatusType == MissionStatusType.MissionStatusType_HASREWARED)
+                if (info.MissionStatusType == MissionStatusType.MCT_UnFetchRewards)
                 {
                     //cannot get award twice
                     tipsReward.stringId = "CanNotGetRewardTwice";

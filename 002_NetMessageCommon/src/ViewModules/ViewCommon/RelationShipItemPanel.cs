@@ -53,7 +53,7 @@ namespace ViewModules.ViewCommon
             m_info = data as RelationInfo;
             textNickname.text = m_info.RelationUserNickName;
 
-            if (m_info.RelationType == RelationType.REQUEST_ADD_RELATION)
+            if (m_info.RelationType == RelationType.Applicative)
             {
                 // Only request rows get the suffix; the text is reset from the nickname first, so
                 // rebinding a recycled row never stacks suffixes.

@@ -1,0 +1,9 @@
+namespace ServerCommon
+{
+    /// <summary>How the listen side accepts and receives: blocking Accept/Receive, or SocketAsyncEventArgs.</summary>
+    public enum SocketModuleType
+    {
+        Select,
+        AsyncEvent,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ServerCommon
+{
+    public enum XServiceType
+    {
+        SocketListenService,
+        SocketConnector,
+        SocketSender,
+        SocketReceiver,
+        SocketRelease,
+    }
+}

@@ -1,0 +1,51 @@
+using ProtoBuf;
+
+namespace NetMessageCommon
+{
+    [ProtoContract(Name = @"GCAttributeChange")]
+    [System.Serializable]
+    public class GCAttributeChange : IExtensible
+    {
+        public GCAttributeChange() { }
+
+        private int _seatIndex;
+        [ProtoMember(1, IsRequired = true, Name = @"seatIndex", DataFormat = DataFormat.TwosComplement)]
+        public int seatIndex
+        {
+            get { return _seatIndex; }
+            set { _seatIndex = value; }
+        }
+        private PlayerAttributeKey _key;
+        [ProtoMember(2, IsRequired = true, Name = @"key", DataFormat = DataFormat.TwosComplement)]
+        public PlayerAttributeKey key
+        {
+            get { return _key; }
+            set { _key = value; }
+        }
+        private long _value;
+        [ProtoMember(3, IsRequired = true, Name = @"value", DataFormat = DataFormat.TwosComplement)]
+        public long value
+        {
+            get { return _value; }
+            set { _value = value; }
+        }
+        private long _changeValue;
+        [ProtoMember(4, IsRequired = true, Name = @"changeValue", DataFormat = DataFormat.TwosComplement)]
+        public long changeValue
+        {
+            get { return _changeValue; }
+            set { _changeValue = value; }
+        }
+        private bool _showEffect;
+        [ProtoMember(5, IsRequired = true, Name = @"showEffect", DataFormat = DataFormat.Default)]
+        public bool showEffect
+        {
+            get { return _showEffect; }
+            set { _showEffect = value; }
+        }
+        private IExtension extensionObject;
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+            => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+}

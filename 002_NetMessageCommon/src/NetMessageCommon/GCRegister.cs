@@ -1,0 +1,37 @@
+using ProtoBuf;
+
+namespace NetMessageCommon
+{
+    [ProtoContract(Name = @"GCRegister")]
+    [System.Serializable]
+    public class GCRegister : IExtensible
+    {
+        public GCRegister() { }
+
+        private bool _result;
+        [ProtoMember(1, IsRequired = true, Name = @"result", DataFormat = DataFormat.Default)]
+        public bool result
+        {
+            get { return _result; }
+            set { _result = value; }
+        }
+        private string _userName;
+        [ProtoMember(2, IsRequired = true, Name = @"userName", DataFormat = DataFormat.Default)]
+        public string userName
+        {
+            get { return _userName; }
+            set { _userName = value; }
+        }
+        private string _failReason;
+        [ProtoMember(3, IsRequired = true, Name = @"failReason", DataFormat = DataFormat.Default)]
+        public string failReason
+        {
+            get { return _failReason; }
+            set { _failReason = value; }
+        }
+        private IExtension extensionObject;
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+            => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+}

@@ -1,0 +1,216 @@
+// Stand-in for the Unity player host: builds the scene (GameLauncher), runs the frame loop and takes the player's typed input.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UnityPlayer
+{
+    public class Player
+    {
+        public const float Step = 1f / 30f;
+        private const string LauncherName = "GameLauncher";
+
+        // Sets the host paths and builds the scene: "GameLauncher" carrying GameAppLauncher.
+        public Player(string dataRoot)
+        {
+            Application.SetHostPaths(FindResourcesRoot(), Path.GetFullPath(dataRoot));
+            new GameObject(LauncherName).AddComponent<GameAppLauncher>();
+        }
+
+        // 002_NetMessageCommon/Resources in the repo, found upwards from the executable or the current directory.
+        static string FindResourcesRoot()
+        {
+            foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+            {
+                for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    string path = Path.Combine(dir.FullName, "002_NetMessageCommon", "Resources");
+                    if (Directory.Exists(path)) return path;
+                }
+            }
+            throw new DirectoryNotFoundException("002_NetMessageCommon/Resources not found above " + AppContext.BaseDirectory);
+        }
+
+        public void Frame() { EngineLoop.Frame(Step); }
+
+        // Runs frames for that long, paced in real time so socket replies arrive meanwhile.
+        public void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / Step));
+            Stopwatch clock = Stopwatch.StartNew();
+            for (int i = 1; i <= frames; i++)
+            {
+                Frame();
+                int ahead = (int)(i * Step * 1000 - clock.ElapsedMilliseconds);
+                if (ahead > 0) Thread.Sleep(ahead);
+            }
+        }
+
+        // Types into the active input field of that name, or into OnGUI's "textfield#N"; null when done, else why not.
+        public string Type(string objectName, string text)
+        {
+            if (objectName.StartsWith("textfield#"))
+            {
+                GUI.TypeText(int.Parse(objectName.Substring("textfield#".Length)), text);
+            }
+            else
+            {
+                InputField field = FindTopmost<InputField>(objectName);
+                if (field == null) return "no active input field " + objectName;
+                if (!field.enabled || !field.interactable) return "input field " + objectName + " is disabled";
+                field.text = text;
+            }
+            Frame();
+            return null;
+        }
+
+        // Presses the button of that name; of several, the one drawn on top (last in the tree).
+        public string Click(string objectName)
+        {
+            Button button = FindTopmost<Button>(objectName);
+            if (button == null) return "no active button " + objectName;
+            if (!button.enabled || !button.interactable) return "button " + objectName + " is disabled";
+            button.onClick.Invoke();
+            Frame();
+            return null;
+        }
+
+        // Clicks the OnGUI button, toggle or grid cell with that label in the next frame.
+        public string Gui(string label)
+        {
+            bool drawn = false;
+            foreach (string line in GUI.Drawn)
+            {
+                if (!line.StartsWith("[label]") && !line.StartsWith("[textfield") && line.EndsWith("] " + label)) drawn = true;
+            }
+            if (!drawn) return "no OnGUI button " + label;
+            GUI.PressButton(label);
+            Frame();
+            return null;
+        }
+
+        // Each open view (root object other than GameLauncher) as a tree of active objects with their texts, then OnGUI's lines.
+        public string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject root in GameObject.s_Roots.ToArray())
+            {
+                if (root.name != LauncherName && root.activeInHierarchy) Print(sb, root.transform, 0);
+            }
+            sb.AppendLine("-- OnGUI --");
+            foreach (string line in GUI.Drawn) sb.AppendLine(line.Replace("\n", "\n    "));
+            return sb.ToString();
+        }
+
+        static void Print(StringBuilder sb, Transform t, int depth)
+        {
+            GameObject go = t.gameObject;
+            sb.Append(' ', depth * 2).Append(go.name);
+            Button button = go.GetComponent<Button>();
+            if (button != null) sb.Append(button.enabled && button.interactable ? " [button]" : " [button disabled]");
+            InputField field = go.GetComponent<InputField>();
+            if (field != null) sb.Append(" [input] \"").Append(Escape(field.text)).Append('"');
+            Text text = go.GetComponent<Text>();
+            if (text != null) sb.Append(" \"").Append(Escape(text.text)).Append('"');
+            sb.AppendLine();
+            foreach (Transform child in t)
+            {
+                if (child.gameObject.activeSelf) Print(sb, child, depth + 1);
+            }
+        }
+
+        static string Escape(string s) { return (s ?? "").Replace("\n", "\\n"); }
+
+        // The last active component T on an object of that name, in drawing order.
+        static T FindTopmost<T>(string objectName) where T : Component
+        {
+            T found = null;
+            foreach (GameObject root in GameObject.s_Roots.ToArray())
+            {
+                foreach (T c in root.GetComponentsInChildren<T>())
+                {
+                    if (c.gameObject.name == objectName) found = c;
+                }
+            }
+            return found;
+        }
+
+        // One typed command; false on quit.
+        public bool Execute(string line, TextWriter output)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            string result;
+            try
+            {
+                switch (parts[0])
+                {
+                    case "": return true;
+                    case "quit": return false;
+                    case "screen": result = Screen(); break;
+                    case "click": result = Click(arg); break;
+                    case "gui": result = Gui(arg); break;
+                    case "wait":
+                        Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                        result = null;
+                        break;
+                    case "type":
+                        string[] nameText = arg.Split(new[] { ' ' }, 2);
+                        result = Type(nameText[0], nameText.Length > 1 ? nameText[1] : "");
+                        break;
+                    default:
+                        result = "commands: type <object> <text> | click <object> | gui <label> | wait <seconds> | screen | quit";
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                result = e.GetType().Name + ": " + e.Message;
+            }
+            if (result != null) output.WriteLine(result.TrimEnd('\n'));
+            return true;
+        }
+
+        // Usage: UnityPlayer [--data <folder>]; frames run all along, commands are taken between frames.
+        public static void Main(string[] args)
+        {
+            string dataRoot = "PlayerData";
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--data") dataRoot = args[i + 1];
+            }
+            Application.logMessageReceived += (condition, stack, type) =>
+            {
+                if (type == LogType.Error || type == LogType.Exception) Console.Error.WriteLine(type + ": " + condition + "\n" + stack);
+            };
+            Player player = new Player(dataRoot);
+            BlockingCollection<string> commands = new BlockingCollection<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null) commands.Add(line);
+                commands.CompleteAdding();
+            });
+            reader.IsBackground = true;
+            reader.Start();
+            while (!commands.IsCompleted)
+            {
+                string command;
+                if (commands.TryTake(out command))
+                {
+                    if (!player.Execute(command, Console.Out)) break;
+                }
+                else
+                {
+                    player.Wait(Step);
+                }
+            }
+            Environment.Exit(0);
+        }
+    }
+}
