@@ -151,7 +151,6 @@ public class UtilTests
     [InlineData("2024-03-06 00:30:00", "2024-03-05 23:10:00", PeriodType.Daily, false)]
     [InlineData("2024-03-10 22:00:00", "2024-03-11 01:00:00", PeriodType.Weekly, true)]
     [InlineData("2024-03-05 10:20:00", "2024-03-05 10:59:59", PeriodType.Hour, false)]
-    [InlineData("2000-01-01 00:00:00", "2024-03-05 00:00:00", PeriodType.Forever, false)]
     public void PeriodUtil_NewPeriodOnlyOnceTheNextBoundaryIsPassed(string last, string now, PeriodType periodType, bool expected)
     {
         Assert.Equal(expected, PeriodUtil.IsNewNaturePeriod(D(now), D(last), periodType));

@@ -83,7 +83,7 @@ public class AccountDataModule : DataModule
             if (m_playerAttributeBeforeChange == null)
             {
                 m_playerAttributeBeforeChange = new Dictionary<PlayerAttributeKey, long>();
-                m_playerAttributeBeforeChange.InitDictionary();
+                PlayerAttributeUtil.InitDictionary(m_playerAttributeBeforeChange);
                 m_playerAttributeBeforeChange[PlayerAttributeKey.Gold] = 0;
                 m_playerAttributeBeforeChange[PlayerAttributeKey.Diamond] = 0;
             }
@@ -100,7 +100,7 @@ public class AccountDataModule : DataModule
             if (m_playerAttribute == null)
             {
                 m_playerAttribute = new Dictionary<PlayerAttributeKey, long>();
-                m_playerAttribute.InitDictionary();
+                PlayerAttributeUtil.InitDictionary(m_playerAttribute);
                 m_playerAttribute[PlayerAttributeKey.Gold] = 0;
                 m_playerAttribute[PlayerAttributeKey.Diamond] = 0;
             }
@@ -563,7 +563,7 @@ public class AccountDataModule : DataModule
                     GCCurPosition income = eventObject.m_eventData as GCCurPosition;
                     // A room change is pending whenever the target room server differs from the
                     // one this socket is connected to.
-                    m_targetPosition = income.targetPosition.CopyTo();
+                    m_targetPosition = AccountPositionUtil.CopyTo(income.targetPosition);
                     IsChangeRoom = this.SocketClient.ServerId == income.targetPosition.roomServerId ? false : true;
                     // Order matters here: leave the room on the old connection, disconnect as a
                     // client-initiated close, then point the socket at the new host. The reconnect

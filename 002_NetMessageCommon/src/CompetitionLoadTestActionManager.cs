@@ -6,14 +6,14 @@ public class CompetitionLoadTestActionManager : LoadTestActionManager
 {
     public override void OnRegisterAction()
     {
-        Register(LoadTestStep.Init, new InitLoadTestAction());
-        Register(LoadTestStep.ConnectServer, new ConnectServerLoadTestAction());
-        Register(LoadTestStep.Login, new LoginLoadTestAction());
-        Register(LoadTestStep.Register, new RegisterLoadTestAction());
-        Register(LoadTestStep.LoginFailed, new LoginFailedLoadTestAction());
-        Register(LoadTestStep.CurPosition, new CurPositionLoadTestAction());
-        Register(LoadTestStep.PrepareGame, new PrepareGameLoadTestAction());
-        Register(LoadTestStep.DealerCard, new DealerCardLoadTestAction());
-        Register(LoadTestStep.GameEnd, new GameEndLoadTestAction());
+        register(LoadTestStep.Init, new InitLoadTestAction());
+        register(LoadTestStep.ConnectServer, new ConnectServerLoadTestAction());
+        register(LoadTestStep.Login, new LoginLoadTestAction());
+        register(LoadTestStep.Register, new RegisterLoadTestAction());
+        register(LoadTestStep.LoginFailed, new LoginFailedLoadTestAction());
+        register(LoadTestStep.CurPosition, new CurPositionLoadTestAction());
+        register(LoadTestStep.PrepareGame, new PrepareGameLoadTestAction());
+        register(LoadTestStep.DealerCard, new DealerCardLoadTestAction());
+        register(LoadTestStep.GameEnd, new GameEndLoadTestAction());
     }
 }

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ClientServerCommon;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public class IAPTest : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using System;
 
-public abstract class LoadTestActionManager : RegisterManager<LoadTestStep, LoadTestAction>
+public abstract class LoadTestActionManager : RegisterAble<LoadTestStep, LoadTestAction>
     {
         protected LoadTestActionManager()
         {
@@ -23,7 +23,7 @@ public abstract class LoadTestActionManager : RegisterManager<LoadTestStep, Load
             }
 
             var loadTestUnit = LoadTestUtil.GetLoadTestUnit(loadTestUnitId);
-            var execAction = this.GetByKey(loadTestStep);
+            var execAction = this.getByKey(loadTestStep);
             string stepName;
             // The previous step's probe is stopped before the new one starts, so each probe spans
             // from entering a step to entering the next. Init is never timed here.

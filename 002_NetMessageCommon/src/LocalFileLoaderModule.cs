@@ -121,7 +121,7 @@ public class LocalFileLoaderModule : FileLoaderModule
         LogUtil.Info("Load local file success. " + info.LocalPath);
         // Listeners receive the info object itself and read its FileBytes; the module keeps no
         // other copy.
-        GameUtil.DispatchEvent(MessageType.LocalLoadDataSuccess, info);
+        GameUtil.DispatchEvent(NetMessageCommon.MessageType.LocalLoadDataSuccess, info);
     }
     /// <summary>
     /// 进度0-1之间

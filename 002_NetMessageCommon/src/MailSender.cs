@@ -127,7 +127,7 @@ public class MailSender
         }
         catch (System.Exception e)
         {
-            LogUtil.Exception(e);
+            LogUtil.Exception(e, null);
         }
         finally
         {
@@ -187,7 +187,7 @@ public class MailSender
         }
         catch (System.Exception e)
         {
-            LogUtil.Exception(e);
+            LogUtil.Exception(e, null);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameLogic;
-using Net;
 using NetMessageCommon;
 
 public class PaymentVerifer : IPaymentVerifier,EventObserver
@@ -50,7 +49,7 @@ public class PaymentVerifer : IPaymentVerifier,EventObserver
     /// </summary>
     public void OnHandleEvent(EventObject eventObject)
     {
-        EventId eventId = (EventId)eventObject.m_eventId;
+        int eventId = eventObject.m_eventId;
         switch (eventId)
         {
             case (EventId.GCIapResponse):

@@ -42,7 +42,7 @@ public class RegisterPanelViewModule : ViewModule
                     {
                         LogUtil.Info("Register success. userName = " + msg.userName);
 
-                        GameLogic.GameSetting gamesetting = Singleton<GameLogic.GameSetting>.getSingleton();
+                        GameSetting gamesetting = Singleton<GameSetting>.getSingleton();
                         gamesetting.UserName = msg.userName;
                         gamesetting.Password = this.m_inputFieldPassword.text;
                         gamesetting.SaveGameSetting();
@@ -147,7 +147,7 @@ public class RegisterPanelViewModule : ViewModule
         {
             refereeUserId = int.Parse(m_inputFieldRefereeUserId.text);
         }
-        GameUtil.getAccountDataModule().SendRegister(this.m_inputFieldUserName.text, this.m_inputFieldPassword.text, this.m_inputFieldNickName.text, Singleton<GameLogic.SaleChannelConfig>.getSingleton().SaleChannel, refereeUserId);
+        GameUtil.getAccountDataModule().SendRegister(this.m_inputFieldUserName.text, this.m_inputFieldPassword.text, this.m_inputFieldNickName.text, Singleton<SaleChannelConfig>.getSingleton().SaleChannel, refereeUserId);
     }
 
     public void onButtonCancel()

@@ -123,7 +123,7 @@ public class ShopDataModule : DataModule
         // by ResellerReceipt gives null.
         Shop_Shelf shopShelfTemplate = LocalModels.LocalModelManager.Instance.GetShop_ShelfModelInstance().GetElementById(shopShelfId);
         Shop_SalePackage salePackageTemplate = LocalModels.LocalModelManager.Instance.GetShop_SalePackageModelInstance().GetElementById(shopShelfTemplate.SalePackageId);                
-        if (salePackageTemplate.PayType == (int)EnumSalePackagePayType.ResellerReceipt)
+        if (salePackageTemplate.PayType == (int)ShopPayType.RMB)
         {
             ProductPrice_ProductPrice productPriceTemplate = LocalModels.LocalModelManager.Instance.GetProductPrice_ProductPriceModelInstance().GetElementById(salePackageTemplate.Price);
             return productPriceTemplate;
@@ -146,7 +146,7 @@ public class ShopDataModule : DataModule
         }
 
         List<Shop_SalePackage> salePackageTemplates = LocalModels.LocalModelManager.Instance.GetShop_SalePackageModelInstance().GetAllElements();
-        List<Shop_SalePackage> targetSalePackageTemplate = salePackageTemplates.FindAll(p => { return (p.PayType == (int)EnumSalePackagePayType.ResellerReceipt) && (p.Price == productPriceTemplate.Id); });
+        List<Shop_SalePackage> targetSalePackageTemplate = salePackageTemplates.FindAll(p => { return (p.PayType == (int)ShopPayType.RMB) && (p.Price == productPriceTemplate.Id); });
         if (targetSalePackageTemplate.Count != 1)
         {
             return null;

@@ -148,7 +148,7 @@ public class SocketClient
         NetContext netContext = NetContext;
         if (netContext == null)
         {
-            LogUtil.Error("SocketClient didn't connect, message dropped. mark = " + m_netContextMark + " msg = " + msg);
+            LogUtilServer.All.Error("SocketClient didn't connect, message dropped. mark = " + m_netContextMark + " msg = " + msg);
             return;
         }
         netContext.sendMessage(msg);

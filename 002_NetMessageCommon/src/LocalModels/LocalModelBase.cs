@@ -25,7 +25,7 @@ namespace LocalModels.LocalModel
             TextAsset textAsset = Resources.Load<TextAsset>(TableFolder + fileName);
             if (textAsset == null)
             {
-                LogUtil.Error("Didn't find table. " + TableFolder + fileName);
+                LogUtilServer.All.Error("Didn't find table. " + TableFolder + fileName);
                 return;
             }
             LoadText(fileName, textAsset.text);
@@ -52,7 +52,7 @@ namespace LocalModels.LocalModel
                 }
                 catch (Exception e)
                 {
-                    LogUtil.Error("Bad row in table " + fileName + " line " + (i + 1) + " : " + e.Message);
+                    LogUtilServer.All.Error("Bad row in table " + fileName + " line " + (i + 1) + " : " + e.Message);
                     continue;
                 }
                 m_elements.Add(bean);
