@@ -1,6 +1,4 @@
-using C2GNetMessage;
 using GameLogic;
-using NetProxy;
 using UnityEngine;
 using UnityEngine.UI;
 using LocalModels.Bean;

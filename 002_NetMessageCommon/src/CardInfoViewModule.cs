@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using GameLogic;
 using System;
-using GameLogic.ActionControl;
 using UnityEngine.Events;
 using ViewModules.ViewCommon;
 

@@ -338,10 +338,10 @@ public class DebugGUI : MonoBehaviour
 
         // This flag is read from and written to the DebugGUI singleton instance rather than this
         // component. Other code can then check the pause state through the singleton.
-        bool turnOnOffSocketPause = GUILayout.Toggle(Singleton<DebugGUI>.getSingleton().m_turnOnOffSocketPause, "Turn OnOff Socket Pause", GUILayout.Height(buttonHeight));
-        if (Singleton<DebugGUI>.getSingleton().m_turnOnOffSocketPause != turnOnOffSocketPause)
+        bool turnOnOffSocketPause = GUILayout.Toggle(MonoSingleton<DebugGUI>.getSingleton().m_turnOnOffSocketPause, "Turn OnOff Socket Pause", GUILayout.Height(buttonHeight));
+        if (MonoSingleton<DebugGUI>.getSingleton().m_turnOnOffSocketPause != turnOnOffSocketPause)
         {
-            Singleton<DebugGUI>.getSingleton().m_turnOnOffSocketPause = turnOnOffSocketPause;
+            MonoSingleton<DebugGUI>.getSingleton().m_turnOnOffSocketPause = turnOnOffSocketPause;
         }
 
         bool turnOnAllViewModule = GUILayout.Toggle(m_turnOnAllViewModule, "Turn OnOff Canvas", GUILayout.Height(buttonHeight));
@@ -500,7 +500,7 @@ public class DebugGUI : MonoBehaviour
                 
 		    // Resets the game data and makes player 0 the current player before the table is
 		    // initialised, so that cards can be placed on a fresh table.
-		    GameLogicBridge gameLogic = new GameLogicBridge();
+		    GameLogic.GameLogicBridge gameLogic = new GameLogic.GameLogicBridge();
             GameUtil.getGameDataModule().InitGame();
 		    GameUtil.getGameDataModule().Game.CurPlayerIndex=0;
 

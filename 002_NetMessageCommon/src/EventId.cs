@@ -68,6 +68,7 @@ public static class EventId
     // in game
     public const int GCGameServerReady = (int)MessageType.GCGameServerReady;
     public const int GCGameStart = (int)MessageType.GCGameStart;
+    public const int GC_INIT_GAME_STATE = GCGameStart;
     public const int GCSyncAllGameInfo = (int)MessageType.GCSyncAllGameInfo;
     public const int GCSyncCachedMessage = (int)MessageType.GCSyncCachedMessage;
     public const int GC_SYNC_CACHED_MESSAGE = GCSyncCachedMessage;
@@ -81,6 +82,7 @@ public static class EventId
     public const int GCPlayCardEffect = (int)MessageType.GCPlayCardEffect;
     public const int GC_PLAY_CARD_EFFECT = GCPlayCardEffect;
     public const int GCNormalAttackStart = (int)MessageType.GCNormalAttackStart;
+    public const int GC_NORMAL_ATTACK_RESULT = GCNormalAttackStart;
     public const int GCNormalAttackEnd = (int)MessageType.GCNormalAttackEnd;
     public const int GC_NORMAL_ATTACK_END = GCNormalAttackEnd;
     public const int GCAttackSkillId = (int)MessageType.GCAttackSkillId;
@@ -168,9 +170,7 @@ public static class EventId
     public const int GetSelfStartGameInfo = 32820;
     public const int CaptureCardSelected = 32821;
     public const int ShowActionPanel = 32822;
-    public const int GC_INIT_GAME_STATE = 32823;
     public const int GC_REMAIN_CARD_REFRESH = 32824;
-    public const int GC_NORMAL_ATTACK_RESULT = 32825;
     public const int PLAY_CARD_ANIMATION_DEALER_MOVED_OVER = 32826;
     public const int STRATEGY_CARD_MASK_EVENT = 32827;
     public const int Card_IsSelectedChange = 32828;
@@ -182,6 +182,15 @@ public static class EventId
     public const int ANIMATION_ATTACK_SUCCESSFUL = 32834;
     public const int ANIMATION_PASSIVE_SKILL_START = 32835;
     public const int ANIMATION_PASSIVE_SKILL_END = 32836;
+}
+
+/// <summary>
+/// View events under their UI names; both are the received message.
+/// </summary>
+public static class EventDef
+{
+    public const int UI_EVENT_SHOW_CHAT = (int)MessageType.GCShowQuickChatMsg;
+    public const int UI_EVENT_ROOM_SELECT_LISTDATA_OK = (int)MessageType.GCSortedAccountList;
 }
 
 /// <summary>

@@ -6,7 +6,7 @@ using ClientServerCommon;
 /// <summary>
 /// The client itself. The first update (from GameAppLauncher on "GameLauncher") builds the app:
 /// log module, settings, tables, message registers, socket, data modules, triggers and guides,
-/// load test, audio and scene DJs, views, file loaders; then starts the config chain (gameconfig,
+/// load test, audio and scene DJs, views, debug GUI, file loaders; then starts the config chain (gameconfig,
 /// version list, server list, each download's success handled by AccountDataModule) and opens the
 /// Login view. Later updates pump audio, the game countdowns, time tasks and load-test units; the
 /// socket client is pumped by its own component.
@@ -129,6 +129,9 @@ public class GameApp
         m_sceneEffectDJ.Init();
 
         RegisterViewModules();
+
+        // the debug GUI draws while GameSetting.OpenDebugGUI is on
+        MonoSingleton<DebugGUI>.getSingleton();
 
         // file loaders; the sale channel comes from streaming assets
         FileLoaderModuleManager fileLoaderModuleManager = Singleton<FileLoaderModuleManager>.getSingleton();

@@ -71,7 +71,7 @@ public class GamePanelViewModule : ViewModule
                 {
                     // Attribute changes only redraw while the game is in Play or Setup. In any
                     // other status the message is dropped, including its energy effect.
-                    if(GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Play || GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Setup)
+                    if(GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Play || GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Init)
                     {
                         //玩家点玩卡之后会进来
                         var netMsg = eventObject.m_eventData as NetMessageCommon.GCAttributeChange;
@@ -196,7 +196,7 @@ public class GamePanelViewModule : ViewModule
                 {
                     // The same Play/Setup filter as attribute changes: status updates outside
                     // those states do not redraw.
-                    if (GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Play || GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Setup)
+                    if (GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Play || GameUtil.getGameDataModule().Game.Status == GameLogic.Game.GameStatus.Init)
                         Refresh();
                 }
                 break;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using NetMessageCommon;
 using GameLogic;
 using ViewModules.ViewCommon;
-using ViewModuleCommon;
 
 /// <summary>
 /// 房间面板

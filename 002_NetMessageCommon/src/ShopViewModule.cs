@@ -531,7 +531,7 @@ class ShopViewModule : ViewModule
     
     public void onPackageBuyBtnClicked(int index, System.Object data)
     {
-        GameLogic.LogUtil.Info("Buy Item Clicked! index=" + index);
+        LogUtil.Info("Buy Item Clicked! index=" + index);
 
         Shop_Shelf shopShelfItem = (Shop_Shelf)data;
         // The broke-reward shelf is claimed as a mission reward, without a price check or a

@@ -63,7 +63,7 @@ public class TableDataModule : DataModule
 
     public override string OnGetModuleName()
     {
-        return DataModuleName.RoomDataModule;
+        return DataModuleName.TableDataModule;
     }
 
     public override void OnSubscribeEvents(EventSystem eventSystem)

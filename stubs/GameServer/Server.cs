@@ -1,4 +1,4 @@
-// Stand-in for the game's server: accounts and sessions in memory; answers client info, register, login, token login, position and room list.
+// Stand-in for the game's server: accounts and sessions in memory; answers client info, register, login, token login, position, room list, test echo and GM queries.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -184,6 +184,32 @@ namespace GameServer
                     }
                 case CGRoomList _ when session.Account != null:
                     session.sendMessage(BuildRoomList(session.Account));
+                    break;
+                case CGTest test:
+                    session.sendMessage(new GCTest { response = test.request });
+                    break;
+                case CGGM gm when session.Account != null:
+                    OnGm(session, gm);
+                    break;
+            }
+        }
+
+        // The GM commands the stand-in knows; others are logged and dropped.
+        void OnGm(Session session, CGGM request)
+        {
+            switch (request.gmCommand)
+            {
+                case "queryServiceInfo":
+                    session.sendMessage(new GCQueryServiceInfo
+                    {
+                        userName = session.Account.UserName,
+                        serviceInfo = "serverId = " + m_settings.ServerId + " port = " + m_settings.Port + " open = " + m_settings.Open
+                            + "\naccounts = " + m_accounts.Count + " online = " + m_service.NetContextManager.NetContextMap.Values.Count(c => ((Session)c).Account != null),
+                        gameVersion = m_settings.Version,
+                    });
+                    break;
+                default:
+                    LogUtilServer.All.Info("Unknown GM command " + request.gmCommand + " from " + session.Account.UserName);
                     break;
             }
         }

@@ -58,6 +58,27 @@ namespace GameLogic
 			return Template.StrategyId > 0;
 		}
 
+		// The card's name and attack in its camp's rich-text colour.
+		public string ToStringWithColor()
+		{
+			return "<color=" + GetColorString(Template.Camp) + ">" + Template.Name + " " + Template.ATK + "</color>";
+		}
+
+		internal static string GetColorString(int campType)
+		{
+			switch ((CampType)campType) {
+			case CampType.Wei:
+				return "#3b6fd6";
+			case CampType.Shu:
+				return "#3aa04a";
+			case CampType.Wu:
+				return "#d23b32";
+			case CampType.Han:
+				return "#d6a22b";
+			}
+			return "#ffffff";
+		}
+
 		public bool IsStrategyType(StrategyType strategyType)
 		{
 			return Template.StrategyId == (int)strategyType;

@@ -31,6 +31,7 @@ namespace LocalModels
         }
 
         public Grade_GradeModel GetGrade_GradeModelInstance() { return GetModel<Grade_GradeModel>(p => p.Load()); }
+        public Card_CardModel GetCard_CardModelInstance() { return GetModel<Card_CardModel>(p => p.Load()); }
         public GameConfig_GameConfigModel GetGameConfig_GameConfigModelInstance() { return GetModel<GameConfig_GameConfigModel>(p => p.Load()); }
         public HallRoomConfig_HallRoomConfigModel GetHallRoomConfig_HallRoomConfigModelInstance() { return GetModel<HallRoomConfig_HallRoomConfigModel>(p => p.Load()); }
         public Guide_GuideModel GetGuide_GuideModelInstance() { return GetModel<Guide_GuideModel>(p => p.Load()); }
@@ -47,5 +48,7 @@ namespace LocalModels
         public Shop_ShopModel GetShop_ShopModelInstance() { return GetModel<Shop_ShopModel>(p => p.Load()); }
         public Sound_SoundModel GetSound_SoundModelInstance() { return GetModel<Sound_SoundModel>(p => p.Load()); }
         public Strategy_StrategyModel GetStrategy_StrategyModelInstance() { return GetModel<Strategy_StrategyModel>(p => p.Load()); }
+        public Trigger_TriggerModel GetTrigger_TriggerModelInstance() { return GetModel<Trigger_TriggerModel>(p => p.Load()); }
+        public Competition_DistributionBonusOfFixedModel GetCompetition_DistributionBonusOfFixedModelInstance() { return GetModel<Competition_DistributionBonusOfFixedModel>(p => p.Load()); }
     }
 }

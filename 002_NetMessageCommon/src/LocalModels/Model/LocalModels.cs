@@ -5,6 +5,7 @@ namespace LocalModels.Model
 {
     // One model per table, keyed by the bean's Id.
     public class Grade_GradeModel : LocalModelBase<int, Grade_Grade> { protected override int GetId(Grade_Grade bean) { return bean.Id; } }
+    public class Card_CardModel : LocalModelBase<int, Card_Card> { protected override int GetId(Card_Card bean) { return bean.Id; } }
     public class GameConfig_GameConfigModel : LocalModelBase<int, GameConfig_GameConfig> { protected override int GetId(GameConfig_GameConfig bean) { return bean.Id; } }
     public class HallRoomConfig_HallRoomConfigModel : LocalModelBase<int, HallRoomConfig_HallRoomConfig> { protected override int GetId(HallRoomConfig_HallRoomConfig bean) { return bean.Id; } }
     public class Guide_GuideModel : LocalModelBase<int, Guide_Guide> { protected override int GetId(Guide_Guide bean) { return bean.Id; } }
@@ -21,4 +22,6 @@ namespace LocalModels.Model
     public class Shop_ShopModel : LocalModelBase<int, Shop_Shop> { protected override int GetId(Shop_Shop bean) { return bean.Id; } }
     public class Sound_SoundModel : LocalModelBase<int, Sound_Sound> { protected override int GetId(Sound_Sound bean) { return bean.Id; } }
     public class Strategy_StrategyModel : LocalModelBase<int, Strategy_Strategy> { protected override int GetId(Strategy_Strategy bean) { return bean.Id; } }
+    public class Trigger_TriggerModel : LocalModelBase<int, Trigger_Trigger> { protected override int GetId(Trigger_Trigger bean) { return bean.Id; } }
+    public class Competition_DistributionBonusOfFixedModel : LocalModelBase<int, Competition_DistributionBonusOfFixed> { protected override int GetId(Competition_DistributionBonusOfFixed bean) { return bean.Id; } }
 }
