@@ -1,5 +1,4 @@
 using System;
-using Games.GlobalDefine;
 using GameLogic;
 using UnityEngine;
 

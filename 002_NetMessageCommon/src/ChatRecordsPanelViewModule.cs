@@ -3,10 +3,8 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameCommonResourceHandler;
 using GameLogic;
 using NetMessageCommon;
-using Resource;
 using ViewModules.ViewCommon;
 
 /// <summary>
@@ -283,7 +281,7 @@ public class ChatRecordsPanelViewModule : ViewModule
     {
         GameUtil.PlaySound("UI/A14_shezhi1");
         String textContent = m_inputField.text;
-        GameUtil.getChatDataModule().SendChat(textContent, GroupIndex);
+        GameUtil.getChatDataModule().SendChat(textContent, GroupIndex, 0, 0);
         StopElasticity();
         m_inputField.text = string.Empty;
         // Sending is locked for 5 seconds; it then turns back on only if the account is not
@@ -324,7 +322,7 @@ public class ChatRecordsPanelViewModule : ViewModule
     protected void OnCreateListItem(GameObject rootGameObject, out object userData)
     {
         ChatRecordItemPanel recordPanel = new ChatRecordItemPanel();
-        recordPanel.CreateWithInstantiated(m_listContentObject, rootGameObject, 0, OnRecordItemClicked);
+        recordPanel.CreateWithInstantiated(m_listContentObject, rootGameObject, 0, OnRecordItemClicked, null);
         userData = recordPanel;
     }
 

@@ -5,11 +5,11 @@ using ClientServerCommon;
 
 /// <summary>
 /// The client itself. The first update (from GameAppLauncher on "GameLauncher") builds the app:
-/// log module, settings, tables, message registers, socket, data modules, triggers and guides,
-/// load test, audio and scene DJs, views, debug GUI, file loaders; then starts the config chain (gameconfig,
-/// version list, server list, each download's success handled by AccountDataModule) and opens the
-/// Login view. Later updates pump audio, the game countdowns, time tasks and load-test units; the
-/// socket client is pumped by its own component.
+/// log module, settings, tables, atlases, message registers, socket, data modules, animation event
+/// modules, triggers and guides, load test, audio and scene DJs, views, debug GUI, file loaders;
+/// then starts the config chain (gameconfig, version list, server list, each download's success
+/// handled by AccountDataModule) and opens the Login view. Later updates pump audio, the game
+/// countdowns, time tasks and load-test units; the socket client is pumped by its own component.
 /// </summary>
 public class GameApp
 {
@@ -107,12 +107,24 @@ public class GameApp
         // tables load on first use; the local strings are needed by the first view
         LocalModelManager.Instance.GetLocalString_ChineseSimpleModelInstance();
 
+        // texture packer atlases of the card faces, boards and numbers
+        TPFrameManager tpFrameManager = Singleton<TPFrameManager>.getSingleton();
+        tpFrameManager.Init();
+        tpFrameManager.InitByTexturePackerJson("InScene/CardFace", TPFrameName.CardInHandInScene);
+        tpFrameManager.InitByTexturePackerJson("InScene/CardFace", TPFrameName.CardInCaptureInScene);
+        tpFrameManager.InitByTexturePackerJson("InScene/Board", TPFrameName.StrategyBoardInScene);
+        tpFrameManager.InitByTexturePackerJson("InScene/Board", TPFrameName.PassiveSkillBoardInScene);
+        tpFrameManager.InitByTexturePackerJson("InScene/Number", TPFrameName.NumberInScene);
+        tpFrameManager.InitByTexturePackerJson("InScene/Number", TPFrameName.DealerNumberInScene);
+        tpFrameManager.InitByTexturePackerJson("UI/CardFace", TPFrameName.CardInHandInUI);
+
         // message registers, then the socket
         Singleton<CGMessageRegister>.getSingleton();
         Singleton<GCMessageRegister>.getSingleton();
         m_socketClientComponent = m_gameLauncher.AddComponent<SocketClientComponent>();
 
         RegisterDataModules();
+        RegisterAnimationEventHandlerModules();
 
         // trigger and guide handlers
         Singleton<TriggerHandlerManager>.getSingleton().Init();
@@ -165,17 +177,78 @@ public class GameApp
         dataModuleManager.registerDataModule(new ShopDataModule());
     }
 
+    /// <summary>
+    /// Screens sit on VL_NORMAL, boxes, prompts and guides over them on VL_POPUP, Loading on top.
+    /// </summary>
     private void RegisterViewModules()
     {
         ViewModuleManager viewModuleManager = Singleton<ViewModuleManager>.getSingleton();
         viewModuleManager.Init(m_gameLauncher);
         viewModuleManager.registerViewModule<LoginPanelViewModule>(ViewLayer.VL_NORMAL);
         viewModuleManager.registerViewModule<RegisterPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<HallPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<RoomPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<TablePanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<GamePanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<GameControlPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<BattleStatusPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<RubbishCardPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<DiscardCapturePanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<SettingPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<ShopViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<RankingPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<MailPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<ActivityPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<MissionPanel>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<AccountInfoPanel>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<CardInfoViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<ChatGroupsPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<ChatRecordsPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<ChatRecordTipsPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<RelationShipPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<TestPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<UIEffectDemoPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<CardDetailPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<SelectActionPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<SelectCampPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<QuickChatViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<InBattleSettingViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<SettlePanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<ReportPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<CompetitionReportPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<StreakWinReportPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<HappyGameAwardPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<ExchangeCdKeyViewPanel>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<InviteIdInputPanel>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GiftMoneyInputPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GiftDetailPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<SuggestionPanelViewModule>(ViewLayer.VL_POPUP);
         viewModuleManager.registerViewModule<DownloadClientPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GuideDialogPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GuideHintPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GuideLeadPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GuideAwardViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GuideClickPreventViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<SystemInfoPanelViewModule>(ViewLayer.VL_POPUP);
         viewModuleManager.registerViewModule<SystemNotificationPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<GCExceptionPanelViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<TipsPanelViewModule>(ViewLayer.VL_POPUP);
         viewModuleManager.registerViewModule<ConfirmBoxViewModule>(ViewLayer.VL_POPUP);
+        viewModuleManager.registerViewModule<PromptBoxPanelViewModule>(ViewLayer.VL_POPUP);
         viewModuleManager.registerViewModule<PromptViewModule>(ViewLayer.VL_POPUP);
         viewModuleManager.registerViewModule<LoadingPanelViewModule>(ViewLayer.VL_LOADING);
+    }
+
+    private void RegisterAnimationEventHandlerModules()
+    {
+        AnimationEventHandlerModuleManager animationEventHandlerModuleManager = Singleton<AnimationEventHandlerModuleManager>.getSingleton();
+        animationEventHandlerModuleManager.registerAnimationEventHandlerModule(new PlayEffectAnimationEventHandlerModule());
+        animationEventHandlerModuleManager.registerAnimationEventHandlerModule(new PostLocalMessageAnimationEventHandlerModule());
+        animationEventHandlerModuleManager.registerAnimationEventHandlerModule(new PlayNormalAttackedAnimationEventHandlerModule());
+        animationEventHandlerModuleManager.registerAnimationEventHandlerModule(new PlayPassiveSkillAttackedAnimationEventHandlerModule());
+        animationEventHandlerModuleManager.registerAnimationEventHandlerModule(new TriggerEffectAnimationEventHandlerModule());
+        animationEventHandlerModuleManager.registerAnimationEventHandlerModule(new FreezeCardMoveXYAnimationEventHandlerModule());
+        animationEventHandlerModuleManager.registerAnimationEventHandlerModule(new PlaySoundAnimationEventHandlerModule());
     }
 
     private HttpFileLoaderModule GetHttpFileLoaderModule()

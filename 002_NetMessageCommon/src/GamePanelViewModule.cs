@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameUtility;
 
 /// <summary>
 /// 显示Game Panel的模块,包括界面初始化，刷新，关闭等工作

@@ -481,7 +481,7 @@ public class GameTableInScene : MonoBehaviour, EventObserver
     }
     public void OnHandleEvent(EventObject eventObject)
     {
-        EventId eventId = (EventId)eventObject.m_eventId;
+        int eventId = eventObject.m_eventId;
         switch (eventId)
         {
             case EventId.GC_INIT_GAME_STATE:

@@ -34,6 +34,11 @@ public class GameUtil
     {
         GetSocketClient().SetBlockReciveDispatch(block);
     }
+
+    public static void setSocketClientIsSyncCachedMessage(bool isSyncCachedMessage)
+    {
+        GetSocketClient().IsSyncCachedMessage = isSyncCachedMessage;
+    }
     #endregion
 
     #region data modules
@@ -97,6 +102,174 @@ public class GameUtil
     {
         return GameLogicUtil.GetGameConfigTemplate(gameConfigId);
     }
+
+    /// <summary>
+    /// The competition type's name, from the local strings ("HallRoomTitle_CompetitionType_Gold", ...).
+    /// </summary>
+    public static string GetCompetitionTypeName(int competitionType)
+    {
+        return GameLocalString.getStringWithoutFormat("HallRoomTitle_CompetitionType_" + (CompetitionType)competitionType);
+    }
+
+    /// <summary>
+    /// What a room's title type prices in: 1 gold, 2 provisions.
+    /// </summary>
+    public static string GetPriceTypeName(int priceType)
+    {
+        switch (priceType)
+        {
+            case 1:
+                return "金币";
+            case 2:
+                return "军粮";
+            default:
+                return string.Empty;
+        }
+    }
+    #endregion
+
+    #region game actions
+    /// <summary>
+    /// Tells the server the local player chose this card for the action.
+    /// </summary>
+    public static void SelectOneCard2Server(int cardTransferId, ActionType actionType)
+    {
+        CGDecideSelectCardsAndAction request = new CGDecideSelectCardsAndAction();
+        request.seatIndex = getGameDataModule().getSelf().SeatIndex;
+        request.cardTransferIds.Add(cardTransferId);
+        request.actionType = actionType;
+        sendMessage(request);
+    }
+
+    /// <summary>
+    /// Tells the server the local player chose this capture card of the player at seatIndex.
+    /// </summary>
+    public static void SelectOneOpponentCaptureCard2Server(int seatIndex, int cardTransferId)
+    {
+        CGDecideSelectOpponentCapture request = new CGDecideSelectOpponentCapture();
+        request.seatIndex = seatIndex;
+        request.cardTransferId = cardTransferId;
+        sendMessage(request);
+    }
+
+    public static void ShowActionSelectActionPanelViewModule(int cardTransferId, int actionTypes, Dictionary<ActionType, string> failReasons)
+    {
+        Singleton<ViewModuleManager>.getSingleton().getViewModule<SelectActionPanelViewModule>(ViewModuleName.SelectActionPanelViewModule)
+            .ShowPanel(cardTransferId, actionTypes, failReasons);
+    }
+    #endregion
+
+    #region the table in the scene
+    private static GameTableInScene ms_gameTableInScene;
+    private static GameObject ms_projectorShadow;
+
+    /// <summary>
+    /// The table made from "InScene/GameTableInScene" on first use, hidden until a game shows it.
+    /// </summary>
+    public static GameTableInScene GetGameTableInScene()
+    {
+        if (ms_gameTableInScene == null)
+        {
+            GameObject table = (GameObject)GameObject.Instantiate(ResourcesManager.Load("InScene/GameTableInScene", typeof(GameObject)));
+            ms_gameTableInScene = table.AddComponent<GameTableInScene>();
+            table.SetActive(false);
+        }
+        return ms_gameTableInScene;
+    }
+
+    public static void TurnOnOffGameTableInScene(bool on)
+    {
+        GetGameTableInScene().gameObject.SetActive(on);
+    }
+
+    /// <summary>
+    /// The ended game's table goes with its cards; the next game gets a fresh one.
+    /// </summary>
+    public static void ClearGameTableInScene()
+    {
+        if (ms_gameTableInScene != null)
+        {
+            GameObject.Destroy(ms_gameTableInScene.gameObject);
+        }
+        ms_gameTableInScene = null;
+        GetGameTableInScene();
+    }
+
+    /// <summary>
+    /// A card's object is named "Card" + its transfer id.
+    /// </summary>
+    public static CardAvatarAsset GetCardAvatarAssetByManualAnimationHelperName(string name)
+    {
+        return GetGameTableInScene().FindCardAvatarAssetByCardTransferId(int.Parse(name.Substring("Card".Length)));
+    }
+
+    public static void InitProjectorShadow()
+    {
+        if (ms_projectorShadow == null)
+        {
+            ms_projectorShadow = (GameObject)GameObject.Instantiate(ResourcesManager.Load("InScene/ProjectorShadow", typeof(GameObject)));
+        }
+    }
+
+    /// <summary>
+    /// Null until InitProjectorShadow.
+    /// </summary>
+    public static GameObject GetProjectorShadow()
+    {
+        return ms_projectorShadow;
+    }
+
+    /// <summary>
+    /// Renders at the frame rate of the game config.
+    /// </summary>
+    public static void RenderRateFull()
+    {
+        Application.targetFrameRate = Singleton<GameConfig>.getSingleton().TargetFrameRate;
+    }
+
+    /// <summary>
+    /// Jolts the object fps times a second by up to delta each way for shakeTime seconds, then puts it
+    /// back.
+    /// </summary>
+    public static void Shake(GameObject target, float shakeTime, float delta, int fps)
+    {
+        ShakeTask task = target.AddComponent<ShakeTask>();
+        task.m_time = shakeTime;
+        task.m_delta = delta;
+        task.m_interval = 1.0f / fps;
+    }
+
+    private class ShakeTask : MonoBehaviour
+    {
+        public float m_time;
+        public float m_delta;
+        public float m_interval;
+        private float m_elapsed;
+        private float m_sinceJolt;
+        private Vector3 m_origin;
+
+        void Start()
+        {
+            m_origin = transform.localPosition;
+        }
+
+        void Update()
+        {
+            m_elapsed += Time.deltaTime;
+            m_sinceJolt += Time.deltaTime;
+            if (m_elapsed >= m_time)
+            {
+                transform.localPosition = m_origin;
+                Destroy(this);
+                return;
+            }
+            if (m_sinceJolt >= m_interval)
+            {
+                m_sinceJolt = 0;
+                transform.localPosition = m_origin + new Vector3(Random.Range(-m_delta, m_delta), Random.Range(-m_delta, m_delta), 0);
+            }
+        }
+    }
     #endregion
 
     #region prompts
@@ -111,9 +284,9 @@ public class GameUtil
         promptViewModule.Refresh();
     }
 
-    public static void showPrompt(string text)
+    public static void showPrompt(StringTF stringTF)
     {
-        showPromptForSystemMessage(text);
+        showPromptForSystemMessage(GameLocalString.getStringFromStringTF(stringTF));
     }
 
     public static void showMessageBox(StringTF stringTF, AskMessegeType msgType, MessageBlockType blockType, int price1, int price2,
@@ -217,6 +390,27 @@ public class GameUtil
     public static void setButtonEnable(Button button, bool enable)
     {
         button.interactable = enable;
+    }
+
+    /// <summary>
+    /// Greys out (or restores) every graphic of the panel.
+    /// </summary>
+    public static void setUIPanelGray(GameObject panel, bool gray)
+    {
+        foreach (Graphic graphic in panel.GetComponentsInChildren<Graphic>(true))
+        {
+            graphic.color = gray ? new Color(0.5f, 0.5f, 0.5f) : Color.white;
+        }
+    }
+
+    /// <summary>
+    /// The object's rect (its RectTransform's) around its position.
+    /// </summary>
+    public static Rect GetGameObjectRectOnScreen(GameObject gameObject)
+    {
+        Rect rect = gameObject.GetComponent<RectTransform>().rect;
+        Vector3 position = gameObject.transform.position;
+        return new Rect(position.x + rect.x, position.y + rect.y, rect.width, rect.height);
     }
     #endregion
 }

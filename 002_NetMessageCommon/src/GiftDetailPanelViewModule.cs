@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameLogic;
-using GameUtility;
 using ViewModules.ViewCommon;
 using ViewModules;
 using NetMessageCommon;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using ViewModules.ViewCommon;
 using UnityEngine.UI;
-using Lang;
 using NetMessageCommon;
+using LocalModels.Bean;
 using UnityEngine;
 
 

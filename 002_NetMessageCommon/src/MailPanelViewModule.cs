@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using GameLogic;
-using NetMessages;
 using NetMessageCommon;
 using ViewModules.ViewCommon;
 
@@ -365,7 +364,7 @@ class MailPanelViewModule : ViewModule
         MailInfo mInfo = getMailInfoFromIndex(m_selectMailIndex);
         // Only the recipient is prefilled with the sender's user id. Subject and body keep
         // whatever was typed before.
-        m_MailTargetId.GetComponent<InputField>().text = mInfo.UserId.ToString();
+        m_MailTargetId.GetComponent<InputField>().text = mInfo.SenderUserId.ToString();
         currentMode = MailPanelShowMode.NEWMAIL;
 
         m_TabMenu_SelectIndex = 2;

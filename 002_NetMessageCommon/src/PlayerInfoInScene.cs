@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameLogic;
-using GameUtilLib;
 using UnityEngine;
 
 /// <summary>
@@ -64,11 +63,11 @@ public class PlayerInfoInScene : MonoBehaviour, EventObserver
             m_waitRecruitCardItemList.Add(cardItem);
         }
 
-        OnSubscribeEvents(EventSystem.getSingleton());
+        OnSubscribeEvents(Singleton<EventSystem>.getSingleton());
     }
 	void OnDestroy()
     {
-        OnUnsubscribeEvents(EventSystem.getSingleton());
+        OnUnsubscribeEvents(Singleton<EventSystem>.getSingleton());
 
         foreach (CardAnchor temp in m_handCardItemList)                                                    {
             temp.Destory();

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UIWidgets;
 using NetMessageCommon;
-using Client.nmsg.api;
 using ViewModules.ViewCommon;
 
 /// <summary>

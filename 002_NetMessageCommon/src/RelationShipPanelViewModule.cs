@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using NetMessageCommon;
 using GameLogic;
-using ViewModuleCommon;
 using ViewModules.ViewCommon;
 
 public class RelationShipPanelViewModule : ViewModule
@@ -90,7 +89,7 @@ public class RelationShipPanelViewModule : ViewModule
     protected void OnCreateListItem(GameObject rootGameObject, out System.Object userData)
     {
         RelationShipItemPanel listItemPanel = new RelationShipItemPanel();
-        listItemPanel.CreateWithInstantiated(m_listContentObject, rootGameObject, 0, OnRelationShipItemClicked);
+        listItemPanel.CreateWithInstantiated(m_listContentObject, rootGameObject, 0, OnRelationShipItemClicked, null);
         userData = listItemPanel;
     }
 

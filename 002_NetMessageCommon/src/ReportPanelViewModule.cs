@@ -4,7 +4,6 @@ using NetMessageCommon;
 using System.Collections.Generic;
 using GameLogic;
 using ViewModules.ViewCommon;
-using ViewModuleCommon;
 
 /// <summary>
 /// 战报界面

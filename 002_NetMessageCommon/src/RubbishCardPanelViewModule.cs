@@ -7,7 +7,6 @@ using NetMessageCommon;
 using UnityEngine;
 using ViewModules;
 using UnityEngine.UI;
-using CommonConst;
 using ViewModules.ViewCommon;
 using CommonDll;
 

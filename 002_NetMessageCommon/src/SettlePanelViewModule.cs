@@ -6,7 +6,6 @@ using NetMessageCommon;
 using LocalModels;
 using LocalModels.Bean;
 using UnityEngine.Events;
-using Common;
 using UnityEngine.EventSystems;
 using GameLogic;
 
@@ -68,7 +67,7 @@ public class SettlePanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent ((EventId)NetMessageEventID.GCGameEnd, this);
+        eventSystem.subscribeEvent ((int)NetMessageEventID.GCGameEnd, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
@@ -366,7 +365,7 @@ public class SettlePanelViewModule : ViewModule
         // The lobby is opened first so the purchase view raised by the event appears over the
         // lobby rather than over this closed panel.
         Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.HallPanelViewModule);
-        GameUtil.DispatchEvent((EventId)SystemMessageEventEID.SME_ShowPurchaseGoldUIView, ChargeType.CHARGE_TYPE_SECONDS);
+        GameUtil.DispatchEvent((int)SystemMessageEventEID.SME_ShowPurchaseGoldUIView, ChargeType.CHARGE_TYPE_SECONDS);
     }
     public void SetFromHeadIcon(int index)
     {

@@ -4,10 +4,8 @@ using GameLogic;
 using NetMessageCommon;
 using LocalModels;
 using LocalModels.Bean;
-using UIExtend;
 using UnityEngine;
 using UnityEngine.UI;
-using Common;
 using ViewModules.ViewCommon;
 
 /// <summary>
@@ -570,7 +568,7 @@ class ShopViewModule : ViewModule
                 }
                 else
                 {
-                    GameUtil.getAccountDataModule().SendIapRequest(ShopChannelType.Android, productID, String.Empty, shopShelfItem.SalePackageId, String.Empty);
+                    GameUtil.getAccountDataModule().SendIapRequest(ShopChannelType.Android, productID, String.Empty, shopShelfItem.SalePackageId, String.Empty, 0);
                     return;
                 }
             }

@@ -160,6 +160,16 @@ public class SocketClient
         m_blockReciveDispatch = block;
     }
 
+    /// <summary>
+    /// Set while the server replays a game's cached messages; they are dispatched without waiting
+    /// for a block, since the table does not animate them.
+    /// </summary>
+    public bool IsSyncCachedMessage
+    {
+        get;
+        set;
+    }
+
     public void Update()
     {
         SocketInfo socketInfo = CurrentSocketInfo;
@@ -174,7 +184,7 @@ public class SocketClient
         }
 
         // A handler may block dispatch, so the rest waits for a later Update.
-        while (!m_blockReciveDispatch && m_receivedMessages.Count > 0)
+        while ((!m_blockReciveDispatch || IsSyncCachedMessage) && m_receivedMessages.Count > 0)
         {
             NetMessage msg = m_receivedMessages[0];
             m_receivedMessages.RemoveAt(0);

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using GameLogic;
 using LocalModels;
-using UIExtend;
 using UnityEngine;
 using UnityEngine.UI;
 using NetMessageCommon;
-using Common;
 
 /// <summary>
 /// 连胜结算的界面.

@@ -162,7 +162,7 @@ public class SystemInfoPanelViewModule:ViewModule
         // Logging is paused for the send and resumed with the same tag. The log module's output
         // path is passed to the sender.
         logModule.PauseLog("Send mail from SystemInfoPanelViewModule");
-        sender.SendMailByOpenSmtp("[SystemErrorInfo][Client][" + Singleton<GameApp>.getSingleton().GameServerDomainAddress + "][" + GameVersion.Version + "][" + mailContext + "]", m_textObj.text +"\n\n\t\t\t[ From : "+GameUtil.getAccountDataModule().UserName+" ]", logModule.Outpath);
+        sender.SendMailByOpenSmtp("[SystemErrorInfo][Client][" + Singleton<GameApp>.getSingleton().GameServerDomainAddress + "][" + GameVersion.Version + "][" + mailContext + "]", m_textObj.text +"\n\n\t\t\t[ From : "+GameUtil.getAccountDataModule().UserName+" ]", new string[] { logModule.Outpath });
         logModule.ResumeLog("Send mail from SystemInfoPanelViewModule");
         CloseThisViewModule();
     }

@@ -153,7 +153,7 @@ namespace UnityEngine
             return Blank(type, name);
         }
 
-        // One object per line, two spaces of indent per level: "[~]Name : Comp1, Comp2 = text".
+        // One object per line, two spaces of indent per level: "[~]Name : Comp1, Comp2(field=value; ...) = text".
         internal static GameObject ParsePrefab(string source, string assetName)
         {
             var stack = new List<GameObject>();
@@ -172,9 +172,14 @@ namespace UnityEngine
                 int colon = body.IndexOf(':');
                 string objName = (colon < 0 ? body : body.Substring(0, colon)).Trim();
                 var comps = new List<Type>();
+                var values = new List<string>();
                 if (colon >= 0)
-                    foreach (string c in body.Substring(colon + 1).Split(','))
-                        if (c.Trim().Length > 0) comps.Add(FindType(c.Trim()));
+                    foreach (string c in SplitComponents(body.Substring(colon + 1)))
+                    {
+                        int paren = c.IndexOf('(');
+                        comps.Add(FindType((paren < 0 ? c : c.Substring(0, paren)).Trim()));
+                        values.Add(paren < 0 ? null : c.Substring(paren + 1).TrimEnd(')', ' '));
+                    }
 
                 var go = new GameObject(objName, true, comps.Contains(typeof(RectTransform)));
                 go.m_ActiveSelf = !inactive;
@@ -188,9 +193,11 @@ namespace UnityEngine
                 stack.Add(go);
 
                 bool textSet = text == null;
-                foreach (Type t in comps)
+                for (int i = 0; i < comps.Count; i++)
                 {
+                    Type t = comps[i];
                     Component c = go.AddComponent(t);
+                    if (values[i] != null) SetFields(c, values[i]);
                     if (textSet) continue;
                     var p = t.GetProperty("text", typeof(string));
                     if (p != null && p.CanWrite) { p.SetValue(c, text); textSet = true; }
@@ -198,6 +205,40 @@ namespace UnityEngine
             }
             if (root == null) throw new FormatException("Prefab " + assetName + " is empty");
             return root;
+        }
+
+        // "A, B(f=1; g=x), C" -> "A", "B(f=1; g=x)", "C": commas inside parentheses do not split.
+        static List<string> SplitComponents(string list)
+        {
+            var result = new List<string>();
+            int depth = 0, start = 0;
+            for (int i = 0; i <= list.Length; i++)
+            {
+                if (i < list.Length && list[i] == '(') depth++;
+                else if (i < list.Length && list[i] == ')') depth--;
+                else if (i == list.Length || (list[i] == ',' && depth == 0))
+                {
+                    string part = list.Substring(start, i - start).Trim();
+                    if (part.Length > 0) result.Add(part);
+                    start = i + 1;
+                }
+            }
+            return result;
+        }
+
+        // Serialized field values of a component: "field=value; field=value" (string, number, bool or enum).
+        static void SetFields(Component c, string assignments)
+        {
+            foreach (string assignment in assignments.Split(';'))
+            {
+                int eq = assignment.IndexOf('=');
+                if (eq < 0) continue;
+                string fieldName = assignment.Substring(0, eq).Trim(), value = assignment.Substring(eq + 1).Trim();
+                var f = c.GetType().GetField(fieldName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                if (f == null) throw new FormatException("Unknown field " + fieldName + " of " + c.GetType().Name);
+                f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value)
+                    : Convert.ChangeType(value, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
 
         // A component type by simple name (or full name) from every loaded assembly.

@@ -53,6 +53,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
+        public Vector3 localEulerAngles { get; set; }
         // World position follows the parent chain by translation only (nothing is drawn).
         public Vector3 position
         {
@@ -102,7 +103,7 @@ namespace UnityEngine
 
         internal virtual void CopyLocalTo(Transform t)
         {
-            t.localPosition = localPosition; t.localScale = localScale;
+            t.localPosition = localPosition; t.localScale = localScale; t.localEulerAngles = localEulerAngles;
         }
         // Hands parent, children and local values over to the transform that replaces this one.
         internal void MoveTo(Transform t)

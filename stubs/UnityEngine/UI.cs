@@ -6,6 +6,7 @@ namespace UnityEngine.UI
     public abstract class Graphic : MonoBehaviour
     {
         public virtual Material material { get; set; }
+        public virtual Color color { get; set; } = Color.white;
     }
 
     public abstract class MaskableGraphic : Graphic { }

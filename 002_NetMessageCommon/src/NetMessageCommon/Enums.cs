@@ -133,9 +133,13 @@ namespace NetMessageCommon
     }
 
     /// <summary>Indexed by value into the show-button array, so values run from 0 without gaps.</summary>
+    /// <summary>The game view's buttons, by index into the shown-button lists (BtnNone: all of them).</summary>
     public enum ButtonType
     {
         BtnNone = 0,
+        BtnAttack = 1,
+        BtnCancel = 2,
+        BtnEndTurn = 3,
     }
 
     public enum TriggerType

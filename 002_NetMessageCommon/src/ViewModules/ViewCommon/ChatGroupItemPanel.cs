@@ -1,5 +1,4 @@
 using GameLogic;
-using HSpeech;
 using LocalModels.Bean;
 using NetMessageCommon;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ViewModules.ViewCommon;
 using UnityEngine.UI;
-using Lang;
 using NetMessageCommon;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ViewModules.ViewCommon;
 using UnityEngine.UI;
-using Lang;
 using NetMessageCommon;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ControlCommon;
 using GameLogic;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,4 +1,3 @@
-using ControlCommon;
 using GameLogic;
 using LocalModels;
 using LocalModels.Bean;

@@ -1,0 +1,9 @@
+/// <summary>
+/// Which page the card catalogue shows.
+/// </summary>
+public enum CardInfoPanelShowMode
+{
+    ShowCardList,
+    ShowCardStruct,
+    ShowWinCondition,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Values of the item table's ItemType column.
+/// </summary>
+public enum ItemType
+{
+    AttackCard = 2,
+}
