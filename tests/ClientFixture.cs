@@ -3,6 +3,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+// The socket library keeps its listen socket and mode in statics, and the engine stand-in its scene: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 // The client started once in this process, as the host starts it (GameLauncher carrying GameAppLauncher), with the
 // settings of Resources/Settings in a temp extend data path.
 public class ClientFixture : IDisposable

@@ -25,14 +25,8 @@ public class ClientStartTests
             m_playerType = context.LoadFromAssemblyName(new AssemblyName("UnityPlayer")).GetType("UnityPlayer.Player");
             m_player = Activator.CreateInstance(m_playerType, dataRoot);
 
-            // The settings of Resources/Settings, pointed at this client's extend data path.
+            // The host installed the settings into this client's extend data path.
             string extendDataPath = (string)m_engine.GetType("UnityEngine.Application").GetProperty("persistentDataPath").GetValue(null);
-            Directory.CreateDirectory(extendDataPath);
-            foreach (string file in Directory.GetFiles(Path.Combine(ResourcesRoot(), "Settings")))
-            {
-                string text = File.ReadAllText(file).Replace("{ExtendDataPath}", extendDataPath);
-                File.WriteAllText(Path.Combine(extendDataPath, Path.GetFileName(file)), text);
-            }
             string gameConfigPath = Path.Combine(extendDataPath, "gameconfig.xml");
             string gameConfig = File.ReadAllText(gameConfigPath);
             int start = gameConfig.IndexOf("<GameConfigUrl>") + "<GameConfigUrl>".Length;

@@ -61,13 +61,14 @@ public class ConfigListTests
         Assert.Throws(exceptionType, () => new ServerListConfig().LoadConfigFromXml(Encoding.UTF8.GetBytes(xml)));
     }
 
-    static readonly Lazy<VersionListConfig> s_versionList = new Lazy<VersionListConfig>(() =>
+    static VersionListConfig VersionList()
     {
-        // MatchVersionConfig looks things up on the singleton, so the list is loaded there once.
+        // MatchVersionConfig looks things up on the singleton, which a started client shares.
         VersionListConfig config = Singleton<VersionListConfig>.getSingleton();
+        config.VersionConfigs.Clear();
         config.LoadConfigFromXml(Data("VersionListConfig.xml"));
         return config;
-    });
+    }
 
     [Theory]
     [InlineData("1.0.1.20170422", "file:///tmp/exact/ServerListConfig.xml", false)]
@@ -76,7 +77,7 @@ public class ConfigListTests
     [InlineData("1.0.3.1", null, false)]
     public void VersionList_MatchesExactThenMainVersion(string wantVersion, string expectedUrl, bool expectedLowKey)
     {
-        VersionConfig match = s_versionList.Value.MatchVersionConfig(wantVersion);
+        VersionConfig match = VersionList().MatchVersionConfig(wantVersion);
 
         Assert.Equal(expectedUrl, match == null ? null : match.serverListConfigUrl);
         if (match != null)
@@ -88,6 +89,6 @@ public class ConfigListTests
     [Fact]
     public void VersionList_VersionWithFewerThanThreePartsThrows()
     {
-        Assert.Throws<IndexOutOfRangeException>(() => s_versionList.Value.MatchVersionConfig("1.0"));
+        Assert.Throws<IndexOutOfRangeException>(() => VersionList().MatchVersionConfig("1.0"));
     }
 }

@@ -123,6 +123,30 @@ public class EffectsTests : IDisposable
         public void OnHandleEvent(EventObject eventObject) { Ids.Add(eventObject.m_eventId); }
     }
 
+    // ---- UI effects
+
+    [Fact]
+    public void UIEffectDemo_FilmsTheEffectIntoTheRawImageOfItsPanelAndDropsTheStudioOnClose()
+    {
+        ViewModuleManager views = Singleton<ViewModuleManager>.getSingleton();
+        views.openView(ViewModuleName.UIEffectDemoPanelViewModule);
+        try
+        {
+            GameObject studio = GameObject.Find("UIEffect(Clone)PG_UIEffect");
+            GameObject anchor = GameUtil.FindGameObjectByName(studio, "PG_EffectAnchor");
+            Assert.Equal("GiveGold(Clone)", anchor.transform.GetChild(0).name);
+            RenderTexture target = GameUtil.FindGameObjectByName(studio, "PG_UIEffectCamera").GetComponent<Camera>().targetTexture;
+            Assert.Equal(256, target.width);
+            Assert.Same(target, GameObject.Find("PG_UIEffect").GetComponent<UnityEngine.UI.RawImage>().texture);
+        }
+        finally
+        {
+            views.closeView(ViewModuleName.UIEffectDemoPanelViewModule);
+        }
+        EngineLoop.Frame(0.02f);
+        Assert.Null(GameObject.Find("UIEffect(Clone)PG_UIEffect"));
+    }
+
     // ---- Resources and asset bundles
 
     [Fact]
@@ -152,8 +176,6 @@ public class EffectsTests : IDisposable
     [Fact]
     public void ResourcesExt_LoadAsyncCompletesOnTheNextFrame()
     {
-        Make("Launcher");
-
         LoadAsyncRequest request = ResourcesExt.LoadAsync("InScene/Number/NumberInScene0", typeof(TextAsset));
         Assert.False(request.isDone);
         EngineLoop.Frame(0.02f);

@@ -316,14 +316,15 @@ public class GameApp
     }
 
     /// <summary>
-    /// Back to a fresh Login: every view closes, pending time tasks go, the data modules start
-    /// over and the socket component is made again if it was destroyed.
+    /// Back to a fresh Login: every view closes, pending time tasks go, the table is cleared, the
+    /// data modules start over and the socket component is made again if it was destroyed.
     /// </summary>
     public void ResetAll()
     {
         LogUtil.Info("ResetAll");
         Singleton<ViewModuleManager>.getSingleton().closeAllView();
         TimeTaskManager.Instance.clearAll();
+        GameUtil.ClearGameTableInScene();
         Singleton<DataModuleManager>.getSingleton().unregisterAll();
         RegisterDataModules();
         if (m_gameLauncher.GetComponent<SocketClientComponent>() == null)

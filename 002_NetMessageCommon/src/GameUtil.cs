@@ -42,7 +42,7 @@ public class GameUtil
     #endregion
 
     #region data modules
-    public static T getDataModule<T>(string name)
+    private static T getDataModule<T>(string name)
     {
         return Singleton<DataModuleManager>.getSingleton().getDataModule<T>(name);
     }

@@ -177,7 +177,7 @@ public class ResourcesExt
     {
         if (ms_AsyncLoaderGameObject == null)
         {
-            GameObject launcher = GameObject.Find("Launcher");
+            GameObject launcher = GameObject.Find("GameLauncher");
             ms_AsyncLoaderGameObject = new GameObject("AsyncLoader");
             ms_AsyncLoaderGameObject.transform.parent = launcher.transform;
         }

@@ -18,8 +18,21 @@ namespace UnityPlayer
         // Sets the host paths and builds the scene: "GameLauncher" carrying GameAppLauncher.
         public Player(string dataRoot)
         {
-            Application.SetHostPaths(FindResourcesRoot(), Path.GetFullPath(dataRoot));
+            string resourcesRoot = FindResourcesRoot();
+            Application.SetHostPaths(resourcesRoot, Path.GetFullPath(dataRoot));
+            InstallSettings(Path.Combine(resourcesRoot, "Settings"), Application.persistentDataPath);
             new GameObject(LauncherName).AddComponent<GameAppLauncher>();
+        }
+
+        // As the installer would: the shipped settings go into the data path once, pointed at it.
+        static void InstallSettings(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                string target = Path.Combine(to, Path.GetFileName(file));
+                if (!File.Exists(target)) File.WriteAllText(target, File.ReadAllText(file).Replace("{ExtendDataPath}", to));
+            }
         }
 
         // 002_NetMessageCommon/Resources in the repo, found upwards from the executable or the current directory.
@@ -186,7 +199,7 @@ namespace UnityPlayer
             }
             Application.logMessageReceived += (condition, stack, type) =>
             {
-                if (type == LogType.Error || type == LogType.Exception) Console.Error.WriteLine(type + ": " + condition + "\n" + stack);
+                if (type == LogType.Error || type == LogType.Exception) Console.Error.WriteLine(type + ": " + condition);
             };
             Player player = new Player(dataRoot);
             BlockingCollection<string> commands = new BlockingCollection<string>();
