@@ -20,19 +20,19 @@ public class LoadTestTests
     [Fact]
     public void Bots_RunWithoutAndWithAccounts_AndTheSummaryAndUnitReportTellWhereEachStands()
     {
-        DebugGuiTests.WithClient((client, port) =>
+        TestClient.WithServer((client, server, port) =>
         {
-            client.WaitFor("PG_ButtonLogin [button]");
-            client.GrantHiddenGmCommand();
+            client.WaitForScreen("PG_ButtonLogin [button]");
+            DebugGuiTests.GrantHiddenGmCommand(client);
             client.Do("gui Debug GUI");
             client.Do("gui LoadTestPanel");
-            client.WaitFor("[button] Register load test users");
+            client.WaitForScreen("[button] Register load test users");
 
             // LT3 runs without an account; then LT1 and LT2 register and run.
             client.Do("type textfield#0 3");
             client.Do("type textfield#1 3");
             client.Do("gui Start load test");
-            client.WaitFor("Step = LoginFailed count = 1", "gui All LoadTest Summary");
+            client.WaitForScreenRepeating("gui All LoadTest Summary", "Step = LoginFailed count = 1");
             client.Do("type textfield#0 1");
             client.Do("type textfield#1 2");
             client.Do("gui Register load test users");
@@ -40,7 +40,7 @@ public class LoadTestTests
             client.Do("gui Start load test");
             client.Do("wait 1");
             client.Do("gui All LoadTest Summary");
-            string screen = client.WaitFor("[label] Count = 5");
+            string screen = client.WaitForScreen("[label] Count = 5");
             Dictionary<string, string> steps = Steps(screen);
             Assert.Equal("3", steps["LoginFailed"]);
             Assert.Equal("", steps["Register"] + steps["ConnectFailed"]);
@@ -50,9 +50,9 @@ public class LoadTestTests
 
             client.Do("type textfield#2 3");
             client.Do("gui Statistic One LoadTestUnit");
-            screen = client.WaitFor("[label] [ LoadTestUnit : ");
+            screen = client.WaitForScreen("[label] [ LoadTestUnit : ");
             Assert.Contains("Id = 3 UserName = LT3 CurrentStep = LoginFailed", screen);
-        });
+        }, debugGui: true);
     }
 }
 

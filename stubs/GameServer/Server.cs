@@ -41,6 +41,7 @@ namespace GameServer
             public string UserName, Password, NickName, Token;
             public Dictionary<PlayerAttributeKey, long> Attributes = new Dictionary<PlayerAttributeKey, long>();
             public Dictionary<int, int> GameConfigIdCompletedCount = new Dictionary<int, int>();
+            public Dictionary<GameType, int> WinStreakCount = new Dictionary<GameType, int>();
             public AccountPosition Position;
         }
 
@@ -229,6 +230,10 @@ namespace GameServer
                     account.Attributes[key] = 0;
                 }
                 account.Attributes[PlayerAttributeKey.Gold] = m_settings.InitialGold;
+                foreach (GameType type in Enum.GetValues(typeof(GameType)))
+                {
+                    account.WinStreakCount[type] = 0;
+                }
                 m_accounts.Add(account.UserName, account);
                 reply.result = true;
             }
@@ -290,6 +295,10 @@ namespace GameServer
             foreach (KeyValuePair<int, int> kv in account.GameConfigIdCompletedCount)
             {
                 info.gameConfigIdCompletedCountKeyValues.Add(new IntIntKeyValue { key = kv.Key, value = kv.Value });
+            }
+            foreach (KeyValuePair<GameType, int> kv in account.WinStreakCount)
+            {
+                info.gameTypeWinStreakCountKeyValues.Add(new IntIntKeyValue { key = (int)kv.Key, value = kv.Value });
             }
             session.sendMessage(info);
             session.sendMessage(BuildRoomList(account));

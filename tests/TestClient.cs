@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Loader;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// A client as the player host runs it (GameLauncher with GameAppLauncher, frames, typed commands), with
+/// Game, UnityEngine and UnityPlayer loaded afresh for each client, since the app and the engine keep static state.
+/// </summary>
+public sealed class TestClient
+{
+    public static readonly string ResourcesRoot = FindResourcesRoot();
+
+    readonly Assembly m_engine;
+    readonly Type m_playerType;
+    readonly object m_player;
+
+    /// <summary>This client's Game assembly.</summary>
+    public Assembly Game { get; private set; }
+
+    /// <summary>
+    /// Settings edits: port, the stand-in server's port (0 keeps the shipped one); gameConfigFile, the file of the
+    /// extend data path that GameConfigUrl names; debugGui, gamesetting OpenDebugGUI; heartBeatInterval, this
+    /// client's SocketConstant.HeartBeatIntervalTime in seconds (0 keeps the default).
+    /// </summary>
+    public TestClient(string dataRoot, int port = 0, string gameConfigFile = null, bool debugGui = false, double heartBeatInterval = 0)
+    {
+        Context context = new Context();
+        m_engine = context.LoadFromAssemblyName(new AssemblyName("UnityEngine"));
+        Game = context.LoadFromAssemblyName(new AssemblyName("Game"));
+        m_playerType = context.LoadFromAssemblyName(new AssemblyName("UnityPlayer")).GetType("UnityPlayer.Player");
+        if (heartBeatInterval > 0)
+        {
+            Game.GetType("ServerCommon.SocketConstant").GetField("HeartBeatIntervalTime").SetValue(null, heartBeatInterval);
+        }
+        m_player = Activator.CreateInstance(m_playerType, dataRoot);
+
+        // The host installed the settings into the extend data path; nothing reads them before the first frame.
+        string extendDataPath = (string)m_engine.GetType("UnityEngine.Application").GetProperty("persistentDataPath").GetValue(null);
+        foreach (string file in Directory.GetFiles(extendDataPath, "*.xml"))
+        {
+            string text = File.ReadAllText(file);
+            if (port != 0) text = text.Replace("port=\"8000\"", "port=\"" + port + "\"").Replace("<GameServerPort>8000<", "<GameServerPort>" + port + "<");
+            if (gameConfigFile != null) text = text.Replace("/gameconfig.xml</GameConfigUrl>", "/" + gameConfigFile + "</GameConfigUrl>");
+            if (debugGui) text = text.Replace("<OpenDebugGUI>false<", "<OpenDebugGUI>true<");
+            File.WriteAllText(file, text);
+        }
+    }
+
+    sealed class Context : AssemblyLoadContext
+    {
+        protected override Assembly Load(AssemblyName name)
+        {
+            if (name.Name == "Game" || name.Name == "UnityEngine" || name.Name == "UnityPlayer")
+            {
+                return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+            }
+            return null;
+        }
+    }
+
+    static string FindResourcesRoot()
+    {
+        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(dir.FullName, "002_NetMessageCommon", "Resources")))
+        {
+            dir = dir.Parent;
+        }
+        return Path.Combine(dir.FullName, "002_NetMessageCommon", "Resources");
+    }
+
+    /// <summary>The shipped LocalString row's text.</summary>
+    public static string LocalString(string id)
+    {
+        foreach (string line in File.ReadAllLines(Path.Combine(ResourcesRoot, "Tables", "LocalString_ChineseSimple.txt")))
+        {
+            string[] fields = line.Split('\t');
+            if (fields[0] == id)
+            {
+                return fields[1];
+            }
+        }
+        throw new KeyNotFoundException(id);
+    }
+
+    /// <summary>The host's answer to a typed command ("" when it was taken without output).</summary>
+    public string Run(string command)
+    {
+        StringWriter output = new StringWriter();
+        m_playerType.GetMethod("Execute").Invoke(m_player, new object[] { command, output });
+        return output.ToString();
+    }
+
+    /// <summary>A player's command; asserts it was taken (the host answers nothing).</summary>
+    public void Do(string command)
+    {
+        string output = Run(command);
+        Assert.True(output == "", command + ": " + output);
+    }
+
+    /// <summary>Whether each line begins some line of the screen (leading spaces aside).</summary>
+    public static bool HasLines(string screen, params string[] lines)
+    {
+        List<string> screenLines = new List<string>();
+        foreach (string line in screen.Split('\n'))
+        {
+            screenLines.Add(line.TrimStart().TrimEnd('\r'));
+        }
+        return Array.TrueForAll(lines, line => screenLines.Exists(s => s.StartsWith(line, StringComparison.Ordinal)));
+    }
+
+    public string WaitForScreen(params string[] lines)
+    {
+        return WaitForScreenRepeating(null, lines);
+    }
+
+    /// <summary>
+    /// Runs frames one by one (the command after each, if any) until the screen has every line, for at most
+    /// 10 seconds; asserts it came, and returns that screen.
+    /// </summary>
+    public string WaitForScreenRepeating(string command, params string[] lines)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        string screen = Run("screen");
+        while (!HasLines(screen, lines) && clock.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Do("wait 0.03");
+            if (command != null) Do(command);
+            screen = Run("screen");
+        }
+        foreach (string line in lines)
+        {
+            Assert.True(HasLines(screen, line), "missing \"" + line + "\" in\n" + screen);
+        }
+        return screen;
+    }
+
+    /// <summary>Fills in and sends the Register view, from the Login view once Register is enabled.</summary>
+    public void Register(string userName, string password, string nickName)
+    {
+        WaitForScreen("PG_ButtonRigist [button]");
+        Do("click PG_ButtonRigist");
+        Do("type PG_UserNameInputField " + userName);
+        Do("type PG_PasswordInputField " + password);
+        Do("type PG_NickNameInputField " + nickName);
+        Do("click PG_RegisterButton");
+    }
+
+    /// <summary>Logs in through the Login view once Login is enabled.</summary>
+    public void Login(string userName, string password)
+    {
+        WaitForScreen("PG_ButtonLogin [button]");
+        Do("type PG_InputFieldUserName " + userName);
+        Do("type PG_InputFieldPassword " + password);
+        Do("click PG_ButtonLogin");
+    }
+
+    /// <summary>Destroys the launcher, which closes every socket of the client.</summary>
+    public void Stop()
+    {
+        Type gameObject = m_engine.GetType("UnityEngine.GameObject");
+        object launcher = gameObject.GetMethod("Find").Invoke(null, new object[] { "GameLauncher" });
+        m_engine.GetType("UnityEngine.Object").GetMethod("Destroy", new[] { m_engine.GetType("UnityEngine.Object") }).Invoke(null, new[] { launcher });
+        Run("wait 0.1");
+    }
+
+    /// <summary>A stand-in game server on a free 127.0.0.1 port, of that version (default: the client's).</summary>
+    public static Server StartServer(out int port, string version = null)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        ServerSettings settings = new ServerSettings { Port = port, ResourcesRoot = ResourcesRoot };
+        if (version != null) settings.Version = version;
+        Server server = new Server(settings);
+        Assert.True(server.Start());
+        return server;
+    }
+
+    /// <summary>A stand-in server and a client in a temp folder pointed at it; both stop and the folder goes afterwards.</summary>
+    public static void WithServer(Action<TestClient, Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0)
+    {
+        string root = Path.Combine(Path.GetTempPath(), "TestClient-" + Guid.NewGuid().ToString("N"));
+        int port;
+        Server server = StartServer(out port, serverVersion);
+        TestClient client = null;
+        try
+        {
+            client = new TestClient(root, port, debugGui: debugGui, heartBeatInterval: heartBeatInterval);
+            test(client, server, port);
+        }
+        finally
+        {
+            if (client != null) client.Stop();
+            server.Stop();
+            if (Directory.Exists(root)) Directory.Delete(root, true);
+        }
+    }
+}
