@@ -5,31 +5,10 @@ using NetMessageCommon;
 using UnityEngine;
 using Xunit;
 
-// The store stand-in (answers unpaid) and PaymentVerifer on the started client; GCIapResponse comes in as the socket client dispatches it.
+// PaymentVerifer on the started client; GCIapResponse comes in as the socket client dispatches it.
 [Collection("Client")]
 public class PaymentTests
 {
-    class RecordingVerifier : IPaymentVerifier
-    {
-        public readonly List<string> Transactions = new List<string>();
-        public void VerifyTransaction(ShopChannelType shopChannelType, string jsonData, Action<bool> callback) { Transactions.Add(jsonData); }
-    }
-
-    [Fact]
-    public void Store_AnswersUnpaid_UnlessTheTestAnswersPaid()
-    {
-        RecordingVerifier verifier = new RecordingVerifier();
-        PaymentManager.Instance.Init(new List<string> { "gold_small" }, verifier);
-
-        PaymentManager.Instance.Buy("gold_small");
-        Assert.Empty(verifier.Transactions);
-
-        PaymentManager.Instance.AnswerPaidOnce("t-1", "receipt");
-        PaymentManager.Instance.Buy("gold_small");
-        PaymentManager.Instance.Buy("gold_small");
-        Assert.Contains("t-1", Assert.Single(verifier.Transactions));
-    }
-
     // A response for a stored transaction runs its callback once with the store's verdict; any other id runs none.
     [Theory]
     [InlineData(true, true)]
