@@ -16,11 +16,6 @@ namespace UnityEngine
         public string text { get { return Assets.Decode(m_Bytes); } }
     }
 
-    public sealed class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-    }
-
     // Reads "<root>/<path>.prefab" as a GameObject template, "<path>.txt/.bytes/.xml/.json" as a TextAsset;
     // any other asset type (Sprite, Texture, AudioClip, Material, ...) is a blank object of that type.
     public static class Resources
@@ -55,11 +50,6 @@ namespace UnityEngine
                 if (o != null) list.Add(o);
             }
             return list.ToArray();
-        }
-        // Loads at once; the request is done by the time the caller first waits on it.
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            return new ResourceRequest { asset = Load(path, type), isDone = true };
         }
         public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: the frame loop the host drives (messages, Invoke, coroutines, deferred Destroy) and Time.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Reflection;
 
 namespace UnityEngine
@@ -111,14 +110,12 @@ namespace UnityEngine
 
     public static class Time
     {
-        static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         // FixedUpdate runs once per frame, so its step is the frame's step.
         public static float fixedDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 
         internal static void Advance(float dt)
         {

@@ -61,9 +61,6 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(c => c.m_Owner == this && c.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(c => c == routine); }
-        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(c => c.m_Owner == this && c.m_Method == methodName); }
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(c => c.m_Owner == this); }
     }
 
