@@ -1,39 +1,39 @@
 using System;
 using System.IO;
-using UnityEngine;
+using System.Linq;
 using Xunit;
 
-// The client's log module on the started client: its log file under the extend data path, week-old logs pruned.
-[Collection("Client")]
+// The client's log module as the start creates it: its log file under the extend data path, week-old logs pruned.
 public class LogModuleTests
 {
     [Fact]
-    public void LogModule_WritesTheLogFile_AndPrunesLogsOlderThanAWeek()
+    public void ClientStart_WritesItsLogFile_AndPrunesLogsOlderThanAWeek()
     {
-        string logs = Path.Combine(GameUtil.getExtendDataPath(), "logs");
-        Directory.CreateDirectory(logs);
-        string old = Path.Combine(logs, "five-" + DateTime.Now.AddDays(-8).ToString("yyyyMMdd") + "-000000.log");
-        string recent = Path.Combine(logs, "five-" + DateTime.Now.AddDays(-6).ToString("yyyyMMdd") + "-000000.log");
-        File.WriteAllText(old, "");
-        File.WriteAllText(recent, "");
-        GameObject host = new GameObject("LogModuleTest");
+        string dataRoot = Path.Combine(Path.GetTempPath(), "log-test-" + Guid.NewGuid().ToString("N"));
         try
         {
-            LogModule module = host.AddComponent<LogModule>();
-            LogUtilServer.All.Error("a line for the log file");
-            EngineLoop.Frame(1f / 30f);
+            TestClient client = new TestClient(dataRoot);
+            string logs = Path.Combine(dataRoot, "PersistentData", "logs");
+            Directory.CreateDirectory(logs);
+            string old = Path.Combine(logs, "five-" + DateTime.Now.AddDays(-8).ToString("yyyyMMdd") + "-000000.log");
+            string recent = Path.Combine(logs, "five-" + DateTime.Now.AddDays(-6).ToString("yyyyMMdd") + "-000000.log");
+            File.WriteAllText(old, "");
+            File.WriteAllText(recent, "");
+
+            client.Run("wait 0.2");
+            client.Stop();
 
             Assert.False(File.Exists(old));
             Assert.True(File.Exists(recent));
-            using (StreamReader reader = new StreamReader(new FileStream(module.Outpath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            string started = Directory.GetFiles(logs, "five-*.log").Single(f => f != recent);
+            using (StreamReader reader = new StreamReader(new FileStream(started, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
-                Assert.Contains("a line for the log file", reader.ReadToEnd());
+                Assert.Contains("LogModule Start Work", reader.ReadToEnd());
             }
         }
         finally
         {
-            GameObject.Destroy(host);
-            EngineLoop.Frame(1f / 30f);
+            Directory.Delete(dataRoot, true);
         }
     }
 }
