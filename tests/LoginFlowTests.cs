@@ -12,17 +12,6 @@ public class LoginFlowTests
         return "PG_TextPrompt \"" + text + "\"";
     }
 
-    /// <summary>A new account goes Loading, GuideLead, then the Hall (GCCurPosition: no seat, no game yet).</summary>
-    static void RegisterAndEnterTheHall(TestClient client)
-    {
-        client.Register("alice", "secret1", "小明");
-        client.Login("alice", "secret1");
-        client.WaitForScreen("LoadingPanel(Clone)");
-        client.WaitForScreen("GuideLeadPanel(Clone)", "PG_CloseButton [button]");
-        client.Do("click PG_CloseButton");
-        client.WaitForScreen("HallPanel(Clone)", "PG_MainBtn_Free [button]");
-    }
-
     [Fact]
     public void Register_CreatesTheAccountAndGoesBackToLogin_ATakenNameGetsTheServersTip()
     {
@@ -43,7 +32,7 @@ public class LoginFlowTests
     {
         TestClient.WithServer((client, server, port) =>
         {
-            RegisterAndEnterTheHall(client);
+            client.RegisterAndEnterTheHall("alice");
             // Gold shows in PG_FoodCount (see HallPanelViewModule.OnCreate); a new account has the server's 1000.
             string screen = client.WaitForScreen("PG_FoodCount \"1000\"", "PG_DiamondCount \"0\"");
             Assert.DoesNotContain("LoadingPanel", screen);
@@ -97,7 +86,7 @@ public class LoginFlowTests
         // The client finds the loss through its heartbeat; one a second keeps the test short.
         TestClient.WithServer((client, server, port) =>
         {
-            RegisterAndEnterTheHall(client);
+            client.RegisterAndEnterTheHall("alice");
             server.Stop();
             client.WaitForScreen("ConfirmBoxPanel(Clone)", "PG_TextMessage \"" + TestClient.LocalString("HasDisconnected") + "\"", "PG_ButtonOk [button]");
             client.Do("click PG_ButtonOk");

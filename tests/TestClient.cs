@@ -161,6 +161,17 @@ public sealed class TestClient
         Do("click PG_ButtonLogin");
     }
 
+    /// <summary>A new account goes Loading, GuideLead, then the Hall (GCCurPosition: no seat, no game yet).</summary>
+    public void RegisterAndEnterTheHall(string userName, string password = "secret1", string nickName = "小明")
+    {
+        Register(userName, password, nickName);
+        Login(userName, password);
+        WaitForScreen("LoadingPanel(Clone)");
+        WaitForScreen("GuideLeadPanel(Clone)", "PG_CloseButton [button]");
+        Do("click PG_CloseButton");
+        WaitForScreen("HallPanel(Clone)", "PG_MainBtn_Free [button]");
+    }
+
     /// <summary>Destroys the launcher, which closes every socket of the client.</summary>
     public void Stop()
     {
@@ -187,18 +198,27 @@ public sealed class TestClient
     /// <summary>A stand-in server and a client in a temp folder pointed at it; both stop and the folder goes afterwards.</summary>
     public static void WithServer(Action<TestClient, Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0)
     {
+        WithServer(1, (clients, server, port) => test(clients[0], server, port), serverVersion, debugGui, heartBeatInterval);
+    }
+
+    /// <summary>A stand-in server and that many clients, each in a temp folder of its own.</summary>
+    public static void WithServer(int count, Action<TestClient[], Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0)
+    {
         string root = Path.Combine(Path.GetTempPath(), "TestClient-" + Guid.NewGuid().ToString("N"));
         int port;
         Server server = StartServer(out port, serverVersion);
-        TestClient client = null;
+        List<TestClient> clients = new List<TestClient>();
         try
         {
-            client = new TestClient(root, port, debugGui: debugGui, heartBeatInterval: heartBeatInterval);
-            test(client, server, port);
+            for (int i = 0; i < count; i++)
+            {
+                clients.Add(new TestClient(Path.Combine(root, i.ToString()), port, debugGui: debugGui, heartBeatInterval: heartBeatInterval));
+            }
+            test(clients.ToArray(), server, port);
         }
         finally
         {
-            if (client != null) client.Stop();
+            clients.ForEach(client => client.Stop());
             server.Stop();
             if (Directory.Exists(root)) Directory.Delete(root, true);
         }

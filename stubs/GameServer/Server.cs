@@ -1,9 +1,11 @@
 // Stand-in for the game's server: accounts and sessions in memory; answers client info, register, login, token login, position, room list, test echo and GM queries.
+// The other jobs' handlers stand in the Server.*.cs files beside it, one method On(Session, <request>) each.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using ClientServerCommon;
 using LocalModels.Bean;
@@ -24,7 +26,7 @@ namespace GameServer
         public string ResourcesRoot;
     }
 
-    public class Server
+    public partial class Server
     {
         // Tips the client looks up in its LocalString table (GCLogin.tips).
         public const string TipUserNotExist = "LoginFailed_UserNotExist";
@@ -35,7 +37,7 @@ namespace GameServer
         public const string TextNameTaken = "The user name is already taken.";
         public const string TextServerClosed = "The server is closed for maintenance. Please try again later.";
 
-        class Account
+        partial class Account
         {
             public long UserId;
             public string UserName, Password, NickName, Token;
@@ -61,7 +63,7 @@ namespace GameServer
         readonly ServerSettings m_settings;
         readonly SocketListenService m_service = new SocketListenService();
         readonly Dictionary<string, Account> m_accounts = new Dictionary<string, Account>();
-        readonly GameConfig_GameConfigModel m_gameConfigs = new GameConfig_GameConfigModel();
+        readonly Dictionary<Type, object> m_tables = new Dictionary<Type, object>();
         Thread m_logic;
         volatile bool m_running;
 
@@ -72,15 +74,6 @@ namespace GameServer
 
         public bool Start()
         {
-            string table = Path.Combine(m_settings.ResourcesRoot, GameConfig_GameConfigModel.TableFolder, GameConfig_GameConfig.data_file + ".txt");
-            if (File.Exists(table))
-            {
-                m_gameConfigs.LoadText(GameConfig_GameConfig.data_file, File.ReadAllText(table));
-            }
-            else
-            {
-                LogUtilServer.All.Error("Didn't find table. " + table);
-            }
             m_service.SetListenIpAndPort(IPAddress.Loopback, m_settings.Port);
             // The server reads what clients send (CG) and writes what they read (GC).
             m_service.SetMessageRegister(new CGMessageRegister(), new GCMessageRegister());
@@ -192,7 +185,45 @@ namespace GameServer
                 case CGGM gm when session.Account != null:
                     OnGm(session, gm);
                     break;
+                default:
+                    MethodInfo handler = typeof(Server).GetMethod("On", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Session), msg.GetType() }, null);
+                    if (handler != null && session.Account != null)
+                    {
+                        handler.Invoke(this, new[] { session, msg });
+                    }
+                    else
+                    {
+                        LogUtilServer.All.Info("Unanswered " + msg.GetType().Name);
+                    }
+                    break;
             }
+        }
+
+        // A shipped table (ResourcesRoot/Tables/<data file>.txt), read on first use; TModel is its LocalModels.Model class.
+        TModel Table<TModel>(string dataFile) where TModel : new()
+        {
+            object model;
+            if (!m_tables.TryGetValue(typeof(TModel), out model))
+            {
+                model = new TModel();
+                string path = Path.Combine(m_settings.ResourcesRoot, "Tables", dataFile + ".txt");
+                if (File.Exists(path))
+                {
+                    typeof(TModel).GetMethod("LoadText").Invoke(model, new object[] { dataFile, File.ReadAllText(path) });
+                }
+                else
+                {
+                    LogUtilServer.All.Error("Didn't find table. " + path);
+                }
+                m_tables[typeof(TModel)] = model;
+            }
+            return (TModel)model;
+        }
+
+        // The session of that account while it is online, else null.
+        Session Online(Account account)
+        {
+            return m_service.NetContextManager.NetContextMap.Values.Cast<Session>().FirstOrDefault(s => s.Account == account && s.SocketInfo != null && s.SocketInfo.SocketInfoStatus != SocketInfoStatus.Closed);
         }
 
         // The GM commands the stand-in knows; others are logged and dropped.
@@ -308,7 +339,7 @@ namespace GameServer
         GCRoomList BuildRoomList(Account account)
         {
             GCRoomList list = new GCRoomList { boardcast = false };
-            foreach (GameConfig_GameConfig config in m_gameConfigs.GetAllElements())
+            foreach (GameConfig_GameConfig config in Table<GameConfig_GameConfigModel>(GameConfig_GameConfig.data_file).GetAllElements())
             {
                 int completed, preCompleted;
                 account.GameConfigIdCompletedCount.TryGetValue(config.Id, out completed);
