@@ -123,6 +123,11 @@ namespace GameServer
                 if (context.SocketInfo == null || context.SocketInfo.SocketInfoStatus == SocketInfoStatus.Closed)
                 {
                     m_service.NetContextManager.RemoveNetContext(context.GetNetContextMark());
+                    Account account = ((Session)context).Account;
+                    if (account != null && Online(account) == null)
+                    {
+                        LeaveMatches(account);
+                    }
                 }
             }
         }
@@ -308,7 +313,22 @@ namespace GameServer
             }
         }
 
+        // A finished game of that row counts for the account: the rows waiting on it open.
+        public void CompleteGame(string userName, int gameConfigId)
+        {
+            Dictionary<int, int> completed = m_accounts[userName].GameConfigIdCompletedCount;
+            int count;
+            completed.TryGetValue(gameConfigId, out count);
+            completed[gameConfigId] = count + 1;
+        }
+
         void SendAccountInfoAndRoomList(Session session)
+        {
+            SendAccountInfo(session);
+            session.sendMessage(BuildRoomList(session.Account));
+        }
+
+        void SendAccountInfo(Session session)
         {
             Account account = session.Account;
             GCAccountInfo info = new GCAccountInfo
@@ -332,7 +352,6 @@ namespace GameServer
                 info.gameTypeWinStreakCountKeyValues.Add(new IntIntKeyValue { key = (int)kv.Key, value = kv.Value });
             }
             session.sendMessage(info);
-            session.sendMessage(BuildRoomList(account));
         }
 
         // Every GameConfig row; a row waiting on another is open once the account completed that one.
@@ -349,6 +368,7 @@ namespace GameServer
                     gameConfigId = config.Id,
                     enableEnter = config.PreCompletedGameConfigId <= 0 || preCompleted > 0,
                     gameCompletedCount = completed,
+                    wantToMatchPlayerCount = WaitingCount(config.Id),
                 });
             }
             return list;

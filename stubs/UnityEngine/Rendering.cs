@@ -111,11 +111,13 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
         AnimationClip m_Clip;
 
-        // The prefab text cannot list clips, so a clip the code asks for is a blank one of that name.
+        // The prefab text cannot list clips, so a clip the code asks for is a blank one of that name, as long as
+        // the prefab's clipLength says (0 if not set).
+        public float clipLength;
         public AnimationClip clip { get { return m_Clip ?? (m_Clip = GetClip(name)); } set { m_Clip = value; } }
         public AnimationClip GetClip(string name)
         {
-            if (!m_Clips.TryGetValue(name, out AnimationClip c)) m_Clips[name] = c = new AnimationClip { name = name };
+            if (!m_Clips.TryGetValue(name, out AnimationClip c)) m_Clips[name] = c = new AnimationClip { name = name, length = clipLength };
             return c;
         }
         public void AddClip(AnimationClip clip, string newName) { m_Clips[newName] = clip; }

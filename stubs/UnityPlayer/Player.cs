@@ -82,7 +82,7 @@ namespace UnityPlayer
             return null;
         }
 
-        // Presses the button of that name; of several, the one drawn on top (last in the tree).
+        // Presses the button of that name; of several, the one drawn on top (last in the tree), or "name#i" the i-th.
         public string Click(string objectName)
         {
             Button button = FindTopmost<Button>(objectName);
@@ -139,18 +139,22 @@ namespace UnityPlayer
 
         static string Escape(string s) { return (s ?? "").Replace("\n", "\\n"); }
 
-        // The last active component T on an object of that name, in drawing order.
+        // The last active component T on an object of that name, in drawing order; "name#i" takes the i-th (from 0) instead.
         static T FindTopmost<T>(string objectName) where T : Component
         {
-            T found = null;
+            int hash = objectName.LastIndexOf('#');
+            int index = hash > 0 ? int.Parse(objectName.Substring(hash + 1)) : -1;
+            string name = hash > 0 ? objectName.Substring(0, hash) : objectName;
+            var found = new System.Collections.Generic.List<T>();
             foreach (GameObject root in GameObject.s_Roots.ToArray())
             {
                 foreach (T c in root.GetComponentsInChildren<T>())
                 {
-                    if (c.gameObject.name == objectName) found = c;
+                    if (c.gameObject.name == name) found.Add(c);
                 }
             }
-            return found;
+            if (index < 0) return found.Count > 0 ? found[found.Count - 1] : null;
+            return index < found.Count ? found[index] : null;
         }
 
         // One typed command; false on quit.
