@@ -70,7 +70,7 @@ public class EffectsTests : IDisposable
     }
 
     [Theory]
-    [InlineData("PostLocalMessageType", "LongClickCardAvatar", LocalMessageType.LongClickCardAvatar)]
+    [InlineData("PostLocalMessageType", "PassiveSkillAttackByMove", LocalMessageType.PassiveSkillAttackByMove)]
     [InlineData("PlayNormalAttacked", null, LocalMessageType.NormalAttackByMove)]
     [InlineData("PlayPassiveSkillAttacked", null, LocalMessageType.PassiveSkillAttackByMove)]
     public void AnimationEvent_ReachesTheModuleOfItsFunctionNameWhichPostsTheLocalMessage(string function, string param, LocalMessageType expected)

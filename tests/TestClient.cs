@@ -188,6 +188,8 @@ public sealed class TestClient
         listener.Start();
         port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        // The server's game classes read their tables through this process's engine stand-in.
+        UnityEngine.Application.SetHostPaths(ResourcesRoot, Path.GetDirectoryName(UnityEngine.Application.persistentDataPath));
         ServerSettings settings = new ServerSettings { Port = port, ResourcesRoot = ResourcesRoot };
         if (version != null) settings.Version = version;
         Server server = new Server(settings);

@@ -195,12 +195,13 @@ public static class EventDef
 
 /// <summary>
 /// Local events sent by card avatars and animation clips (by member name); same numbering as EventId.
+/// A card avatar's click selects the card, its long click shows the card's detail and the release fades it.
 /// </summary>
 public enum LocalMessageType
 {
-    ClickCardAvatar = 32840,
-    LongClickCardAvatar = 32841,
-    LongClickReleaseCardAvatar = 32842,
+    ClickCardAvatar = EventId.SelectCard,
+    LongClickCardAvatar = EventId.SHOW_PROMPT,
+    LongClickReleaseCardAvatar = EventId.UI_DESTORYCARD,
     NormalAttackByMove = 32843,
     PassiveSkillAttackByMove = 32844,
 }

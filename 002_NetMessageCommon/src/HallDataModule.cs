@@ -308,6 +308,9 @@ public class HallDataModule : DataModule
 
     public void SendEnterRoom(int serverId)
     {
+        CGEnterRoom cgEnterRoom = new CGEnterRoom();
+        cgEnterRoom.roomServerId = serverId;
+        SocketClient.SendMessage(cgEnterRoom);
     }
 
     /// <summary>

@@ -98,6 +98,9 @@ public class RoomDataModule : DataModule
 
     public void SendSelectTable(int index)
     {
+        CGSelectTable cgSelectTable = new CGSelectTable();
+        cgSelectTable.tableIndex = index;
+        SocketClient.SendMessage(cgSelectTable);
     }
 
 }

@@ -135,5 +135,8 @@ public class TableDataModule : DataModule
 
     public void SendSitDown(int index)
     {
+        CGSitDown cgSitDown = new CGSitDown();
+        cgSitDown.seatIndex = index;
+        SocketClient.SendMessage(cgSitDown);
     }
 }

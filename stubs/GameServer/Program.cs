@@ -8,7 +8,7 @@ namespace GameServer
     public static class Program
     {
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
-        //                   [--gold 1000] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
+        //                   [--gold 1000] [--turn-time 50] [--ai-delay 1] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
         public static int Main(string[] args)
         {
             ServerSettings settings = new ServerSettings();
@@ -22,12 +22,16 @@ namespace GameServer
                     case "--closed": settings.Open = false; break;
                     case "--server-id": settings.ServerId = int.Parse(value); i++; break;
                     case "--gold": settings.InitialGold = long.Parse(value); i++; break;
+                    case "--turn-time": settings.TurnTime = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; break;
+                    case "--ai-delay": settings.AiDelay = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; break;
                     case "--resources": settings.ResourcesRoot = value; i++; break;
                     case "--log": LogUtilServer.Init(value); i++; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;
                 }
             }
             settings.ResourcesRoot = settings.ResourcesRoot ?? FindResourcesRoot();
+            // The game's own classes read the tables through the engine's Resources.
+            UnityEngine.Application.SetHostPaths(settings.ResourcesRoot, Path.Combine(Path.GetTempPath(), "GameServer"));
 
             Server server = new Server(settings);
             if (!server.Start())

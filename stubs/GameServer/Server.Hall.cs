@@ -185,10 +185,5 @@ namespace GameServer
                 session.sendMessage(broadcast);
             }
         }
-
-        void StartMatchedGame(Match match)
-        {
-            LogUtilServer.All.Info("Matched " + match.Config.Id + ": " + string.Join(", ", match.Accounts.Select(a => a.UserName)));
-        }
     }
 }

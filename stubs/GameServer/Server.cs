@@ -22,6 +22,9 @@ namespace GameServer
         public bool Open = true;
         public int ServerId = 1001;
         public long InitialGold = 1000;
+        // A human's turn, and the wait of an AI player before each of its moves, in seconds.
+        public double TurnTime = GameLogic.GameConstant.MAX_ONE_TURN_TIME;
+        public double AiDelay = 1;
         // The folder holding Tables/ (002_NetMessageCommon/Resources).
         public string ResourcesRoot;
     }
@@ -117,6 +120,7 @@ namespace GameServer
                 }
                 info.CheckNetContextWaitSendMessage();
             }
+            UpdateTables();
             // Sessions of closed sockets go.
             foreach (NetContext context in m_service.NetContextManager.NetContextMap.Values.ToList())
             {

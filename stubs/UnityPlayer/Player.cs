@@ -86,9 +86,21 @@ namespace UnityPlayer
         public string Click(string objectName)
         {
             Button button = FindTopmost<Button>(objectName);
-            if (button == null) return "no active button " + objectName;
+            if (button == null) return PressAvatar(objectName, "OnClickAvatar");
             if (!button.enabled || !button.interactable) return "button " + objectName + " is disabled";
             button.onClick.Invoke();
+            Frame();
+            return null;
+        }
+
+        // Runs the avatar's own handler of a click, long click or release, as the pointer on the object would (the
+        // stand-in casts no rays): the active avatar (card, rubbish pile) on or under the object of that name.
+        public string PressAvatar(string objectName, string handler)
+        {
+            Transform target = FindTopmost<Transform>(objectName);
+            global::Avatar avatar = target != null ? target.GetComponentInChildren<global::Avatar>() : null;
+            if (avatar == null) return "no active button or avatar " + objectName;
+            typeof(global::Avatar).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(avatar, null);
             Frame();
             return null;
         }
@@ -172,6 +184,8 @@ namespace UnityPlayer
                     case "screen": result = Screen(); break;
                     case "click": result = Click(arg); break;
                     case "gui": result = Gui(arg); break;
+                    case "hold": result = PressAvatar(arg, "OnLongClickAvatar"); break;
+                    case "release": result = PressAvatar(arg, "OnLongClickAvatarRelease"); break;
                     case "wait":
                         Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
                         result = null;
@@ -181,7 +195,7 @@ namespace UnityPlayer
                         result = Type(nameText[0], nameText.Length > 1 ? nameText[1] : "");
                         break;
                     default:
-                        result = "commands: type <object> <text> | click <object> | gui <label> | wait <seconds> | screen | quit";
+                        result = "commands: type <object> <text> | click <object> | hold <object> | release <object> | gui <label> | wait <seconds> | screen | quit";
                         break;
                 }
             }

@@ -7,6 +7,14 @@ namespace NetMessageCommon
 	public class CGEnterRoom : IExtensible
 	{
 		public CGEnterRoom() {}
+		
+		private int _roomServerId;
+        [ProtoMember(1, IsRequired = true, Name = @"roomServerId", DataFormat = DataFormat.TwosComplement)]
+		public int roomServerId
+		{
+			get { return _roomServerId; }
+			set { _roomServerId = value; }
+		}
         private IExtension extensionObject;
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

@@ -7,6 +7,14 @@ namespace NetMessageCommon
 	public class CGSitDown : IExtensible
 	{
 		public CGSitDown() {}
+		
+		private int _seatIndex;
+        [ProtoMember(1, IsRequired = true, Name = @"seatIndex", DataFormat = DataFormat.TwosComplement)]
+		public int seatIndex
+		{
+			get { return _seatIndex; }
+			set { _seatIndex = value; }
+		}
         private IExtension extensionObject;
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
