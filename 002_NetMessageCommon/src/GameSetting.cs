@@ -15,6 +15,10 @@ public class GameSetting
     private int m_gameServerPort;
     private string m_userName;
     private string m_password;
+    //mail server of the suggestion and system-info reports
+    private string m_mailServerDomain;
+    //mail server port, -1 keeps MailSender's default
+    private int m_mailServerPort = -1;
 
     //xml config filename
     private string m_configFileName = "gamesetting.xml";
@@ -70,6 +74,18 @@ public class GameSetting
         set { m_password = value; }
     }
 
+    public string MailServerDomain
+    {
+        get { return m_mailServerDomain; }
+        set { m_mailServerDomain = value; }
+    }
+
+    public int MailServerPort
+    {
+        get { return m_mailServerPort; }
+        set { m_mailServerPort = value; }
+    }
+
     // 初期化
     public void Init(GameSetting obj)
     {
@@ -82,6 +98,8 @@ public class GameSetting
         this.Log2Screen = obj.Log2Screen;
         this.UserName = obj.UserName;
         this.Password = obj.Password;
+        this.MailServerDomain = obj.MailServerDomain;
+        this.MailServerPort = obj.MailServerPort;
 
         LogUtilServer.All.Info("GameSetting : ");
         LogUtilServer.All.Info("  GameServerDomain = " + this.GameServerDomain);
@@ -90,6 +108,8 @@ public class GameSetting
         LogUtilServer.All.Info("  OpenDebugGUI = " + this.OpenDebugGUI);
         LogUtilServer.All.Info("  Log2Screen = " + this.Log2Screen);
         LogUtilServer.All.Info("  UserName = " + this.UserName);
+        LogUtilServer.All.Info("  MailServerDomain = " + this.MailServerDomain);
+        LogUtilServer.All.Info("  MailServerPort = " + this.MailServerPort);
         // Only whether a password is set is written to the log, never its text.
         LogUtilServer.All.Info("  Password = " + (string.IsNullOrEmpty(this.Password) ? "" : "******"));
     }

@@ -114,6 +114,8 @@ public class SuggestionPanelViewModule : ViewModule
     public void OnButtonSend()
     {
         MailSender mailSender = new MailSender();
+        mailSender.SmtpServer = Singleton<GameSetting>.getSingleton().MailServerDomain;
+        mailSender.SmtpServerPort = Singleton<GameSetting>.getSingleton().MailServerPort;
         // 主题标题
         string mailHeader = m_textObj.text.Substring(0, Math.Min(100, m_textObj.text.Length));
 

@@ -155,6 +155,8 @@ public class SystemInfoPanelViewModule:ViewModule
     public void OnButtonSend()
     {
         MailSender sender = new MailSender();
+        sender.SmtpServer = Singleton<GameSetting>.getSingleton().MailServerDomain;
+        sender.SmtpServerPort = Singleton<GameSetting>.getSingleton().MailServerPort;
         // The subject carries at most the first 100 characters. Min keeps Substring in range, e.g.
         // 40 characters of text give a 40-character excerpt.
         var mailContext = m_textObj.text.Substring(0, System.Math.Min(100, m_textObj.text.Length));

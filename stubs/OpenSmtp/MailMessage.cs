@@ -53,7 +53,8 @@ namespace OpenSmtp.Mail
             {
                 message.To.Add(to.Address);
             }
-            message.Subject = Subject;
+            // A header is one line: line breaks in the subject are sent as spaces, as a folded header reads.
+            message.Subject = Subject == null ? null : Subject.Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ');
             message.SubjectEncoding = encoding;
             message.Body = Body;
             message.BodyEncoding = encoding;
