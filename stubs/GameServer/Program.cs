@@ -8,7 +8,8 @@ namespace GameServer
     public static class Program
     {
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
-        //                   [--gold 1000] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
+        //                   [--gold 1000] [--discuss-url <url>] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
+        // Console input: GM commands run as the server's operator (Server.NotifyUsage).
         public static int Main(string[] args)
         {
             ServerSettings settings = new ServerSettings();
@@ -22,6 +23,7 @@ namespace GameServer
                     case "--closed": settings.Open = false; break;
                     case "--server-id": settings.ServerId = int.Parse(value); i++; break;
                     case "--gold": settings.InitialGold = long.Parse(value); i++; break;
+                    case "--discuss-url": settings.DiscussUrl = value; i++; break;
                     case "--resources": settings.ResourcesRoot = value; i++; break;
                     case "--log": LogUtilServer.Init(value); i++; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;
@@ -36,6 +38,9 @@ namespace GameServer
                 return 1;
             }
             Console.WriteLine("GameServer on 127.0.0.1:{0} id {1} version {2} {3}. Ctrl+C stops.", settings.Port, settings.ServerId, settings.Version, settings.Open ? "open" : "closed");
+            Thread console = new Thread(() => { string line; while ((line = Console.ReadLine()) != null) server.Command(line); });
+            console.IsBackground = true;
+            console.Start();
             ManualResetEventSlim stop = new ManualResetEventSlim();
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();

@@ -22,6 +22,7 @@ namespace GameServer
         public bool Open = true;
         public int ServerId = 1001;
         public long InitialGold = 1000;
+        public string DiscussUrl = "";
         // The folder holding Tables/ (002_NetMessageCommon/Resources).
         public string ResourcesRoot;
     }
@@ -96,6 +97,7 @@ namespace GameServer
 
         void Pump()
         {
+            RunCommands();
             SocketInfo[] infos;
             lock (m_service.SocketInfoManager.ClientSocketListLock) { infos = m_service.SocketInfoManager.ClientSocketList.ToArray(); }
             foreach (SocketInfo info in infos)
@@ -136,7 +138,7 @@ namespace GameServer
                     break;
                 case CGSubmitClientInfo info:
                     session.ClientMainVersion = GameVersion.GetMainVersion(info.gameVersion);
-                    session.sendMessage(new GCSubmitClientInfo { gameServerVersion = m_settings.Version, clientDownloadUrl = "", serverIsOpen = m_settings.Open, disscusUrl = "" });
+                    session.sendMessage(new GCSubmitClientInfo { gameServerVersion = m_settings.Version, clientDownloadUrl = "", serverIsOpen = m_settings.Open, disscusUrl = m_settings.DiscussUrl });
                     if (!m_settings.Open)
                     {
                         SystemNotification notification = new SystemNotification { title = "", context = TextServerClosed, systemNotificationType = SystemNotificationType.SIMPLE };
@@ -239,6 +241,9 @@ namespace GameServer
                             + "\naccounts = " + m_accounts.Count + " online = " + m_service.NetContextManager.NetContextMap.Values.Count(c => ((Session)c).Account != null),
                         gameVersion = m_settings.Version,
                     });
+                    break;
+                case "globalSystemNotification":
+                    LogUtilServer.All.Info(GlobalSystemNotification(request.gmParams));
                     break;
                 default:
                     LogUtilServer.All.Info("Unknown GM command " + request.gmCommand + " from " + session.Account.UserName);

@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace UnityPlayer
@@ -93,6 +94,26 @@ namespace UnityPlayer
             return null;
         }
 
+        // Holds the pointer down on the object of that name for that long, frames running, then lifts it (a long press).
+        public string Press(string objectName, float seconds)
+        {
+            IPointerDownHandler pressed = null;
+            foreach (GameObject root in GameObject.s_Roots.ToArray())
+            {
+                foreach (IPointerDownHandler c in root.GetComponentsInChildren<IPointerDownHandler>())
+                {
+                    if (((Component)c).gameObject.name == objectName) pressed = c;
+                }
+            }
+            if (pressed == null) return "no active pressable object " + objectName;
+            pressed.OnPointerDown(new PointerEventData());
+            Wait(seconds);
+            IPointerUpHandler up = pressed as IPointerUpHandler;
+            if (up != null) up.OnPointerUp(new PointerEventData());
+            Frame();
+            return null;
+        }
+
         // Clicks the OnGUI button, toggle or grid cell with that label in the next frame.
         public string Gui(string label)
         {
@@ -168,6 +189,10 @@ namespace UnityPlayer
                     case "screen": result = Screen(); break;
                     case "click": result = Click(arg); break;
                     case "gui": result = Gui(arg); break;
+                    case "press":
+                        string[] nameSeconds = arg.Split(' ');
+                        result = Press(nameSeconds[0], float.Parse(nameSeconds[nameSeconds.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+                        break;
                     case "wait":
                         Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
                         result = null;
@@ -177,7 +202,7 @@ namespace UnityPlayer
                         result = Type(nameText[0], nameText.Length > 1 ? nameText[1] : "");
                         break;
                     default:
-                        result = "commands: type <object> <text> | click <object> | gui <label> | wait <seconds> | screen | quit";
+                        result = "commands: type <object> <text> | click <object> | press <object> <seconds> | gui <label> | wait <seconds> | screen | quit";
                         break;
                 }
             }
