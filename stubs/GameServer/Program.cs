@@ -8,11 +8,13 @@ namespace GameServer
     public static class Program
     {
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
-        //                   [--gold 1000] [--discuss-url <url>] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
-        // Console input: GM commands run as the server's operator (Server.NotifyUsage).
+        //                   [--gold 1000] [--discuss-url <url>] [--console] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
+        // --console: lines of standard input are GM commands run as the server's operator (Server.NotifyUsage);
+        // off by default, since a program reading its terminal is stopped when started in the background.
         public static int Main(string[] args)
         {
             ServerSettings settings = new ServerSettings();
+            bool console = false;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -24,6 +26,7 @@ namespace GameServer
                     case "--server-id": settings.ServerId = int.Parse(value); i++; break;
                     case "--gold": settings.InitialGold = long.Parse(value); i++; break;
                     case "--discuss-url": settings.DiscussUrl = value; i++; break;
+                    case "--console": console = true; break;
                     case "--resources": settings.ResourcesRoot = value; i++; break;
                     case "--log": LogUtilServer.Init(value); i++; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;
@@ -38,9 +41,12 @@ namespace GameServer
                 return 1;
             }
             Console.WriteLine("GameServer on 127.0.0.1:{0} id {1} version {2} {3}. Ctrl+C stops.", settings.Port, settings.ServerId, settings.Version, settings.Open ? "open" : "closed");
-            Thread console = new Thread(() => { string line; while ((line = Console.ReadLine()) != null) server.Command(line); });
-            console.IsBackground = true;
-            console.Start();
+            if (console)
+            {
+                Thread reader = new Thread(() => { string line; while ((line = Console.ReadLine()) != null) server.Command(line); });
+                reader.IsBackground = true;
+                reader.Start();
+            }
             ManualResetEventSlim stop = new ManualResetEventSlim();
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
