@@ -25,6 +25,7 @@ namespace GameServer
         // A human's turn, and the wait of an AI player before each of its moves, in seconds.
         public double TurnTime = GameLogic.GameConstant.MAX_ONE_TURN_TIME;
         public double AiDelay = 1;
+        public string DiscussUrl = "";
         // The folder holding Tables/ (002_NetMessageCommon/Resources).
         public string ResourcesRoot;
     }
@@ -99,6 +100,7 @@ namespace GameServer
 
         void Pump()
         {
+            RunCommands();
             SocketInfo[] infos;
             lock (m_service.SocketInfoManager.ClientSocketListLock) { infos = m_service.SocketInfoManager.ClientSocketList.ToArray(); }
             foreach (SocketInfo info in infos)
@@ -145,7 +147,7 @@ namespace GameServer
                     break;
                 case CGSubmitClientInfo info:
                     session.ClientMainVersion = GameVersion.GetMainVersion(info.gameVersion);
-                    session.sendMessage(new GCSubmitClientInfo { gameServerVersion = m_settings.Version, clientDownloadUrl = "", serverIsOpen = m_settings.Open, disscusUrl = "" });
+                    session.sendMessage(new GCSubmitClientInfo { gameServerVersion = m_settings.Version, clientDownloadUrl = "", serverIsOpen = m_settings.Open, disscusUrl = m_settings.DiscussUrl });
                     if (!m_settings.Open)
                     {
                         SystemNotification notification = new SystemNotification { title = "", context = TextServerClosed, systemNotificationType = SystemNotificationType.SIMPLE };
@@ -248,6 +250,9 @@ namespace GameServer
                             + "\naccounts = " + m_accounts.Count + " online = " + m_service.NetContextManager.NetContextMap.Values.Count(c => ((Session)c).Account != null),
                         gameVersion = m_settings.Version,
                     });
+                    break;
+                case "globalSystemNotification":
+                    LogUtilServer.All.Info(GlobalSystemNotification(request.gmParams));
                     break;
                 default:
                     LogUtilServer.All.Info("Unknown GM command " + request.gmCommand + " from " + session.Account.UserName);

@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace UnityPlayer
@@ -105,6 +106,26 @@ namespace UnityPlayer
             return null;
         }
 
+        // Puts the pointer down on the object of that name (down: true) or lifts it: its pointer handlers, else its avatar's long click.
+        public string Hold(string objectName, bool down)
+        {
+            Component pressed = FindTopmost<Transform>(objectName) != null ? FindTopmost<Transform>(objectName).GetComponent<IPointerDownHandler>() as Component : null;
+            if (pressed == null) return PressAvatar(objectName, down ? "OnLongClickAvatar" : "OnLongClickAvatarRelease");
+            if (down) ((IPointerDownHandler)pressed).OnPointerDown(new PointerEventData());
+            else if (pressed is IPointerUpHandler) ((IPointerUpHandler)pressed).OnPointerUp(new PointerEventData());
+            Frame();
+            return null;
+        }
+
+        // Holds the pointer down on the object of that name for that long, frames running, then lifts it (a long press).
+        public string Press(string objectName, float seconds)
+        {
+            string result = Hold(objectName, true);
+            if (result != null) return result;
+            Wait(seconds);
+            return Hold(objectName, false);
+        }
+
         // Clicks the OnGUI button, toggle or grid cell with that label in the next frame.
         public string Gui(string label)
         {
@@ -184,8 +205,12 @@ namespace UnityPlayer
                     case "screen": result = Screen(); break;
                     case "click": result = Click(arg); break;
                     case "gui": result = Gui(arg); break;
-                    case "hold": result = PressAvatar(arg, "OnLongClickAvatar"); break;
-                    case "release": result = PressAvatar(arg, "OnLongClickAvatarRelease"); break;
+                    case "hold": result = Hold(arg, true); break;
+                    case "release": result = Hold(arg, false); break;
+                    case "press":
+                        string[] nameSeconds = arg.Split(' ');
+                        result = Press(nameSeconds[0], float.Parse(nameSeconds[nameSeconds.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+                        break;
                     case "wait":
                         Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
                         result = null;
@@ -195,7 +220,7 @@ namespace UnityPlayer
                         result = Type(nameText[0], nameText.Length > 1 ? nameText[1] : "");
                         break;
                     default:
-                        result = "commands: type <object> <text> | click <object> | hold <object> | release <object> | gui <label> | wait <seconds> | screen | quit";
+                        result = "commands: type <object> <text> | click <object> | hold <object> | release <object> | press <object> <seconds> | gui <label> | wait <seconds> | screen | quit";
                         break;
                 }
             }
