@@ -70,12 +70,15 @@ internal class AccountInfoPanel : ViewModule
     {
         switch (eventObject.m_eventId)
         {
-            // The answer replaces the whole list with the single returned id, even for a removal
-            // request.
+            // The answer replaces the whole list with the single returned id, or empties it for a
+            // removal.
             case netMessageCommon.SC_ANSWER_USE_PRIVATE_CARD:
                 GCUsePrivateCard answerMsg = eventObject.m_eventData as GCUsePrivateCard;
                 m_PrivateCards.Clear();
-                m_PrivateCards.Add(answerMsg.privateCardId);
+                if (!answerMsg.isRemove)
+                {
+                    m_PrivateCards.Add(answerMsg.privateCardId);
+                }
                 {
                     Refresh();
                 }

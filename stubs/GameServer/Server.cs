@@ -331,6 +331,8 @@ namespace GameServer
             {
                 info.gameTypeWinStreakCountKeyValues.Add(new IntIntKeyValue { key = (int)kv.Key, value = kv.Value });
             }
+            info.usePrivateCardTemplateIds.AddRange(account.UsePrivateCardTemplateIds);
+            info.itemInfos.AddRange(account.Items);
             session.sendMessage(info);
             session.sendMessage(BuildRoomList(account));
         }
