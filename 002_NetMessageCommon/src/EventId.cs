@@ -120,12 +120,12 @@ public static class EventId
     public const int ID_LOCAL_ENTER_GAME = 32776;
     public const int ID_LOCAL_OPEN_COMPETITION_PROMOTION = 32777;
     public const int ID_LOCAL_OPEN_COMPETITION_PROMOTION_NEWER = 32778;
-    public const int ID_CG_ASK_FOR_CHARGE_INFO = 32779;
     public const int RefreshEndTurnButtonVisibleInFightPanel = 32780;
     public const int RECOMMEND_STATE = 32781;
     public const int REQUEST_SHOP_ITEMS = 32782;
     public const int OpenShopView = 32783;
     public const int LC_SHOW_SHOP_VIEW = OpenShopView;
+    public const int ID_CG_ASK_FOR_CHARGE_INFO = OpenShopView;
     public const int LC_CHAT_GROUP_INFO_RTN = 32784;
     public const int RefreshChatGroupList = LC_CHAT_GROUP_INFO_RTN;
     public const int ChatChatGroupInfoChanged = LC_CHAT_GROUP_INFO_RTN;

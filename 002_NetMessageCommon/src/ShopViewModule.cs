@@ -125,6 +125,8 @@ class ShopViewModule : ViewModule
                     // The page number is not reset here, so reopening the shop keeps the page last
                     // viewed even if the new tab has fewer pages.
                     OpenThisViewModule();
+                    // An open shop (its own charge buttons) switches to the asked tab.
+                    Refresh();
                     break;
                 }
             case EventId.NotifyShopProductPrice:
@@ -241,6 +243,8 @@ class ShopViewModule : ViewModule
         // Refresh runs before the open flag is set.
         Refresh();
         isViewOpen = true;
+        // The shelves on sale come with GCShopItemIds (NotifyShopProductPrice), which refreshes again.
+        GameUtil.DispatchEvent(EventId.REQUEST_SHOP_ITEMS);
     }
 
     void closeGoldUpEffectPanel()

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the console start; settings from the command line.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
@@ -9,9 +10,11 @@ namespace GameServer
     {
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
         //                   [--gold 1000] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
+        //                   [--cdkey KEY=itemId:count[,itemId:count...]]...
         public static int Main(string[] args)
         {
             ServerSettings settings = new ServerSettings();
+            List<string> cdKeys = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -24,12 +27,14 @@ namespace GameServer
                     case "--gold": settings.InitialGold = long.Parse(value); i++; break;
                     case "--resources": settings.ResourcesRoot = value; i++; break;
                     case "--log": LogUtilServer.Init(value); i++; break;
+                    case "--cdkey": cdKeys.Add(value); i++; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;
                 }
             }
             settings.ResourcesRoot = settings.ResourcesRoot ?? FindResourcesRoot();
 
             Server server = new Server(settings);
+            cdKeys.ForEach(server.AddCdKey);
             if (!server.Start())
             {
                 Console.Error.WriteLine("GameServer could not listen on 127.0.0.1:" + settings.Port);

@@ -310,6 +310,13 @@ namespace GameServer
 
         void SendAccountInfoAndRoomList(Session session)
         {
+            SendAccountInfo(session);
+            session.sendMessage(BuildRoomList(session.Account));
+        }
+
+        // The account as the client's AccountDataModule takes it; sent again whenever it changes.
+        void SendAccountInfo(Session session)
+        {
             Account account = session.Account;
             GCAccountInfo info = new GCAccountInfo
             {
@@ -331,8 +338,8 @@ namespace GameServer
             {
                 info.gameTypeWinStreakCountKeyValues.Add(new IntIntKeyValue { key = (int)kv.Key, value = kv.Value });
             }
+            AddItemsAndMissions(account, info);
             session.sendMessage(info);
-            session.sendMessage(BuildRoomList(account));
         }
 
         // Every GameConfig row; a row waiting on another is open once the account completed that one.
