@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the console start; settings from the command line.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
@@ -9,13 +10,14 @@ namespace GameServer
     {
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
         //                   [--gold 1000] [--turn-time 50] [--ai-delay 1] [--discuss-url <url>] [--console]
-        //                   [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
+        //                   [--resources <002_NetMessageCommon/Resources>] [--log <folder>] [--cdkey KEY=itemId:count[,itemId:count...]]...
         // --console: lines of standard input are GM commands run as the server's operator (Server.NotifyUsage);
         // off by default, since a program reading its terminal is stopped when started in the background.
         public static int Main(string[] args)
         {
             ServerSettings settings = new ServerSettings();
             bool console = false;
+            List<string> cdKeys = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -32,6 +34,7 @@ namespace GameServer
                     case "--console": console = true; break;
                     case "--resources": settings.ResourcesRoot = value; i++; break;
                     case "--log": LogUtilServer.Init(value); i++; break;
+                    case "--cdkey": cdKeys.Add(value); i++; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;
                 }
             }
@@ -40,6 +43,7 @@ namespace GameServer
             UnityEngine.Application.SetHostPaths(settings.ResourcesRoot, Path.Combine(Path.GetTempPath(), "GameServer"));
 
             Server server = new Server(settings);
+            cdKeys.ForEach(server.AddCdKey);
             if (!server.Start())
             {
                 Console.Error.WriteLine("GameServer could not listen on 127.0.0.1:" + settings.Port);

@@ -10,8 +10,6 @@ namespace GameServer
     {
         partial class Account
         {
-            // One ItemInfo per item held (GCAccountInfo.itemInfos).
-            public List<ItemInfo> Items = new List<ItemInfo>();
             // The default cards' template ids (GCAccountInfo.usePrivateCardTemplateIds).
             public List<int> UsePrivateCardTemplateIds = new List<int>();
         }
@@ -85,7 +83,7 @@ namespace GameServer
 
         public void GiveItem(string userName, int itemTemplateId)
         {
-            m_accounts[userName].Items.Add(new ItemInfo { ItemTemplateId = itemTemplateId });
+            GiveItem(m_accounts[userName], itemTemplateId, 1);
         }
     }
 }

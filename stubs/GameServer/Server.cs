@@ -337,6 +337,7 @@ namespace GameServer
             session.sendMessage(BuildRoomList(session.Account));
         }
 
+        // The account as the client's AccountDataModule takes it; sent again whenever it changes.
         void SendAccountInfo(Session session)
         {
             Account account = session.Account;
@@ -361,7 +362,7 @@ namespace GameServer
                 info.gameTypeWinStreakCountKeyValues.Add(new IntIntKeyValue { key = (int)kv.Key, value = kv.Value });
             }
             info.usePrivateCardTemplateIds.AddRange(account.UsePrivateCardTemplateIds);
-            info.itemInfos.AddRange(account.Items);
+            AddItemsAndMissions(account, info);
             session.sendMessage(info);
         }
 
