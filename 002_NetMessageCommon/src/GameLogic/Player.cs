@@ -313,8 +313,8 @@ namespace GameLogic
 
 		/// <summary>
 		/// Whether the card at the allowed position may take this action under the allowed
-		/// selection (action flags, camps, classes, ATK range, strategy type). reason is the local
-		/// string id of the first rule broken, null when allowed.
+		/// selection (action flags, camps, classes, ATK range, strategy type) and the energy its cost
+		/// needs. reason is the local string id of the first rule broken, null when allowed.
 		/// </summary>
 		public bool CardCanSelectedByAllow(int cardTransferId, ActionType actionType, out string reason)
 		{
@@ -333,6 +333,10 @@ namespace GameLogic
 				reason = "SelectCardFailReasonATKOutOfRange";
 			} else if (AllowStrategyTypeEnableForSelectCards && !card.IsStrategyType(AllowStrategyTypeForSelectCards)) {
 				reason = "SelectCardFailReasonStrategyTypeNotAllowed";
+			} else if (actionType == ActionType.Attack && card.Template.AttackCost > Energy) {
+				reason = "DisableButtonPromptNoNeedEnergyForAttack";
+			} else if (actionType == ActionType.Strategy && card.HasStrategy() && card.StrategyTemplate.StrategyCost > Energy) {
+				reason = "DisableButtonPromptNoEnoughEnergyForStrategy";
 			}
 
 			return reason == null;
