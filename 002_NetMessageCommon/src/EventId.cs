@@ -65,6 +65,7 @@ public static class EventId
     public const int ReturnChatRecord = GCUpdateChatRecord;
     public const int LC_ON_CHAT_RECORD_UPDATE = GCUpdateChatRecord;
     public const int RefreshChatRecordInfo = GCUpdateChatRecord;
+    public const int LC_CHAT_GROUP_INFO_RTN = GCUpdateChatGroup;
     // in game
     public const int GCGameServerReady = (int)MessageType.GCGameServerReady;
     public const int GCGameStart = (int)MessageType.GCGameStart;
@@ -126,9 +127,8 @@ public static class EventId
     public const int REQUEST_SHOP_ITEMS = 32782;
     public const int OpenShopView = 32783;
     public const int LC_SHOW_SHOP_VIEW = OpenShopView;
-    public const int LC_CHAT_GROUP_INFO_RTN = 32784;
-    public const int RefreshChatGroupList = LC_CHAT_GROUP_INFO_RTN;
-    public const int ChatChatGroupInfoChanged = LC_CHAT_GROUP_INFO_RTN;
+    public const int RefreshChatGroupList = 32784;
+    public const int ChatChatGroupInfoChanged = RefreshChatGroupList;
     public const int LC_TOGGLE_TIPS_EVENT = 32785;
     public const int LC_RELATIONSHIP_GIFT_STATUS_CHANGED = 32786;
     public const int OpenedGiftsUpdate = LC_RELATIONSHIP_GIFT_STATUS_CHANGED;
@@ -159,7 +159,7 @@ public static class EventId
     public const int SHOW_PROMPT = 32811;
     public const int KEYPAD_CLICK = 32812;
     public const int UI_DESTORYCARD = 32813;
-    // 32814: a chat nickname clicked (UIEvent.ViewEvent.Notify_GameInfo)
+    // 32814: a chat nickname or a friend clicked (UIEvent.ViewEvent.Notify_GameInfo, OtherAccountInfoViewModule)
     public const int SelectCard = 32815;
     public const int SelectOneCardWithAllowedAction = 32816;
     // 32817: pay for a game invite id, written as a number by HallRepeatButton
@@ -238,7 +238,7 @@ namespace GameLogic
             public const int Notify_CompetitionResult = (int)MessageType.GCCompetitionResult;
             public const int Notify_RelationList = (int)MessageType.GCSyncRelationInfo;
             public const int Notify_GameInfo = 32814;
-            public const int Notify_SelectRelationShip = 32860;
+            public const int Notify_SelectRelationShip = EventId.SelectedFriendList;
             public const int Notify_ResetBakcGround = 32861;
             public const int Notify_IsInGame = 32862;
             public const int Notify_CompetitionNextRound = 32863;

@@ -206,6 +206,7 @@ public class GameApp
         viewModuleManager.registerViewModule<ChatRecordsPanelViewModule>(ViewLayer.VL_NORMAL);
         viewModuleManager.registerViewModule<ChatRecordTipsPanelViewModule>(ViewLayer.VL_NORMAL);
         viewModuleManager.registerViewModule<RelationShipPanelViewModule>(ViewLayer.VL_NORMAL);
+        viewModuleManager.registerViewModule<OtherAccountInfoViewModule>(ViewLayer.VL_NORMAL);
         viewModuleManager.registerViewModule<TestPanelViewModule>(ViewLayer.VL_NORMAL);
         viewModuleManager.registerViewModule<UIEffectDemoPanelViewModule>(ViewLayer.VL_NORMAL);
         viewModuleManager.registerViewModule<CardDetailPanelViewModule>(ViewLayer.VL_POPUP);

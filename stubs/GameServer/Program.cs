@@ -8,7 +8,7 @@ namespace GameServer
     public static class Program
     {
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
-        //                   [--gold 1000] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
+        //                   [--gold 1000] [--diamond 0] [--resources <002_NetMessageCommon/Resources>] [--log <folder>]
         public static int Main(string[] args)
         {
             ServerSettings settings = new ServerSettings();
@@ -22,6 +22,7 @@ namespace GameServer
                     case "--closed": settings.Open = false; break;
                     case "--server-id": settings.ServerId = int.Parse(value); i++; break;
                     case "--gold": settings.InitialGold = long.Parse(value); i++; break;
+                    case "--diamond": settings.InitialDiamond = long.Parse(value); i++; break;
                     case "--resources": settings.ResourcesRoot = value; i++; break;
                     case "--log": LogUtilServer.Init(value); i++; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;

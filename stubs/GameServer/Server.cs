@@ -22,6 +22,7 @@ namespace GameServer
         public bool Open = true;
         public int ServerId = 1001;
         public long InitialGold = 1000;
+        public long InitialDiamond = 0;
         // The folder holding Tables/ (002_NetMessageCommon/Resources).
         public string ResourcesRoot;
     }
@@ -261,6 +262,7 @@ namespace GameServer
                     account.Attributes[key] = 0;
                 }
                 account.Attributes[PlayerAttributeKey.Gold] = m_settings.InitialGold;
+                account.Attributes[PlayerAttributeKey.Diamond] = m_settings.InitialDiamond;
                 foreach (GameType type in Enum.GetValues(typeof(GameType)))
                 {
                     account.WinStreakCount[type] = 0;
@@ -333,6 +335,7 @@ namespace GameServer
             }
             session.sendMessage(info);
             session.sendMessage(BuildRoomList(account));
+            SendRelationAndMailInfo(session);
         }
 
         // Every GameConfig row; a row waiting on another is open once the account completed that one.
