@@ -15,6 +15,7 @@ namespace GameServer
         // Shown by the client as is (GCNewChatGroup.failReason).
         public const string TextChatGroupUnknownUser = "No such player.";
         public const string TextChatGroupTooFewMembers = "A chat needs at least two players.";
+        public const string TextChatGroupSameMember = "That player is in the chat already.";
 
         partial class Account
         {
@@ -113,7 +114,7 @@ namespace GameServer
             session.sendMessage(update);
         }
 
-        // The requester and the players named, each once.
+        // The requester and the players named; a player named twice refuses it.
         void On(Session session, CGNewChatGroup request)
         {
             GCNewChatGroup reply = new GCNewChatGroup { failReason = "" };
@@ -124,6 +125,10 @@ namespace GameServer
                 if (member == null)
                 {
                     reply.failReason = TextChatGroupUnknownUser;
+                }
+                else if (members.Contains(member) && member != session.Account)
+                {
+                    reply.failReason = TextChatGroupSameMember;
                 }
                 else if (!members.Contains(member))
                 {
@@ -206,7 +211,7 @@ namespace GameServer
             if (record.GiftTotalDiamond > 0)
             {
                 sender.Attributes[PlayerAttributeKey.Diamond] -= record.GiftTotalDiamond;
-                SendAccountInfoAndRoomList(session);
+                SendAccountInfo(session);
             }
             SendChatRecords(new[] { record }, OnlineMembers(group));
         }
@@ -246,7 +251,7 @@ namespace GameServer
             record.OpenedGiftUserIdList.Add(taker.UserId);
             record.OpenedGiftCountList.Add(share);
             taker.Attributes[PlayerAttributeKey.Diamond] += share;
-            SendAccountInfoAndRoomList(session);
+            SendAccountInfo(session);
             SendChatRecords(new[] { record }, OnlineMembers(group));
         }
 

@@ -312,6 +312,13 @@ namespace GameServer
 
         void SendAccountInfoAndRoomList(Session session)
         {
+            SendAccountInfo(session);
+            session.sendMessage(BuildRoomList(session.Account));
+            SendRelationAndMailInfo(session);
+        }
+
+        void SendAccountInfo(Session session)
+        {
             Account account = session.Account;
             GCAccountInfo info = new GCAccountInfo
             {
@@ -334,8 +341,6 @@ namespace GameServer
                 info.gameTypeWinStreakCountKeyValues.Add(new IntIntKeyValue { key = (int)kv.Key, value = kv.Value });
             }
             session.sendMessage(info);
-            session.sendMessage(BuildRoomList(account));
-            SendRelationAndMailInfo(session);
         }
 
         // Every GameConfig row; a row waiting on another is open once the account completed that one.
