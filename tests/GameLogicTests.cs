@@ -53,13 +53,14 @@ public class GameLogicTests
     }
 
     [Theory]
-    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 1, 5, false, null)]
-    [InlineData(ActionType.Discard, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 1, 5, false, "SelectCardFailReasonActionNotAllowed")]
-    [InlineData(ActionType.Attack, 1 << (int)CampType.Shu, 1 << (int)CardClass.Finance, 1, 5, false, "SelectCardFailReasonCampNotAllowed")]
-    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Champion, 1, 5, false, "SelectCardFailReasonClassNotAllowed")]
-    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 4, 5, false, "SelectCardFailReasonATKOutOfRange")]
-    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 1, 5, true, "SelectCardFailReasonStrategyTypeNotAllowed")]
-    public void SelectionAllowedByTheServer_FirstBrokenRuleIsTheReason(ActionType action, int camps, int classes, int atkMin, int atkMax, bool strategyOnly, string reason)
+    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 1, 5, false, 5, null)]
+    [InlineData(ActionType.Discard, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 1, 5, false, 5, "SelectCardFailReasonActionNotAllowed")]
+    [InlineData(ActionType.Attack, 1 << (int)CampType.Shu, 1 << (int)CardClass.Finance, 1, 5, false, 5, "SelectCardFailReasonCampNotAllowed")]
+    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Champion, 1, 5, false, 5, "SelectCardFailReasonClassNotAllowed")]
+    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 4, 5, false, 5, "SelectCardFailReasonATKOutOfRange")]
+    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 1, 5, true, 5, "SelectCardFailReasonStrategyTypeNotAllowed")]
+    [InlineData(ActionType.Attack, 1 << (int)CampType.Wei, 1 << (int)CardClass.Finance, 1, 5, false, 0, "DisableButtonPromptNoNeedEnergyForAttack")]
+    public void SelectionAllowedByTheServer_FirstBrokenRuleIsTheReason(ActionType action, int camps, int classes, int atkMin, int atkMax, bool strategyOnly, long energy, string reason)
     {
         Game game = NewGame();
         Player self = game.PlayerList[0];
@@ -73,12 +74,13 @@ public class GameLogicTests
         self.AllowATK_max = atkMax;
         self.AllowStrategyTypeEnableForSelectCards = strategyOnly;
         self.AllowStrategyTypeForSelectCards = StrategyType.ShiPo;
+        self.PlayerAttribute[PlayerAttributeKey.Energy] = energy;
 
         string got;
         Assert.Equal(reason == null, self.CardCanSelectedByAllow(7, action, out got));
         Assert.Equal(reason, got);
         // The strategy filter lets the ShiPo card through; a card outside the allowed pile never is.
-        Assert.Equal(camps == 1 << (int)CampType.Wei && classes == 1 << (int)CardClass.Finance && atkMin <= 2 && action != ActionType.Discard,
+        Assert.Equal(camps == 1 << (int)CampType.Wei && classes == 1 << (int)CardClass.Finance && atkMin <= 2 && action != ActionType.Discard && energy > 0,
             self.CardCanSelectedByAllow(8, action, out got));
         game.PlayerList[1].CardsInHand.Add(NewCard(10002, 9));
         Assert.False(self.CardCanSelectedByAllow(9, action, out got));

@@ -15,6 +15,7 @@ public class InGameTests : IDisposable
     {
         Receive(MessageType.GCGameServerReady, new GCGameServerReady { gameType = GameType.Pvp });
         Receive(MessageType.GCGameStart, new GCGameStart { gameType = GameType.Pvp, gameConfigId = 2001 });
+        Receive(MessageType.GCAttributeSync, new GCAttributeSync { seatIndex = 0, key = PlayerAttributeKey.Energy, value = 5 });
     }
 
     public void Dispose()

@@ -359,7 +359,8 @@ namespace GameServer
                 Start();
             }
 
-            // The deck is the Card table's rows in turn up to CARD_TOTAL_COUNT cards, shuffled; each seat gets four.
+            // The deck is the Card table's rows in turn up to CARD_TOTAL_COUNT cards, shuffled; each seat gets
+            // MAX_CARD_COUNT_IN_HAND.
             void Start()
             {
                 foreach (Player player in Game.PlayerList.Where(p => Accounts[p.SeatIndex] == null))
@@ -404,7 +405,7 @@ namespace GameServer
                 SendAll(dealer);
                 foreach (Player player in Game.PlayerList)
                 {
-                    Move(player.SeatIndex, CardPositionType.Dealer, CardPositionType.InHand, Draw(4));
+                    Move(player.SeatIndex, CardPositionType.Dealer, CardPositionType.InHand, Draw(GameConstant.MAX_CARD_COUNT_IN_HAND));
                 }
                 Game.RoundNumber = 0;
                 BeginTurn(Game.GameStartPlayerIndex);

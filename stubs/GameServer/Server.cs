@@ -26,6 +26,7 @@ namespace GameServer
         public double TurnTime = GameLogic.GameConstant.MAX_ONE_TURN_TIME;
         public double AiDelay = 1;
         public string DiscussUrl = "";
+        public long InitialDiamond = 0;
         // The folder holding Tables/ (002_NetMessageCommon/Resources).
         public string ResourcesRoot;
     }
@@ -275,6 +276,7 @@ namespace GameServer
                     account.Attributes[key] = 0;
                 }
                 account.Attributes[PlayerAttributeKey.Gold] = m_settings.InitialGold;
+                account.Attributes[PlayerAttributeKey.Diamond] = m_settings.InitialDiamond;
                 foreach (GameType type in Enum.GetValues(typeof(GameType)))
                 {
                     account.WinStreakCount[type] = 0;
@@ -335,6 +337,7 @@ namespace GameServer
         {
             SendAccountInfo(session);
             session.sendMessage(BuildRoomList(session.Account));
+            SendRelationAndMailInfo(session);
         }
 
         // The account as the client's AccountDataModule takes it; sent again whenever it changes.
