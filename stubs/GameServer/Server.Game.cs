@@ -238,7 +238,7 @@ namespace GameServer
 
         // One game at a table: seats, the game's own state, countdowns and the AI players' moves. The rules the
         // client leaves open are the simplest (see the README).
-        class GameTable : GameLogicBridge
+        partial class GameTable : GameLogicBridge
         {
             readonly Server m_server;
             public readonly int Index;
