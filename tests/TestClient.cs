@@ -181,8 +181,8 @@ public sealed class TestClient
         Run("wait 0.1");
     }
 
-    /// <summary>A stand-in game server on a free 127.0.0.1 port, of that version (default: the client's).</summary>
-    public static Server StartServer(out int port, string version = null)
+    /// <summary>A stand-in game server on a free 127.0.0.1 port, of that version (default: the client's), its settings changed by configure.</summary>
+    public static Server StartServer(out int port, string version = null, Action<ServerSettings> configure = null)
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -192,6 +192,7 @@ public sealed class TestClient
         UnityEngine.Application.SetHostPaths(ResourcesRoot, Path.GetDirectoryName(UnityEngine.Application.persistentDataPath));
         ServerSettings settings = new ServerSettings { Port = port, ResourcesRoot = ResourcesRoot };
         if (version != null) settings.Version = version;
+        if (configure != null) configure(settings);
         Server server = new Server(settings);
         Assert.True(server.Start());
         return server;
@@ -204,11 +205,11 @@ public sealed class TestClient
     }
 
     /// <summary>A stand-in server and that many clients, each in a temp folder of its own.</summary>
-    public static void WithServer(int count, Action<TestClient[], Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0)
+    public static void WithServer(int count, Action<TestClient[], Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0, Action<ServerSettings> configure = null)
     {
         string root = Path.Combine(Path.GetTempPath(), "TestClient-" + Guid.NewGuid().ToString("N"));
         int port;
-        Server server = StartServer(out port, serverVersion);
+        Server server = StartServer(out port, serverVersion, configure);
         List<TestClient> clients = new List<TestClient>();
         try
         {
