@@ -57,6 +57,38 @@ public class GameTests
         return name;
     }
 
+    /// <summary>Three players matched into the 100-gold room (they cleared beginner stage 1), each walked to its seat.</summary>
+    static void SeatThree(TestClient[] clients, Server server)
+    {
+        string[] names = { "alice", "bob", "carol" };
+        for (int i = 0; i < 3; i++)
+        {
+            clients[i].Register(names[i], "secret1", "小明");
+            clients[i].WaitForScreen("PG_InputFieldUserName [input] \"" + names[i] + "\"");
+            server.CompleteGame(names[i], 5001);
+            clients[i].Login(names[i], "secret1");
+            clients[i].WaitForScreen("GuideLeadPanel(Clone)", "PG_CloseButton [button]");
+            clients[i].Do("click PG_CloseButton");
+            clients[i].WaitForScreen("PG_MainBtn_Free [button]");
+            clients[i].Do("click PG_MainBtn_Free");
+            clients[i].WaitForScreen("HallRoomButton(Clone) [button]");
+            clients[i].Do("click HallRoomButton(Clone)#0");
+        }
+        // Frames run at each client in turn while they walk to their seats; alice, first to sit, plays first.
+        WaitUntil(clients[0], s =>
+        {
+            clients[1].Do("wait 0.05");
+            clients[2].Do("wait 0.05");
+            return s.Contains("PG_EndTurnButtonMyTurnOtherAction") && Cards(s, 0, "PG_HandCardGroup").Count == 6;
+        });
+    }
+
+    /// <summary>The seat's turn, with its cards dealt and drawn: the end-turn button or the discard before it.</summary>
+    static string WaitForTurn(TestClient client, int cards)
+    {
+        return WaitUntil(client, s => s.Contains("PG_EndTurnButtonMyTurn") && Cards(s, 0, "PG_HandCardGroup").Count == cards);
+    }
+
     [Fact]
     public void PracticeGame_DiscardAttackRefusalEndTurnTimeOutAndTrust_TheEndWithReportSettleAndMoney_ThenAQuitGame()
     {
@@ -104,22 +136,22 @@ public class GameTests
             bool won = screen.Contains("PG_WinnerText \"你的获胜牌型\"");
             alice.Do("click PG_CloseButton");
             screen = alice.WaitForScreen("SettlePanel(Clone)", "PG_ReturnButton [button]");
-            long gold = long.Parse(Regex.Match(screen, "PG_NumMoneyUp \"\\+?(-?\\d+)\"").Groups[1].Value);
-            Assert.True(won ? gold > 50 : gold == 50, screen);
+            // A practice game stakes nothing; its first completion pays 50 gold.
+            Assert.Contains("PG_NumMoneyUp \"+50\"", screen);
             alice.Do("click PG_ReturnButton");
             if (won)
             {
                 alice.WaitForScreen("StreakWinReportPanel(Clone)");
                 alice.Do("click PG_CloseButton");
             }
-            alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"" + (1000 + gold) + "\"");
+            alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"1050\"");
 
             // A second game is left through the in-battle settings: back in the Hall, the money as it was.
             alice.Do("click PG_MainBtn_Practice");
             alice.WaitForScreen("GameControlPanel(Clone)", "PG_SettingButton [button]");
             alice.Do("click PG_SettingButton");
             alice.Do("click PG_QuitBtn");
-            screen = alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"" + (1000 + gold) + "\"");
+            screen = alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"1050\"");
             Assert.DoesNotContain("GamePanel", screen);
         }, configure: Quick);
     }
@@ -129,29 +161,8 @@ public class GameTests
     {
         TestClient.WithServer(3, (clients, server, port) =>
         {
-            string[] names = { "alice", "bob", "carol" };
-            for (int i = 0; i < 3; i++)
-            {
-                clients[i].Register(names[i], "secret1", "小明");
-                clients[i].WaitForScreen("PG_InputFieldUserName [input] \"" + names[i] + "\"");
-                server.CompleteGame(names[i], 5001);
-                clients[i].Login(names[i], "secret1");
-                clients[i].WaitForScreen("GuideLeadPanel(Clone)", "PG_CloseButton [button]");
-                clients[i].Do("click PG_CloseButton");
-                clients[i].WaitForScreen("PG_MainBtn_Free [button]");
-                clients[i].Do("click PG_MainBtn_Free");
-                clients[i].WaitForScreen("HallRoomButton(Clone) [button]");
-                clients[i].Do("click HallRoomButton(Clone)#0");
-            }
-
-            // Each player walks to its seat (frames run at each client in turn); alice sits first and plays first:
-            // her discard lies on the rubbish pile at every table.
-            WaitUntil(clients[0], s =>
-            {
-                clients[1].Do("wait 0.05");
-                clients[2].Do("wait 0.05");
-                return s.Contains("PG_EndTurnButtonMyTurnOtherAction") && Cards(s, 0, "PG_HandCardGroup").Count == 6;
-            });
+            // Alice's discard lies on the rubbish pile at every table.
+            SeatThree(clients, server);
             string screen = clients[0].Run("screen");
             string discarded = Cards(screen, 0, "PG_HandCardGroup")[0];
             Act(clients[0], discarded, "PG_DiscardButton");
@@ -160,5 +171,126 @@ public class GameTests
                 WaitUntil(client, s => s.Contains("GameTableInScene(Clone)") && Rubbish(s).Contains(discarded + "\n"));
             }
         }, configure: Quick);
+    }
+
+    /// <summary>
+    /// A Pvp game dealt in the Card table's order (Card&lt;n&gt; is row (n - 1) % 12): alice holds Wei Lord (Card1),
+    /// Wei Archer (Card2), bob Shu Advisor (Card6, Sow discord), Wu Sailor (Card8), Wu Scout (Card9, Recruit) and
+    /// Han Emperor (Card10), carol Han Guard (Card12), Wei Lord (Card13) and Wei Strategist (Card15).
+    /// </summary>
+    [Fact]
+    public void PvpGame_QuickChatPromptBoxCampOpponentCaptureAndDiscardCapture_EachChoiceReachesTheTable()
+    {
+        TestClient.WithServer(3, (clients, server, port) =>
+        {
+            TestClient alice = clients[0], bob = clients[1], carol = clients[2];
+            SeatThree(clients, server);
+
+            // Alice: a quick chat shows at her head at the others' tables; the battle status; her Wei Lord loses
+            // to bob's Han Emperor, and the prompt box that tells her is answered.
+            Act(alice, "Card2", "PG_DiscardButton");
+            alice.WaitForScreen("PG_EndTurnButtonMyTurnMyAction [button]");
+            alice.Do("click PlayerHeadPanel00(Clone)");
+            alice.Do("click QuickChatMsg(Clone)#1");
+            WaitUntil(bob, s => s.Contains("PG_QuickChatMsg"));
+            WaitUntil(carol, s => s.Contains("PG_QuickChatMsg"));
+            alice.Do("click PG_DealerHolder");
+            alice.WaitForScreen("BattleStatusPanel(Clone)");
+            alice.Do("click PG_CloseButton");
+            Act(alice, "Card1", "PG_AttackButton");
+            alice.WaitForScreen("PromptBoxPanel(Clone)", "PG_TextMessage \"小明 captured your Wei Lord.\"");
+            alice.Do("click PG_ButtonOk");
+            Assert.DoesNotContain("PromptBoxPanel", alice.Run("screen"));
+            alice.Do("click PG_EndTurnButtonMyTurnMyAction");
+
+            // Bob: Sow discord's camp Wei takes carol's weakest Wei card; his Han Emperor captures her Wei Lord.
+            WaitForTurn(bob, 6);
+            Act(bob, "Card8", "PG_DiscardButton");
+            bob.WaitForScreen("PG_EndTurnButtonMyTurnMyAction [button]");
+            Act(bob, "Card6", "PG_StrategyButton");
+            bob.WaitForScreen("SelectCampPanel(Clone)", "PG_CampButtonWei [button]");
+            bob.Do("click PG_CampButtonWei");
+            string screen = WaitUntil(bob, s => Cards(s, 0, "PG_HandCardGroup").Contains("Card15"));
+            Act(bob, "Card10", "PG_AttackButton");
+            WaitUntil(bob, s => Cards(s, 0, "PG_CaptureCardGroup").Contains("Card13"));
+            bob.Do("click PG_EndTurnButtonMyTurnMyAction");
+
+            // Carol: her Han Guard loses to alice's Shu Lord, which captures it.
+            WaitForTurn(carol, 4);
+            Act(carol, "Card12", "PG_AttackButton");
+            WaitUntil(alice, s => Cards(s, 0, "PG_CaptureCardGroup").Contains("Card12"));
+            carol.Do("click PG_EndTurnButtonMyTurnMyAction");
+            WaitForTurn(alice, 5);
+            alice.Do("click PG_EndTurnButtonMyTurnMyAction");
+
+            // Bob: Recruit takes the capture alice holds; a third capture is one too many and he gives one up.
+            WaitForTurn(bob, 6);
+            Act(bob, "Card20", "PG_DiscardButton");
+            bob.WaitForScreen("PG_EndTurnButtonMyTurnMyAction [button]");
+            Act(bob, "Card9", "PG_StrategyButton");
+            WaitUntil(bob, s => Regex.IsMatch(s, "Card12\n\\s+PG_CardInCapture\n(\\s+PG_Front\n)?\\s+PG_CanSelect"));
+            bob.Do("click Card12");
+            WaitUntil(bob, s => Cards(s, 0, "PG_HandCardGroup").Contains("Card12") && Cards(s, 1, "PG_CaptureCardGroup").Count == 0);
+            Act(bob, "Card10", "PG_AttackButton");
+            screen = bob.WaitForScreen("DiscardCapturePanel(Clone)");
+            Assert.Equal(3, Regex.Matches(screen, "CardInCapturePanel\\(Clone\\)").Count);
+            bob.Do("click CardInCapturePanel(Clone)#0");
+            WaitUntil(bob, s => Cards(s, 0, "PG_CaptureCardGroup").Count == 2 && s.Contains("PG_EndTurnButtonMyTurnMyAction [button]"));
+        }, configure: settings => { settings.TurnTime = 60; settings.DebugDealer = true; });
+    }
+
+    /// <summary>Dealt in the Card table's order, with every seat played by the AI, the round has a winner: bob.</summary>
+    [Fact]
+    public void CompetitionGame_TheRoundsWinnerTakesTheFirstPrize_TheOthersAreKnockedOutWithTheirShares()
+    {
+        TestClient.WithServer(3, (clients, server, port) =>
+        {
+            string[] names = { "alice", "bob", "carol" };
+            for (int i = 0; i < 3; i++)
+            {
+                clients[i].RegisterAndEnterTheHall(names[i]);
+                clients[i].Do("click PG_MainBtn_Competetion");
+                clients[i].Do("click HallRoomButton(Clone)#0");
+                clients[i].WaitForScreen("CompetitionRoomButton(Clone) [button]");
+                clients[i].Do("click CompetitionRoomButton(Clone)");
+                clients[i].Do("click PG_Joint_Btn");
+            }
+            // Sign-up 100 gold each; the prizes share the 300 by Competition_DistributionBonusOfFixed's row of three.
+            string[] reports = { "PG_fail_title", "PG_win_title", "PG_fail_title" };
+            string[] lines = { "PG_Ranking \"2\"", "PG_Award_value \"+180\"", "PG_Ranking \"3\"" };
+            string[] gold = { "990", "1080", "930" };
+            for (int i = 0; i < 3; i++)
+            {
+                WaitUntil(clients[i], s =>
+                {
+                    clients[(i + 1) % 3].Do("wait 0.05");
+                    clients[(i + 2) % 3].Do("wait 0.05");
+                    return s.Contains("ReportPanel(Clone)");
+                }, 60);
+                clients[i].Do("click PG_CloseButton");
+                clients[i].WaitForScreen("CompetitionReportPanel(Clone)", reports[i], lines[i]);
+                clients[i].Do("click PG_CloseButton");
+                clients[i].WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"" + gold[i] + "\"");
+            }
+        }, configure: settings => { settings.TurnTime = 1; settings.AiDelay = 0.01; settings.DebugDealer = true; });
+    }
+
+    [Fact]
+    public void HappyGame_EndsWithItsAward()
+    {
+        TestClient.WithServer(1, (clients, server, port) =>
+        {
+            TestClient alice = clients[0];
+            alice.RegisterAndEnterTheHall("alice");
+            alice.Do("click PG_MainBtn_Free");
+            alice.WaitForScreen("PG_Info \"Happy game\"");
+            alice.Do("click HallRoomButton(Clone)#2");
+            WaitUntil(alice, s => s.Contains("ReportPanel(Clone)"), 60);
+            alice.Do("click PG_CloseButton");
+            // Dealt in the Card table's order, an AI player wins: no award for alice.
+            alice.WaitForScreen("HappyGameAwardPanel(Clone)", "PG_AwardMessage \"" + string.Format(TestClient.LocalString("GiveGoldVocherText"), 0) + "\"");
+            alice.Do("click PG_ReturnButton");
+            alice.WaitForScreen("HallPanel(Clone)");
+        }, configure: settings => { settings.TurnTime = 1; settings.AiDelay = 0.01; settings.DebugDealer = true; });
     }
 }

@@ -38,11 +38,11 @@ public class LoginFlowTests
             Assert.DoesNotContain("LoadingPanel", screen);
             Assert.DoesNotContain("LoginPanel", screen);
 
-            // The free rooms of the server's list, with their entry gold from the GameConfig rows.
+            // The free rooms of the server's list, with their entry gold from the GameConfig rows, and the happy game.
             client.Do("click PG_MainBtn_Free");
             screen = client.WaitForScreen("HallRoomButton(Clone) [button]");
-            Assert.Equal(2, screen.Split("HallRoomButton(Clone)").Length - 1);
-            Assert.True(TestClient.HasLines(screen, "PG_Info \"Entry 100 gold\"", "PG_Info \"Entry 1000 gold\""), screen);
+            Assert.Equal(3, screen.Split("HallRoomButton(Clone)").Length - 1);
+            Assert.True(TestClient.HasLines(screen, "PG_Info \"Entry 100 gold\"", "PG_Info \"Entry 1000 gold\"", "PG_Info \"Happy game\""), screen);
 
             // The Hall shows no nickname; its info button opens the account's page, which does.
             client.Do("click PG_ReturnBtn_pvp");

@@ -141,15 +141,17 @@ public static class EventId
     public const int GC_SWAP_MONTON_CARD = 32793;
     public const int GC_TABLE_LOAD_FINISHED = 32794;
     public const int CLOSE_BATTLE_STATUS_PANEL = 32795;
-    public const int GowithGameEnd = 32796;
-    public const int GowithCompetitionResult = 32797;
+    // The competition report caches the game's end and the competition's result as they come.
+    public const int GowithGameEnd = GCGameEnd;
+    public const int GowithCompetitionResult = GCCompetitionResult;
     public const int EnableAllButton = 32798;
     public const int SelectCardEnable = 32799;
     public const int AllowActionsForSelectCardsEnd = 32800;
     public const int AiRunning = 32801;
     public const int DiscardTurnOver = 32802;
     public const int DiscardCapture_Close = 32803;
-    public const int HistoryReCaptureCard = 32804;
+    // A capture chosen in the discard-capture panel is selected as a card on the table is.
+    public const int HistoryReCaptureCard = SelectCard;
     public const int UICardTableEvent_PlayerSelectCard_FalseAllow = 32805;
     public const int EventId_DoAction = 32806;
     public const int EventId_GameOver = 32807;
@@ -242,7 +244,8 @@ namespace GameLogic
             public const int Notify_SelectRelationShip = EventId.SelectedFriendList;
             public const int Notify_ResetBakcGround = 32861;
             public const int Notify_IsInGame = 32862;
-            public const int Notify_CompetitionNextRound = 32863;
+            // A competitor with a next round waits for it in the Hall's promotion panel.
+            public const int Notify_CompetitionNextRound = EventId.ID_LOCAL_OPEN_COMPETITION_PROMOTION;
             public const int Notify_GuideAwardClosed = 32864;
         }
     }

@@ -428,6 +428,11 @@ public class GamePanelViewModule : ViewModule
 
     public void onSeatItemClickedInPlayerHeadInfo(int index, object data)
     {
+        // The player's own head opens the quick chat phrases.
+        if (GameUtil.getGameDataModule().SideIndex2SeatIndex(index) == GameUtil.getGameDataModule().SelfSeatIndex)
+        {
+            Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.QuickChatViewModule);
+        }
     }
     // ------------------------------------------------------
 

@@ -585,9 +585,9 @@ public class GameTableInScene : MonoBehaviour, EventObserver
                     List<CardAnchor> cardItemList = PlayerInfoInSceneBySeatIndex.GetCardItemList(CardPositionType.InHand);
                     foreach (CardAnchor cardItem in cardItemList)
                     {
-                        // Stops at the first in-hand card with the matching transfer id; no effect
-                        // plays if none matches.
-                        if (cardItem.CardAvatarAsset.CardInfo.cardTransferId == (int)data.cardTransferId)
+                        // Stops at the first in-hand card with the matching transfer id, past empty
+                        // slots; no effect plays if none matches.
+                        if (cardItem.CardAvatarAsset != null && cardItem.CardAvatarAsset.CardInfo.cardTransferId == (int)data.cardTransferId)
                         {
                             cardItem.CardAvatarAsset.PlayAnimationCardFaceEffect(data.effectname);
                             break;

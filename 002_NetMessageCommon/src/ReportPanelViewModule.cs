@@ -322,6 +322,10 @@ public class ReportPanelViewModule : ViewModule
         {
             Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.SettlePanelViewModule);
         }
+        else if (GameUtil.getGameDataModule().GameType == GameType.Goldmode_Happy)
+        {
+            Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.HappyGameAwardPanelViewModule);
+        }
         else
         {
             Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.HallPanelViewModule);

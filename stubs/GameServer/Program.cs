@@ -9,7 +9,7 @@ namespace GameServer
     public static class Program
     {
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
-        //                   [--gold 1000] [--diamond 0] [--turn-time 50] [--ai-delay 1] [--discuss-url <url>] [--console]
+        //                   [--gold 1000] [--diamond 0] [--turn-time 50] [--ai-delay 1] [--debug-dealer] [--discuss-url <url>] [--console]
         //                   [--resources <002_NetMessageCommon/Resources>] [--log <folder>] [--cdkey KEY=itemId:count[,itemId:count...]]...
         // --console: lines of standard input are GM commands run as the server's operator (Server.NotifyUsage);
         // off by default, since a program reading its terminal is stopped when started in the background.
@@ -30,6 +30,7 @@ namespace GameServer
                     case "--gold": settings.InitialGold = long.Parse(value); i++; break;
                     case "--turn-time": settings.TurnTime = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; break;
                     case "--ai-delay": settings.AiDelay = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; break;
+                    case "--debug-dealer": settings.DebugDealer = true; break;
                     case "--discuss-url": settings.DiscussUrl = value; i++; break;
                     case "--console": console = true; break;
                     case "--diamond": settings.InitialDiamond = long.Parse(value); i++; break;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GameLogic;
 using LocalModels.Bean;
+using LocalModels.Model;
 using NetMessageCommon;
 using ServerCommon;
 
@@ -32,16 +33,27 @@ namespace GameServer
         // each human is pointed at its seat (GCCurPosition), from where the client walks in.
         void StartMatchedGame(Match match)
         {
+            StartTable(match.Config, match.Accounts, match.InviteId, 1);
+        }
+
+        // A competition's first round takes its sign-up costs.
+        void StartTable(GameConfig_GameConfig config, List<Account> accounts, int inviteId, int round)
+        {
             int index = 0;
             while (m_gameTables.Exists(t => t.Index == index))
             {
                 index++;
             }
-            GameTable table = new GameTable(this, index, match.Config, match.InviteId);
+            GameTable table = new GameTable(this, index, config, inviteId) { Round = round };
             m_gameTables.Add(table);
-            for (int seat = 0; seat < match.Accounts.Count; seat++)
+            for (int seat = 0; seat < accounts.Count; seat++)
             {
-                Account account = match.Accounts[seat];
+                Account account = accounts[seat];
+                if (IsCompetition(config) && round == 1)
+                {
+                    account.Attributes[PlayerAttributeKey.Gold] -= config.CompetitionSignUpCostGold;
+                    account.Attributes[PlayerAttributeKey.Diamond] -= config.CompetitionSignUpCostDiamond;
+                }
                 table.Accounts[seat] = account;
                 account.Position = AccountPositionUtil.BuildPosition(m_settings.ServerId, index, seat);
                 Session session = Online(account);
@@ -50,7 +62,7 @@ namespace GameServer
                     session.sendMessage(new GCCurPosition { userName = account.UserName, isReloginToGame = false, targetPosition = AccountPositionUtil.CopyTo(account.Position), needChangeRoom = false, targetIp = "", targetPort = 0 });
                 }
             }
-            LogUtilServer.All.Info("GameTable " + index + " for " + match.Config.Id + ": " + string.Join(", ", match.Accounts.Select(a => a.UserName)));
+            LogUtilServer.All.Info("Table " + index + " for " + config.Id + " round " + round + ": " + string.Join(", ", accounts.Select(a => a.UserName)));
         }
 
         void On(Session session, CGEnterRoom request)
@@ -133,6 +145,43 @@ namespace GameServer
             }
         }
 
+        void On(Session session, CGSelectCamp request)
+        {
+            GameTable table = TableOf(session.Account);
+            if (table != null)
+            {
+                table.SelectCamp(session.Account.Position.seatIndex, request.campSelected);
+            }
+        }
+
+        void On(Session session, CGDecideSelectOpponentCapture request)
+        {
+            GameTable table = TableOf(session.Account);
+            if (table != null)
+            {
+                table.TakeCapture(session.Account.Position.seatIndex, request.seatIndex, request.cardTransferId);
+            }
+        }
+
+        void On(Session session, CGPromptBoxConfirm request)
+        {
+            GameTable table = TableOf(session.Account);
+            if (table != null)
+            {
+                table.Game.PlayerList[session.Account.Position.seatIndex].LastGCPromptBox = null;
+            }
+        }
+
+        // A quick chat phrase shows at the player's head at every seat of the table.
+        void On(Session session, CGQuickChat request)
+        {
+            GameTable table = TableOf(session.Account);
+            if (table != null)
+            {
+                table.SendAll(new GCShowQuickChatMsg { seatIndex = session.Account.Position.seatIndex, selectIndex = request.selectIndex });
+            }
+        }
+
         // Leaving is allowed while no other human plays at the table: the seat goes to an AI player.
         void On(Session session, CGRequestQuitGame request)
         {
@@ -163,17 +212,37 @@ namespace GameServer
             {
                 table.Update(DateTime.Now);
             }
+            foreach (Tuple<DateTime, GameTable> next in m_nextRounds.Where(n => n.Item1 <= DateTime.Now).ToList())
+            {
+                m_nextRounds.Remove(next);
+                StartTable(next.Item2.Config, next.Item2.Humans().Select(seat => next.Item2.Accounts[seat]).ToList(), next.Item2.Game.InviteId, next.Item2.Round + 1);
+            }
+        }
+
+        // A drawn competition round is played again after this many seconds, up to this many rounds.
+        const double NextRoundWait = 5;
+        const int CompetitionRounds = 3;
+
+        partial class Account
+        {
+            // The happy games' awards of the day (GOLD_VOCHER_PER_DAY_LIMIT).
+            public DateTime HappyAwardDay;
+            public long HappyAwardToday;
         }
 
         // The end of a game for each human: the winner takes the other seats' stakes (the row's entry gold) less
-        // the tax, a first completion of the row pays its FirstCompleteReward, a win its WinStreakRewards; then the
-        // report (GCGameEnd) and the account's new state.
+        // the tax, a first completion of the row pays its FirstCompleteReward, a win its WinStreakRewards, a happy
+        // game's win GOLD_VOCHER_REWARD_PERWIN up to GOLD_VOCHER_PER_DAY_LIMIT a day; then the report (GCGameEnd),
+        // a competition's result, and the account's new state.
         void GameEnded(GameTable table, int winner)
         {
             m_gameTables.Remove(table);
             GameConfig_GameConfig config = table.Config;
             GameType gameType = (GameType)config.GameType;
             int[] streakRewards = config.WinStreakRewards ?? new int[0];
+            bool nextRound = IsCompetition(config) && winner < 0 && table.Round < CompetitionRounds;
+            // Competitors rank by the win, then by captures.
+            List<int> ranking = Enumerable.Range(0, GameConstant.PLAYER_COUNT).OrderBy(s => s == winner ? 0 : 1).ThenByDescending(s => table.Game.PlayerList[s].CardsCapture.Count).ToList();
             foreach (int seat in table.Humans())
             {
                 Account account = table.Accounts[seat];
@@ -203,6 +272,26 @@ namespace GameServer
                         gold -= Math.Min(config.EntryConditionGold, account.Attributes[PlayerAttributeKey.Gold]);
                     }
                 }
+                long happyAward = 0;
+                if (gameType == GameType.Goldmode_Happy && seat == winner)
+                {
+                    if (account.HappyAwardDay != DateTime.Today)
+                    {
+                        account.HappyAwardDay = DateTime.Today;
+                        account.HappyAwardToday = 0;
+                    }
+                    happyAward = Math.Min(GameConstant.GOLD_VOCHER_REWARD_PERWIN, GameConstant.GOLD_VOCHER_PER_DAY_LIMIT - account.HappyAwardToday);
+                    account.HappyAwardToday += happyAward;
+                    gold += happyAward;
+                }
+                int rank = ranking.IndexOf(seat) + 1;
+                long prize = 0;
+                if (IsCompetition(config) && !nextRound)
+                {
+                    Competition_DistributionBonusOfFixed bonus = Table<Competition_DistributionBonusOfFixedModel>(Competition_DistributionBonusOfFixed.data_file).GetAllElements().Find(b => b.CompetitionNeedPlayerCount == config.CompetitionNeedPlayerCount);
+                    prize = bonus == null ? 0 : (long)(config.CompetitionSignUpCostGold * config.CompetitionNeedPlayerCount * bonus.AwardRates[rank - 1]);
+                    gold += prize;
+                }
                 account.Attributes[PlayerAttributeKey.Gold] += gold;
                 account.Attributes[PlayerAttributeKey.Score] += score;
                 account.Attributes[PlayerAttributeKey.Experience] += 10;
@@ -227,14 +316,33 @@ namespace GameServer
                 end.boundsSum.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Diamond, value = 0 });
                 end.totalMaybe.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Gold, value = account.Attributes[PlayerAttributeKey.Gold] });
                 end.totalMaybe.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Score, value = account.Attributes[PlayerAttributeKey.Score] });
+                if (gameType == GameType.Goldmode_Happy)
+                {
+                    end.bounds.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.ACCOUNT_ADD, value = happyAward });
+                }
                 Session session = Online(account);
                 if (session != null)
                 {
                     session.sendMessage(end);
+                    if (IsCompetition(config))
+                    {
+                        GCCompetitionResult result = new GCCompetitionResult { userName = account.UserName, gameConfigId = config.Id, ranking = rank, isWeedOut = !nextRound && rank > 1,
+                            matchScore = table.Game.PlayerList[seat].CardsCapture.Count, currentNumberOfGame = table.Round, hasNextRound = nextRound, playerCountNeedForNextRound = nextRound ? table.Humans().Count : 0 };
+                        result.bonusPlayerAttributeKeyValues.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Gold, value = prize });
+                        result.bonusPlayerAttributeKeyValues.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.CurScore, value = result.matchScore });
+                        session.sendMessage(result);
+                    }
                     SendAccountInfoAndRoomList(session);
                 }
             }
+            if (nextRound)
+            {
+                m_nextRounds.Add(Tuple.Create(DateTime.Now.AddSeconds(NextRoundWait), table));
+            }
         }
+
+        // Drawn competition rounds waiting to be played again by the same competitors.
+        readonly List<Tuple<DateTime, GameTable>> m_nextRounds = new List<Tuple<DateTime, GameTable>>();
 
         // One game at a table: seats, the game's own state, countdowns and the AI players' moves. The rules the
         // client leaves open are the simplest (see the README).
@@ -247,9 +355,15 @@ namespace GameServer
             public readonly Account[] Accounts = new Account[GameConstant.PLAYER_COUNT];
             public readonly bool[] Seated = new bool[GameConstant.PLAYER_COUNT];
             public int PlayCounter;
+            public int Round;
             DateTime m_turnEnd;
             DateTime m_aiMoveAt = DateTime.MaxValue;
             bool m_aiAttacked;
+
+            // A choice the current seat owes before it plays on: which capture to give up once it holds one
+            // too many, the camp of Sow discord, the opponent's capture of Recruit.
+            enum Choice { None, DiscardCapture, Camp, OpponentCapture }
+            Choice m_choice;
 
             public GameTable(Server server, int index, GameConfig_GameConfig config, int inviteId)
             {
@@ -359,8 +473,8 @@ namespace GameServer
                 Start();
             }
 
-            // The deck is the Card table's rows in turn up to CARD_TOTAL_COUNT cards, shuffled; each seat gets
-            // MAX_CARD_COUNT_IN_HAND.
+            // The deck is the Card table's rows in turn up to CARD_TOTAL_COUNT cards, shuffled unless the row or the
+            // server says DebugDealer; each seat gets MAX_CARD_COUNT_IN_HAND.
             void Start()
             {
                 foreach (Player player in Game.PlayerList.Where(p => Accounts[p.SeatIndex] == null))
@@ -396,10 +510,17 @@ namespace GameServer
                 {
                     Card card = Game.CardTransfer.TransferId2Card(i + 1);
                     card.TemplateId = templates[i % templates.Count].Id;
-                    card.CanActionTypes = (int)(ActionType.Attack | ActionType.Discard) | (card.HasStrategy() ? (int)ActionType.Strategy : 0);
+                    card.CanActionTypes = (int)(ActionType.Selected | ActionType.Attack | ActionType.Discard) | (card.HasStrategy() ? (int)ActionType.Strategy : 0);
                     deck.Add(card);
                 }
-                Game.CardDealer.AddByRandomOrder(deck, false);
+                if (Config.DebugDealer || m_server.m_settings.DebugDealer)
+                {
+                    Game.CardDealer.CardList.AddRange(deck);
+                }
+                else
+                {
+                    Game.CardDealer.AddByRandomOrder(deck, false);
+                }
                 GCGameDealerComplete dealer = new GCGameDealerComplete();
                 dealer.dealerCardList.AddRange(Game.CardDealer.CardList.Select(card => Info(card, true)));
                 SendAll(dealer);
@@ -445,12 +566,16 @@ namespace GameServer
                 Allow();
             }
 
+            // The Strategy table's rows.
+            const int Ambush = 1, Recruit = 3, SowDiscord = 9;
+
             bool MustDiscard
             {
                 get { return Current.CardsInHand.Count > GameConstant.MAX_CARD_COUNT_IN_HAND; }
             }
 
-            // Tells the seat what it may do now (the AI player is just given its next move's time).
+            // Tells the seat what it may do now (the AI player is just given its next move's time): a choice it
+            // owes, else the discard or its actions.
             void Allow()
             {
                 int seat = Game.CurPlayerIndex;
@@ -459,10 +584,26 @@ namespace GameServer
                     m_aiMoveAt = DateTime.Now.AddSeconds(m_server.m_settings.AiDelay);
                     return;
                 }
+                if (m_choice == Choice.Camp)
+                {
+                    Current.LastGCShowSelectCampPanel = new GCShowSelectCampPanel { StrategyId = SowDiscord };
+                    Send(seat, Current.LastGCShowSelectCampPanel);
+                    return;
+                }
+                if (m_choice == Choice.OpponentCapture)
+                {
+                    Current.LastGCAllowSelectOpponentCaptures = new GCAllowSelectOpponentCaptures { isAllow = true };
+                    Send(seat, Current.LastGCAllowSelectOpponentCaptures);
+                    return;
+                }
+                if (m_choice == Choice.DiscardCapture)
+                {
+                    Send(seat, new GCShowDiscardCaptureView());
+                }
                 GCAllowActionsForSelectCards allow = new GCAllowActionsForSelectCards
                 {
-                    cardPositionType = CardPositionType.InHand,
-                    actionTypes = (int)(MustDiscard ? ActionType.Discard : ActionType.Attack | ActionType.Strategy),
+                    cardPositionType = m_choice == Choice.DiscardCapture ? CardPositionType.Capture : CardPositionType.InHand,
+                    actionTypes = (int)(m_choice == Choice.DiscardCapture ? ActionType.Selected : MustDiscard ? ActionType.Discard : ActionType.Attack | ActionType.Strategy),
                     campTypes = -1,
                     classTypes = -1,
                     ATK_min = 0,
@@ -471,14 +612,25 @@ namespace GameServer
                 };
                 Current.LastGCAllowActionsForSelectCards = allow;
                 Send(seat, allow);
-                Send(seat, new GCShowButton { type = ButtonType.BtnEndTurn, show = !MustDiscard });
+                Send(seat, new GCShowButton { type = ButtonType.BtnEndTurn, show = !MustDiscard && m_choice == Choice.None });
             }
 
             public void Decide(int seat, ActionType action, int cardTransferId)
             {
                 Player player = Game.PlayerList[seat];
+                if (Game.Status == Game.GameStatus.Play && seat == Game.CurPlayerIndex && m_choice == Choice.DiscardCapture && action == ActionType.Selected)
+                {
+                    Card capture = player.CardsCapture.Find(c => c.TransferId == cardTransferId);
+                    if (capture != null)
+                    {
+                        m_choice = Choice.None;
+                        Move(seat, CardPositionType.Capture, CardPositionType.Rubbish, new List<Card> { capture });
+                        Continue();
+                    }
+                    return;
+                }
                 Card card = player.CardsInHand.Find(c => c.TransferId == cardTransferId);
-                if (Game.Status != Game.GameStatus.Play || seat != Game.CurPlayerIndex || card == null || card.Done
+                if (Game.Status != Game.GameStatus.Play || seat != Game.CurPlayerIndex || card == null || card.Done || m_choice != Choice.None
                     || (MustDiscard != (action == ActionType.Discard)))
                 {
                     LogUtilServer.All.Info("Refused " + action + " of card " + cardTransferId + " at seat " + seat);
@@ -509,8 +661,14 @@ namespace GameServer
                 }
                 player.PutCardTimes++;
                 SendAll(new GCPutCardTimes { seatIndex = seat, putCardTimes = player.PutCardTimes });
+                Continue();
+            }
+
+            // After an action or a choice: the game ends with a winner, else the seat goes on.
+            void Continue()
+            {
                 SendAll(new GCActionDecided());
-                int winner = Game.PlayerList.FindIndex(Wins);
+                int winner = m_choice == Choice.None ? Game.PlayerList.FindIndex(Wins) : -1;
                 if (winner >= 0)
                 {
                     End(winner);
@@ -519,6 +677,46 @@ namespace GameServer
                 {
                     Allow();
                 }
+            }
+
+            // Sow discord's camp: the next seat's weakest card of it comes into the hand.
+            public void SelectCamp(int seat, CampType camp)
+            {
+                if (Game.Status != Game.GameStatus.Play || seat != Game.CurPlayerIndex || m_choice != Choice.Camp)
+                {
+                    return;
+                }
+                m_choice = Choice.None;
+                Game.PlayerList[seat].LastGCShowSelectCampPanel = null;
+                int target = Target(seat);
+                Card taken = target < 0 ? null : Game.PlayerList[target].CardsInHand.Where(c => c.Template.Camp == (int)camp).OrderBy(c => c.Template.ATK).FirstOrDefault();
+                if (taken != null)
+                {
+                    Take(seat, target, CardPositionType.InHand, taken);
+                }
+                Continue();
+            }
+
+            // Recruit's choice: the opponent's capture comes into the hand.
+            public void TakeCapture(int seat, int owner, int cardTransferId)
+            {
+                Card capture = Game.PlayerList[owner].CardsCapture.Find(c => c.TransferId == cardTransferId);
+                if (Game.Status != Game.GameStatus.Play || seat != Game.CurPlayerIndex || m_choice != Choice.OpponentCapture || owner == seat || capture == null)
+                {
+                    return;
+                }
+                m_choice = Choice.None;
+                Game.PlayerList[seat].LastGCAllowSelectOpponentCaptures = null;
+                Send(seat, new GCAllowSelectOpponentCaptures { isAllow = false });
+                Take(seat, owner, CardPositionType.Capture, capture);
+                Continue();
+            }
+
+            // Another seat's card into this seat's hand: by the rubbish pile, as a move names one seat's piles.
+            void Take(int seat, int owner, CardPositionType from, Card card)
+            {
+                Move(owner, from, CardPositionType.Rubbish, new List<Card> { card });
+                Move(seat, CardPositionType.Rubbish, CardPositionType.InHand, new List<Card> { card });
             }
 
             // The next seat after this one that holds cards in hand, or -1.
@@ -536,7 +734,8 @@ namespace GameServer
             }
 
             // The target defends with its strongest card in hand; the higher attack wins and its seat captures the
-            // other card (into the rubbish pile once MAX_CARD_COUNT_IN_CAPTURE are held); equal attacks take both back.
+            // other card (with one capture too many, the current human chooses one to give up, others give up their
+            // weakest); equal attacks take both back. A human whose card is captured is told in a prompt box.
             void Attack(int seat, Card card)
             {
                 Player player = Game.PlayerList[seat];
@@ -567,14 +766,28 @@ namespace GameServer
                     CardPositionType winnerField = captured == defender ? CardPositionType.BattleFieldAttacker : CardPositionType.BattleFieldOpponent;
                     CardPositionType loserField = captured == defender ? CardPositionType.BattleFieldOpponent : CardPositionType.BattleFieldAttacker;
                     Move(winnerSeat, winnerField, CardPositionType.InHand, new List<Card> { winnerCard });
-                    bool room = Game.PlayerList[winnerSeat].CardsCapture.Count < GameConstant.MAX_CARD_COUNT_IN_CAPTURE;
-                    Move(winnerSeat, loserField, room ? CardPositionType.Capture : CardPositionType.Rubbish, new List<Card> { captured });
+                    Move(winnerSeat, loserField, CardPositionType.Capture, new List<Card> { captured });
+                    List<Card> captures = Game.PlayerList[winnerSeat].CardsCapture;
+                    if (captures.Count > GameConstant.MAX_CARD_COUNT_IN_CAPTURE && winnerSeat == seat && !IsAi(seat))
+                    {
+                        m_choice = Choice.DiscardCapture;
+                    }
+                    else if (captures.Count > GameConstant.MAX_CARD_COUNT_IN_CAPTURE)
+                    {
+                        Move(winnerSeat, CardPositionType.Capture, CardPositionType.Rubbish, new List<Card> { captures.OrderBy(c => c.Template.ATK).First() });
+                    }
+                    int loserSeat = winnerSeat == seat ? target : seat;
+                    if (Accounts[loserSeat] != null && !IsAi(loserSeat))
+                    {
+                        Game.PlayerList[loserSeat].LastGCPromptBox = new GCPromptBox { message = GameLocalString.getStringTF("YourCardCaptured", captured.Template.Name, Game.PlayerList[winnerSeat].NickName) };
+                        Send(loserSeat, Game.PlayerList[loserSeat].LastGCPromptBox);
+                    }
                 }
                 Game.SetTargetPlayer(-1);
             }
 
-            // The card's strategy, then the card to the rubbish pile: Ambush gives energy, Sow discord takes the
-            // target's weakest card into the hand, Recruit draws two cards.
+            // The card's strategy, then the card to the rubbish pile: Ambush gives energy, Sow discord asks for a camp
+            // (SelectCamp), Recruit for an opponent's capture (TakeCapture) or, with none, draws two cards.
             void Strategy(int seat, Card card)
             {
                 Player player = Game.PlayerList[seat];
@@ -582,22 +795,23 @@ namespace GameServer
                 Attribute(seat, PlayerAttributeKey.Energy, player.Energy - strategy.StrategyCost, true);
                 SendAll(new GCPlayCardEffect { seatIndex = seat, cardTransferId = card.TransferId, effectname = strategy.EffectNameTextureRes });
                 Move(seat, CardPositionType.InHand, CardPositionType.Rubbish, new List<Card> { card });
-                switch ((StrategyType)strategy.Id)
+                switch (strategy.Id)
                 {
-                    case StrategyType.ShiPo:
+                    case Ambush:
                         Attribute(seat, PlayerAttributeKey.Energy, Math.Min(GameConstant.MAX_PLAY_ENERGY_LIMIT, player.Energy + 2), true);
                         break;
-                    case StrategyType.ShiRen:
-                        int target = Target(seat);
-                        if (target >= 0)
-                        {
-                            Card taken = Game.PlayerList[target].CardsInHand.OrderBy(c => c.Template.ATK).First();
-                            Move(target, CardPositionType.InHand, CardPositionType.Rubbish, new List<Card> { taken });
-                            Move(seat, CardPositionType.Rubbish, CardPositionType.InHand, new List<Card> { taken });
-                        }
+                    case SowDiscord:
+                        m_choice = Choice.Camp;
                         break;
-                    case StrategyType.YouDi:
-                        Move(seat, CardPositionType.Dealer, CardPositionType.InHand, Draw(2));
+                    case Recruit:
+                        if (Game.GetOpponentCapturesCount(player) > 0)
+                        {
+                            m_choice = Choice.OpponentCapture;
+                        }
+                        else
+                        {
+                            Move(seat, CardPositionType.Dealer, CardPositionType.InHand, Draw(2));
+                        }
                         break;
                 }
             }
@@ -625,7 +839,7 @@ namespace GameServer
 
             public void EndTurnBy(int seat)
             {
-                if (Game.Status == Game.GameStatus.Play && seat == Game.CurPlayerIndex && !MustDiscard)
+                if (Game.Status == Game.GameStatus.Play && seat == Game.CurPlayerIndex && !MustDiscard && m_choice == Choice.None)
                 {
                     EndTurn();
                 }
@@ -680,6 +894,19 @@ namespace GameServer
             void AiMove(int seat)
             {
                 Player player = Game.PlayerList[seat];
+                switch (m_choice)
+                {
+                    case Choice.DiscardCapture:
+                        Decide(seat, ActionType.Selected, player.CardsCapture.OrderBy(c => c.Template.ATK).First().TransferId);
+                        return;
+                    case Choice.Camp:
+                        SelectCamp(seat, (CampType)RandomUtil.Random((int)CampType.Wei, (int)CampType.Wu));
+                        return;
+                    case Choice.OpponentCapture:
+                        Player owner = Game.PlayerList.First(p => p != player && p.CardsCapture.Count > 0);
+                        TakeCapture(seat, owner.SeatIndex, owner.CardsCapture[0].TransferId);
+                        return;
+                }
                 if (MustDiscard)
                 {
                     Decide(seat, ActionType.Discard, player.CardsInHand.OrderBy(c => c.Template.ATK).First().TransferId);

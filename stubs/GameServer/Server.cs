@@ -25,6 +25,8 @@ namespace GameServer
         // A human's turn, and the wait of an AI player before each of its moves, in seconds.
         public double TurnTime = GameLogic.GameConstant.MAX_ONE_TURN_TIME;
         public double AiDelay = 1;
+        // Every game's deck in the Card table's order, as a GameConfig row's DebugDealer asks (reproducible games).
+        public bool DebugDealer;
         public string DiscussUrl = "";
         public long InitialDiamond = 0;
         // The folder holding Tables/ (002_NetMessageCommon/Resources).
