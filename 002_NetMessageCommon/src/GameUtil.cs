@@ -130,7 +130,8 @@ public class GameUtil
 
     #region game actions
     /// <summary>
-    /// Tells the server the local player chose this card for the action.
+    /// Tells the server the local player chose this card for the action; the card's play is then
+    /// on its way (Discard_Play_Card_HalfWay: a novice game's guide stops clicks until its next step).
     /// </summary>
     public static void SelectOneCard2Server(int cardTransferId, ActionType actionType)
     {
@@ -139,6 +140,7 @@ public class GameUtil
         request.cardTransferIds.Add(cardTransferId);
         request.actionType = actionType;
         sendMessage(request);
+        DispatchEvent((int)GameEventType.Discard_Play_Card_HalfWay);
     }
 
     /// <summary>
@@ -404,11 +406,12 @@ public class GameUtil
     }
 
     /// <summary>
-    /// The object's rect (its RectTransform's) around its position.
+    /// The object's rect (its RectTransform's; a point for an object in the scene) around its position.
     /// </summary>
     public static Rect GetGameObjectRectOnScreen(GameObject gameObject)
     {
-        Rect rect = gameObject.GetComponent<RectTransform>().rect;
+        RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
+        Rect rect = rectTransform != null ? rectTransform.rect : new Rect(0, 0, 0, 0);
         Vector3 position = gameObject.transform.position;
         return new Rect(position.x + rect.x, position.y + rect.y, rect.width, rect.height);
     }

@@ -75,12 +75,14 @@ public class ViewModuleManager : RegisterAble<string, ViewModule>
     }
 
     /// <summary>
-    /// The module is marked open before OnOpen runs. Opening an open view does nothing.
+    /// The module is marked open before OnOpen runs. Opening an open view refreshes it, since its
+    /// callers store the new content before they open it (a guide dialog, the card's action panel).
     /// </summary>
     public void openView(string name)
     {
         if (isOpened(name))
         {
+            getByKey(name).Refresh();
             return;
         }
         ViewModule viewModule = getByKey(name);

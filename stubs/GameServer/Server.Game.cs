@@ -84,7 +84,7 @@ namespace GameServer
             table.Seated[request.seatIndex] = true;
             if (table.Game.Status == Game.GameStatus.Init && table.Humans().All(seat => table.Seated[seat]))
             {
-                table.SendAll(new GCGameServerReady { gameType = (GameType)table.Config.GameType });
+                table.SendAll(new GCGameServerReady { gameType = GameType.Pvp }); // the game server's type: every table here is a Pvp table
             }
         }
 
@@ -223,6 +223,7 @@ namespace GameServer
                 end.bounds.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Diamond, value = 0 });
                 end.bounds.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Score, value = score });
                 end.bounds.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Experience, value = 10 });
+                GuideEnded(config, account, completed, end);
                 end.boundsSum.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Gold, value = gold });
                 end.boundsSum.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Diamond, value = 0 });
                 end.totalMaybe.Add(new PlayerAttributeKeyValue { key = PlayerAttributeKey.Gold, value = account.Attributes[PlayerAttributeKey.Gold] });
@@ -400,6 +401,7 @@ namespace GameServer
                     deck.Add(card);
                 }
                 Game.CardDealer.AddByRandomOrder(deck, false);
+                GuideStart();
                 GCGameDealerComplete dealer = new GCGameDealerComplete();
                 dealer.dealerCardList.AddRange(Game.CardDealer.CardList.Select(card => Info(card, true)));
                 SendAll(dealer);
@@ -472,6 +474,7 @@ namespace GameServer
                 Current.LastGCAllowActionsForSelectCards = allow;
                 Send(seat, allow);
                 Send(seat, new GCShowButton { type = ButtonType.BtnEndTurn, show = !MustDiscard });
+                Trigger(TriggerType.TriggerTypeSelectOneCard);
             }
 
             public void Decide(int seat, ActionType action, int cardTransferId)
@@ -634,6 +637,7 @@ namespace GameServer
             void EndTurn()
             {
                 int seat = Game.CurPlayerIndex;
+                Trigger(TriggerType.TriggerTypeTurnEnd);
                 SendAll(new GCSyncCountdownTime { seatIndex = seat, timeSetting = m_server.m_settings.TurnTime, remainTime = 0, isRunning = false, playCounter = PlayCounter });
                 Send(seat, new GCShowButton { type = ButtonType.BtnNone, show = false });
                 Send(seat, new GCAllowActionsForSelectCards { cardPositionType = CardPositionType.InHand, actionTypes = (int)ActionType.NotGiven });

@@ -354,7 +354,7 @@ namespace GameServer
             };
             info.playerAttributeKeyValues.AddRange(PlayerAttributeUtil.ConvertDictionaryToList(account.Attributes));
             info.actionRecordKeyValues.Add(new ActionRecordKeyValue { key = ActionRecordKey.CURGameActionRecord, value = 0 });
-            info.actionRecordKeyValues.Add(new ActionRecordKeyValue { key = ActionRecordKey.CurMatchNeedGold, value = 0 });
+            info.actionRecordKeyValues.Add(new ActionRecordKeyValue { key = ActionRecordKey.CurMatchNeedGold, value = (int)Record(account, (int)ActionRecordKey.CurMatchNeedGold) });
             info.actionRecordKeyValues.Add(new ActionRecordKeyValue { key = ActionRecordKey.NumberOfGamesHaveCompleted, value = account.GameConfigIdCompletedCount.Values.Sum() });
             foreach (KeyValuePair<int, int> kv in account.GameConfigIdCompletedCount)
             {

@@ -89,6 +89,7 @@ namespace UnityPlayer
             Button button = FindTopmost<Button>(objectName);
             if (button == null) return PressAvatar(objectName, "OnClickAvatar");
             if (!button.enabled || !button.interactable) return "button " + objectName + " is disabled";
+            if (CoveredBy(button.transform) != null) return objectName + " is covered by " + CoveredBy(button.transform);
             button.onClick.Invoke();
             Frame();
             return null;
@@ -101,6 +102,7 @@ namespace UnityPlayer
             Transform target = FindTopmost<Transform>(objectName);
             global::Avatar avatar = target != null ? target.GetComponentInChildren<global::Avatar>() : null;
             if (avatar == null) return "no active button or avatar " + objectName;
+            if (CoveredBy(target) != null) return objectName + " is covered by " + CoveredBy(target);
             typeof(global::Avatar).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(avatar, null);
             Frame();
             return null;
@@ -188,6 +190,27 @@ namespace UnityPlayer
             }
             if (index < 0) return found.Count > 0 ? found[found.Count - 1] : null;
             return index < found.Count ? found[index] : null;
+        }
+
+        // A view whose root carries an Image lies over the whole screen (a backdrop): the pointer lands on it, not on
+        // the scene or on a view drawn before it. The covering view's name, or null.
+        static string CoveredBy(Transform target)
+        {
+            GameObject ui = Array.Find(GameObject.s_Roots.ToArray(), root => root.name == "UIRoot");
+            if (ui == null) return null;
+            bool below = true;
+            for (Transform t = target; t != null; t = t.parent) if (t == ui.transform) below = false;
+            foreach (Transform layer in ui.transform)
+            {
+                foreach (Transform view in layer)
+                {
+                    bool holdsTarget = false;
+                    for (Transform t = target; t != null; t = t.parent) if (t == view) holdsTarget = true;
+                    if (holdsTarget) below = true;
+                    else if (below && view.gameObject.activeInHierarchy && view.GetComponent<Image>() != null) return view.name;
+                }
+            }
+            return null;
         }
 
         // One typed command; false on quit.
