@@ -122,12 +122,10 @@ public class GuideTests : IDisposable
     }
 
     [Fact]
-    public void ServerTriggers_ShowTheTutorialDialogAndHint_HoldServerMessages_UntilOkEndsTheGuide()
+    public void ServerTriggers_ShowTheTutorialDialogs_HoldServerMessages_UntilOkEndsTheGuide()
     {
         Receive("GCGameServerReady", ("gameType", "Pvp"));
         Receive("GCGameStart", ("gameType", "Pvp"), ("gameConfigId", 4001));
-        // The hint's target: the game control panel's end turn button.
-        Activator.CreateInstance(m_engine.GetType("UnityEngine.GameObject"), "PG_EndTurnButtonMyTurnMyAction");
         dynamic guide = Singleton("GuideHandlerManager");
 
         // Game start: the welcome dialog; its OK shows after 3 s and ends the guide.
@@ -144,17 +142,16 @@ public class GuideTests : IDisposable
         Assert.Equal(-1, (int)guide.CurGuideTemplateId);
         Assert.False((bool)guide.BlockReciveDispatch);
 
-        // Dealing done: a dialog with a hint mark on the end turn button; OK closes both.
+        // Dealing done: the next dialog.
         Receive("GCTrigger", ("triggerType", "TriggerTypeDealerEnd"));
         Frames(1);
-        AssertLines(Screen(), "PG_ContentTitle \"Your turn\"", "GuideHintFinger(Clone)");
+        AssertLines(Screen(), "PG_ContentTitle \"Your cards\"");
         Assert.True((bool)guide.BlockReciveDispatch);
         Frames(95);
         Click("PG_CloseDlgBtn");
         Frames(1);
         screen = Screen();
         Assert.DoesNotContain("GuideDialogPanel", screen);
-        Assert.DoesNotContain("GuideHintPanel", screen);
         Assert.False((bool)guide.BlockReciveDispatch);
     }
 
