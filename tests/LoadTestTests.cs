@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
+using GameServer;
 using Xunit;
 
 public class LoadTestTests
@@ -17,42 +19,66 @@ public class LoadTestTests
         return steps;
     }
 
+    /// <summary>Presses "All LoadTest Summary" frame after frame until some unit stands at that step; returns its summary.</summary>
+    static Dictionary<string, string> SummaryOnceAUnitReaches(TestClient client, string step)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        Dictionary<string, string> steps;
+        do
+        {
+            client.Do("wait 0.03");
+            client.Do("gui All LoadTest Summary");
+            steps = Steps(client.Run("screen"));
+        }
+        while ((!steps.ContainsKey(step) || steps[step] == "") && clock.Elapsed < TimeSpan.FromSeconds(10));
+        Assert.True(steps[step] != "", "no unit reached " + step);
+        return steps;
+    }
+
     [Fact]
-    public void Bots_RunWithoutAndWithAccounts_AndTheSummaryAndUnitReportTellWhereEachStands()
+    public void Bots_RegisterAndPlayGamesThroughAtTheServer_TheSummaryAndUnitReportTellWhereEachStands_ARefusedLoginFails()
     {
         TestClient.WithServer((client, server, port) =>
         {
-            client.WaitForScreen("PG_ButtonLogin [button]");
             DebugGuiTests.GrantHiddenGmCommand(client);
+            client.RegisterAndEnterTheHall("gm");
             client.Do("gui Debug GUI");
             client.Do("gui LoadTestPanel");
             client.WaitForScreen("[button] Register load test users");
 
-            // LT3 runs without an account; then LT1 and LT2 register and run.
-            client.Do("type textfield#0 3");
-            client.Do("type textfield#1 3");
-            client.Do("gui Start load test");
-            client.WaitForScreenRepeating("gui All LoadTest Summary", "Step = LoginFailed count = 1");
+            // LT1 and LT2 register; then LT1 to LT3 run, LT3 without an account.
             client.Do("type textfield#0 1");
             client.Do("type textfield#1 2");
             client.Do("gui Register load test users");
             client.Do("wait 0.5");
+            client.Do("type textfield#1 3");
             client.Do("gui Start load test");
-            client.Do("wait 1");
-            client.Do("gui All LoadTest Summary");
-            string screen = client.WaitForScreen("[label] Count = 5");
-            Dictionary<string, string> steps = Steps(screen);
+
+            // Each registered unit logs in, is matched to a practice game, enters the room, takes its seat and
+            // plays the game through (trusted to the server's AI at its first countdown), then matches again.
+            Dictionary<string, string> steps = SummaryOnceAUnitReaches(client, "GameEnd");
+            Assert.Contains("[label] Count = 5", client.Run("screen"));
             Assert.Equal("3", steps["LoginFailed"]);
-            Assert.Equal("", steps["Register"] + steps["ConnectFailed"]);
+            Assert.Equal("", steps["Register"] + steps["Login"] + steps["ConnectFailed"]);
             // The run made new units for ids 1 and 2, but an id finds its first unit, which ran.
             Assert.Equal("1 2", steps["Init"]);
-            Assert.Equal("1 2", string.Join(" ", new[] { "Login", "PrepareGame", "DealerCard", "GameEnd" }.SelectMany(s => steps[s].Split(' ', StringSplitOptions.RemoveEmptyEntries)).OrderBy(id => id)));
+            Assert.Equal("1 2", string.Join(" ", new[] { "CurPosition", "PrepareGame", "DealerCard", "GameEnd" }.SelectMany(s => steps[s].Split(' ', StringSplitOptions.RemoveEmptyEntries)).OrderBy(id => id)));
 
             client.Do("type textfield#2 3");
             client.Do("gui Statistic One LoadTestUnit");
-            screen = client.WaitForScreen("[label] [ LoadTestUnit : ");
+            string screen = client.WaitForScreen("[label] [ LoadTestUnit : ");
             Assert.Contains("Id = 3 UserName = LT3 CurrentStep = LoginFailed", screen);
-        }, debugGui: true);
+
+            // The units' answers stay with the units: the GM is still in the Hall, logged in and online.
+            screen = client.Run("screen");
+            Assert.Contains("HallPanel(Clone)", screen);
+            Assert.DoesNotContain("GuideLeadPanel", screen);
+            client.Do("gui GmCommandPanel");
+            client.Do("gui Quick Fill : QueryServiceInfo");
+            client.Do("gui Execute GM Command");
+            screen = client.WaitForScreen("[label] Service Info : ");
+            Assert.Contains("accounts = 3 online = 3", screen);
+        }, debugGui: true, settings: new ServerSettings { TurnTime = 0.1, AiDelay = 0 });
     }
 }
 

@@ -181,8 +181,8 @@ public sealed class TestClient
         Run("wait 0.1");
     }
 
-    /// <summary>A stand-in game server on a free 127.0.0.1 port, of that version (default: the client's).</summary>
-    public static Server StartServer(out int port, string version = null)
+    /// <summary>A stand-in game server on a free 127.0.0.1 port, of that version (default: the client's), with those settings (turn time, AI delay ...).</summary>
+    public static Server StartServer(out int port, string version = null, ServerSettings settings = null)
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -190,7 +190,9 @@ public sealed class TestClient
         listener.Stop();
         // The server's game classes read their tables through this process's engine stand-in.
         UnityEngine.Application.SetHostPaths(ResourcesRoot, Path.GetDirectoryName(UnityEngine.Application.persistentDataPath));
-        ServerSettings settings = new ServerSettings { Port = port, ResourcesRoot = ResourcesRoot };
+        settings = settings ?? new ServerSettings();
+        settings.Port = port;
+        settings.ResourcesRoot = ResourcesRoot;
         if (version != null) settings.Version = version;
         Server server = new Server(settings);
         Assert.True(server.Start());
@@ -198,17 +200,17 @@ public sealed class TestClient
     }
 
     /// <summary>A stand-in server and a client in a temp folder pointed at it; both stop and the folder goes afterwards.</summary>
-    public static void WithServer(Action<TestClient, Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0)
+    public static void WithServer(Action<TestClient, Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0, ServerSettings settings = null)
     {
-        WithServer(1, (clients, server, port) => test(clients[0], server, port), serverVersion, debugGui, heartBeatInterval);
+        WithServer(1, (clients, server, port) => test(clients[0], server, port), serverVersion, debugGui, heartBeatInterval, settings);
     }
 
     /// <summary>A stand-in server and that many clients, each in a temp folder of its own.</summary>
-    public static void WithServer(int count, Action<TestClient[], Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0)
+    public static void WithServer(int count, Action<TestClient[], Server, int> test, string serverVersion = null, bool debugGui = false, double heartBeatInterval = 0, ServerSettings settings = null)
     {
         string root = Path.Combine(Path.GetTempPath(), "TestClient-" + Guid.NewGuid().ToString("N"));
         int port;
-        Server server = StartServer(out port, serverVersion);
+        Server server = StartServer(out port, serverVersion, settings);
         List<TestClient> clients = new List<TestClient>();
         try
         {

@@ -453,7 +453,7 @@ public class AccountDataModule : DataModule
                     }
                     else
                     {
-                        SocketClient socketClient = GameUtil.GetSocketClient();
+                        SocketClient socketClient = this.SocketClient;
                         socketClient.Disconnect(false, true);
                         Singleton<LoadTestController>.getSingleton().DoAction(LoadTestStep.LoginFailed, LoadTestUnitId);
                     }

@@ -257,8 +257,8 @@ public class HallDataModule : DataModule
                     {
                         // With matching versions, login happens only when the server reports it is
                         // open. It uses the credentials held by the login panel and the global
-                        // account module.
-                        if (submitClientInfo.serverIsOpen)
+                        // account module; a load-test unit logs in by its own Login step.
+                        if (submitClientInfo.serverIsOpen && LoadTestUnitId == -1)
                         {
                             LoginPanelViewModule loginViewModule = Singleton<ViewModuleManager>.getSingleton().getViewModule<LoginPanelViewModule>(ViewModuleName.LoginPanelViewModule);
                             GameUtil.getAccountDataModule().SendLogin(loginViewModule.m_userName, loginViewModule.m_password);

@@ -157,11 +157,14 @@ public class LoadTestUnit
         }
 
         /// <summary>
-        /// Only the socket is pumped; modules act through events raised by it.
+        /// Only the socket is pumped, once Init made it; modules act through events raised by it.
         /// </summary>
         public void Update()
         {
-            SocketClient.Update();
+            if (SocketClient != null)
+            {
+                SocketClient.Update();
+            }
         }
 
         /// <summary>

@@ -41,6 +41,7 @@ public class ViewModuleManager : RegisterAble<string, ViewModule>
     {
         m_gameLauncher = gameLauncher;
         m_uiRoot = new GameObject("UIRoot");
+        m_uiRoot.AddComponent<Canvas>();
         GameObject.DontDestroyOnLoad(m_uiRoot);
         foreach (ViewLayer layer in System.Enum.GetValues(typeof(ViewLayer)))
         {

@@ -256,6 +256,7 @@ namespace GameServer
                     LogUtilServer.All.Info(GlobalSystemNotification(request.gmParams));
                     break;
                 default:
+                    if (Gm(session, request)) break;
                     LogUtilServer.All.Info("Unknown GM command " + request.gmCommand + " from " + session.Account.UserName);
                     break;
             }
