@@ -1,41 +1,49 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using BehaviourTree;
-using BehaviourTree.ExtensionNodes;
 using Xunit;
 
 public class BehaviourTreeTests
 {
-    // ---- Job: build a tree (root, selector, sequence with a condition, actions) and run it
+    // ---- Job: the README's example, a tree of composite (selector, sequence with a condition), decorator (wait)
+    // and action nodes under a root, run step by step
 
     [Fact]
-    public void Tree_RunsTheSequenceWhileItsConditionHoldsElseFallsBackToPatrol()
+    public void ReadmeExample_PatrolsAfterItsWait_ThenAttacksOnceAnEnemyIsInSight()
     {
-        BehaviorTree bt = new BehaviorTree("guard");
-        RootNode root = new RootNode(bt);
-        SelectorNode selector = new SelectorNode(bt);
-        root.DirecteNode = selector;
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            BehaviorTree tree = new BehaviorTree("guard");
+            RootNode root = new RootNode(tree);
+            SelectorNode selector = new SelectorNode(tree);
+            root.DirecteNode = selector;
 
-        SequenceNode attack = new SequenceNode(bt);
-        attack.AddCondNode(new ConditionNode(bt, args => bt.Blackboard.GetData<bool>((string)args), "enemyInSight"));
-        int attacks = 0;
-        ActionNode hit = new ActionNode(bt);
-        hit.Action = () => { attacks++; return TaskState.Success; };
-        attack.AddNode(hit);
-        selector.AddNode(attack);
-        selector.AddNode(new ExtRefreshPatrolMoveDirectionActionNode(bt));
+            SequenceNode attack = new SequenceNode(tree);
+            attack.AddCondNode(new ConditionNode(tree, name => tree.Blackboard.GetData<bool>((string)name), "enemyInSight"));
+            attack.AddNode(new ActionNode(tree) { Action = () => { Console.WriteLine("attack"); return TaskState.Success; } });
+            selector.AddNode(attack);
 
-        // No enemy: the condition fails the sequence and the selector runs the patrol action.
-        Assert.Equal(TaskState.Running, root.Update());
-        Assert.Equal(0, attacks);
-        Assert.True(bt.Blackboard.GetData<bool>("isRefreshMoveDirection"));
+            WaitNode patrol = new WaitNode(tree) { WaitTime = 0.1f };
+            patrol.NextNode = new ActionNode(tree) { Action = () => { Console.WriteLine("patrol"); return TaskState.Success; } };
+            selector.AddNode(patrol);
 
-        bt.Blackboard.AddData("isRefreshMoveDirection", false);
-        root.AddBBData("enemyInSight", true);
-        Assert.Equal(TaskState.Running, root.Update());
-        Assert.Equal(1, attacks);
-        Assert.False(bt.Blackboard.GetData<bool>("isRefreshMoveDirection"));
-        Assert.Equal(root, selector.ParanNode);
+            Console.WriteLine(root.Update());
+            Thread.Sleep(150);
+            Console.WriteLine(root.Update());
+            tree.Blackboard.AddData("enemyInSight", true);
+            Console.WriteLine(root.Update());
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Equal(new[] { "BT:guard, Started", "Running", "patrol", "BT:guard, Ended", "Success", "attack", "Running" },
+            output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
     }
 
     // ---- Rules the tree rests on
