@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
-using GameServer;
 using Xunit;
 
 public class LoadTestTests
@@ -38,8 +37,9 @@ public class LoadTestTests
     [Fact]
     public void Bots_RegisterAndPlayGamesThroughAtTheServer_TheSummaryAndUnitReportTellWhereEachStands_ARefusedLoginFails()
     {
-        TestClient.WithServer((client, server, port) =>
+        TestClient.WithServer(1, (clients, server, port) =>
         {
+            TestClient client = clients[0];
             DebugGuiTests.GrantHiddenGmCommand(client);
             client.RegisterAndEnterTheHall("gm");
             client.Do("gui Debug GUI");
@@ -78,7 +78,7 @@ public class LoadTestTests
             client.Do("gui Execute GM Command");
             screen = client.WaitForScreen("[label] Service Info : ");
             Assert.Contains("accounts = 3 online = 3", screen);
-        }, debugGui: true, settings: new ServerSettings { TurnTime = 0.1, AiDelay = 0 });
+        }, debugGui: true, configure: settings => { settings.TurnTime = 0.1; settings.AiDelay = 0; });
     }
 }
 
