@@ -144,7 +144,7 @@ public class DebugGuiTests
     }
 
     [Fact]
-    public void TestPanel_EchoesTheTypedTextThroughTheServer()
+    public void TestPanel_EchoesTheTypedTextThroughTheServer_HeldWhileTheSocketIsPaused()
     {
         TestClient.WithServer((client, server, port) =>
         {
@@ -159,6 +159,16 @@ public class DebugGuiTests
             client.Do("type PG_InputFieldTest hello 你好");
             client.Do("click PG_ButtonTest");
             client.WaitForScreen("PG_TextTest \"hello 你好\"");
+
+            // The switch panel's socket pause holds what the server sends until it is turned off.
+            client.Do("gui SwitchPanel");
+            client.Do("gui Turn OnOff Socket Pause");
+            client.Do("type PG_InputFieldTest paused");
+            client.Do("click PG_ButtonTest");
+            client.Do("wait 0.5");
+            Assert.Contains("PG_TextTest \"hello 你好\"", client.Run("screen"));
+            client.Do("gui Turn OnOff Socket Pause");
+            client.WaitForScreen("PG_TextTest \"paused\"");
         }, debugGui: true);
     }
 }

@@ -183,8 +183,9 @@ public class SocketClient
             m_receivedMessages.AddRange(socketInfo.ReceiveMessageQ.DequeueList());
         }
 
-        // A handler may block dispatch, so the rest waits for a later Update.
-        while ((!m_blockReciveDispatch || IsSyncCachedMessage) && m_receivedMessages.Count > 0)
+        // A handler may block dispatch, so the rest waits for a later Update; so does all while the debug GUI's
+        // socket pause is on.
+        while ((!m_blockReciveDispatch || IsSyncCachedMessage) && !MonoSingleton<DebugGUI>.getSingleton().m_turnOnOffSocketPause && m_receivedMessages.Count > 0)
         {
             NetMessage msg = m_receivedMessages[0];
             m_receivedMessages.RemoveAt(0);
