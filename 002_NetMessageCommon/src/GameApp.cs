@@ -317,17 +317,24 @@ public class GameApp
     }
 
     /// <summary>
-    /// Back to a fresh Login: every view closes, pending time tasks go, the table is cleared, the
-    /// data modules start over and the socket component is made again if it was destroyed.
+    /// Back to a fresh Login: every view closes, pending time tasks go, the data modules start over
+    /// (the views, then the new table, see each event after them, as at the start) and the socket
+    /// component is made again if it was destroyed.
     /// </summary>
     public void ResetAll()
     {
         LogUtil.Info("ResetAll");
-        Singleton<ViewModuleManager>.getSingleton().closeAllView();
+        ViewModuleManager viewModuleManager = Singleton<ViewModuleManager>.getSingleton();
+        viewModuleManager.closeAllView();
         TimeTaskManager.Instance.clearAll();
-        GameUtil.ClearGameTableInScene();
         Singleton<DataModuleManager>.getSingleton().unregisterAll();
         RegisterDataModules();
+        foreach (string name in viewModuleManager.getAllKeys())
+        {
+            Singleton<EventSystem>.getSingleton().unregisterByEventObserver(viewModuleManager.getByKey(name));
+            viewModuleManager.getByKey(name).OnSubscribeEvents(Singleton<EventSystem>.getSingleton());
+        }
+        GameUtil.ClearGameTableInScene();
         if (m_gameLauncher.GetComponent<SocketClientComponent>() == null)
         {
             m_socketClientComponent = m_gameLauncher.AddComponent<SocketClientComponent>();
@@ -336,6 +343,6 @@ public class GameApp
         {
             GameUtil.GetSocketClient().Disconnect(false, true);
         }
-        Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.LoginPanelViewModule);
+        viewModuleManager.openView(ViewModuleName.LoginPanelViewModule);
     }
 }

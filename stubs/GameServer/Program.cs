@@ -11,6 +11,9 @@ namespace GameServer
         // Usage: GameServer [--port 8000] [--version 1.0.1.20170422] [--closed] [--server-id 1001]
         //                   [--gold 1000] [--diamond 0] [--turn-time 50] [--ai-delay 1] [--discuss-url <url>] [--console]
         //                   [--resources <002_NetMessageCommon/Resources>] [--log <folder>] [--cdkey KEY=itemId:count[,itemId:count...]]...
+        //                   [--room-server <serverId>:<port>]...
+        // --room-server: another stand-in in this process on that port with that server id (the other settings alike),
+        // sharing the accounts, so that a login at one of them is sent to the server of its seat (a room change).
         // --console: lines of standard input are GM commands run as the server's operator (Server.NotifyUsage);
         // off by default, since a program reading its terminal is stopped when started in the background.
         public static int Main(string[] args)
@@ -18,6 +21,7 @@ namespace GameServer
             ServerSettings settings = new ServerSettings();
             bool console = false;
             List<string> cdKeys = new List<string>();
+            List<string> roomServers = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -36,6 +40,7 @@ namespace GameServer
                     case "--resources": settings.ResourcesRoot = value; i++; break;
                     case "--log": LogUtilServer.Init(value); i++; break;
                     case "--cdkey": cdKeys.Add(value); i++; break;
+                    case "--room-server": roomServers.Add(value); i++; break;
                     default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;
                 }
             }
@@ -51,6 +56,21 @@ namespace GameServer
                 return 1;
             }
             Console.WriteLine("GameServer on 127.0.0.1:{0} id {1} version {2} {3}. Ctrl+C stops.", settings.Port, settings.ServerId, settings.Version, settings.Open ? "open" : "closed");
+            List<Server> rooms = new List<Server>();
+            foreach (string roomServer in roomServers)
+            {
+                string[] idPort = roomServer.Split(':');
+                Server room = server.AddRoomServer(int.Parse(idPort[0]), int.Parse(idPort[1]));
+                if (!room.Start())
+                {
+                    Console.Error.WriteLine("GameServer could not listen on 127.0.0.1:" + idPort[1]);
+                    rooms.ForEach(r => r.Stop());
+                    server.Stop();
+                    return 1;
+                }
+                rooms.Add(room);
+                Console.WriteLine("Room server on 127.0.0.1:{0} id {1}, sharing the accounts.", idPort[1], idPort[0]);
+            }
             if (console)
             {
                 Thread reader = new Thread(() => { string line; while ((line = Console.ReadLine()) != null) server.Command(line); });
@@ -61,6 +81,7 @@ namespace GameServer
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
             stop.Wait();
+            rooms.ForEach(room => room.Stop());
             server.Stop();
             return 0;
         }

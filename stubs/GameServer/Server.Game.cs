@@ -72,12 +72,14 @@ namespace GameServer
             }
         }
 
-        // A human takes the seat the server gave it; once every human sits, the game gets ready.
+        // A human takes the seat the server gave it; once every human sits, the game gets ready (one coming back to its
+        // running game gets it rebuilt); another seat is refused.
         void On(Session session, CGSitDown request)
         {
             GameTable table = TableOf(session.Account);
             if (table == null || table.Accounts[request.seatIndex] != session.Account)
             {
+                Refuse(session, request, "seat " + request.seatIndex + " is not this account's");
                 return;
             }
             session.sendMessage(new GCSitDown { userName = session.Account.UserName, sitTableIndex = table.Index, sitSeatIndex = request.seatIndex });
@@ -86,6 +88,7 @@ namespace GameServer
             {
                 table.SendAll(new GCGameServerReady { gameType = (GameType)table.Config.GameType });
             }
+            table.Resync(request.seatIndex);
         }
 
         void On(Session session, CGGameClientReady request)
@@ -275,10 +278,11 @@ namespace GameServer
                 return Accounts[seat] == null || Game.PlayerList[seat].TrustAiRunning;
             }
 
+            // To the human of that seat while it is online and sits (a login again stands it up until it sits again).
             public void Send(int seat, object msg)
             {
                 Session session = Accounts[seat] != null ? m_server.Online(Accounts[seat]) : null;
-                if (session != null)
+                if (session != null && Seated[seat])
                 {
                     session.sendMessage(msg);
                 }

@@ -55,6 +55,11 @@ namespace GameServer
         void On(Session session, CGMatchGame request)
         {
             Account account = session.Account;
+            if (TableOf(account) != null)
+            {
+                Refuse(session, request, "the account plays at table " + account.Position.tableIndex);
+                return;
+            }
             GCMatchGameInfo reply = new GCMatchGameInfo { userName = account.UserName, gameConfigId = request.gameConfigId, failReason = "", inviteId = request.inviteId };
             Match match;
             if (request.inviteId > 0)

@@ -87,7 +87,7 @@ namespace GameServer
                 return false;
             }
             m_running = true;
-            m_logic = new Thread(() => { while (m_running) { Pump(); Thread.Sleep(1); } });
+            m_logic = new Thread(() => { while (m_running) { lock (m_pumpLock) { Pump(); } Thread.Sleep(1); } });
             m_logic.Start();
             return true;
         }
@@ -119,6 +119,7 @@ namespace GameServer
                     catch (Exception e)
                     {
                         LogUtilServer.All.Error("Handling " + msg.MessageId + " failed.", e);
+                        ReportSystemError((Session)info.NetContext, msg.ProbuffObject, e);
                     }
                 }
                 info.CheckNetContextWaitSendMessage();
@@ -171,6 +172,7 @@ namespace GameServer
                         {
                             session.Account = account;
                             SendAccountInfoAndRoomList(session);
+                            ClientReconnected(session, tokenLogin);
                         }
                         break;
                     }
@@ -184,7 +186,7 @@ namespace GameServer
                             targetPosition = AccountPositionUtil.CopyTo(position),
                             needChangeRoom = position.roomServerId != m_settings.ServerId,
                             targetIp = IPAddress.Loopback.ToString(),
-                            targetPort = m_settings.Port,
+                            targetPort = PortOf(position.roomServerId),
                         });
                         break;
                     }
@@ -311,8 +313,8 @@ namespace GameServer
             else
             {
                 account.Token = Guid.NewGuid().ToString("N");
-                // A fresh login is in this server's hall: no table, no seat.
-                account.Position = AccountPositionUtil.BuildPosition(m_settings.ServerId, -1, -1);
+                // A fresh login is in this server's hall, or at its seat while its game plays on.
+                account.Position = LoginPosition(account);
                 session.Account = account;
                 reply.result = true;
                 reply.token = account.Token;
