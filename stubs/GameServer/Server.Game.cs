@@ -84,12 +84,14 @@ namespace GameServer
             }
         }
 
-        // A human takes the seat the server gave it; once every human sits, the game gets ready.
+        // A human takes the seat the server gave it; once every human sits, the game gets ready (one coming back to its
+        // running game gets it rebuilt); another seat is refused.
         void On(Session session, CGSitDown request)
         {
             GameTable table = TableOf(session.Account);
             if (table == null || table.Accounts[request.seatIndex] != session.Account)
             {
+                Refuse(session, request, "seat " + request.seatIndex + " is not this account's");
                 return;
             }
             session.sendMessage(new GCSitDown { userName = session.Account.UserName, sitTableIndex = table.Index, sitSeatIndex = request.seatIndex });
@@ -98,6 +100,7 @@ namespace GameServer
             {
                 table.SendAll(new GCGameServerReady { gameType = GameType.Pvp }); // the game server's type: every table here is a Pvp table
             }
+            table.Resync(request.seatIndex);
         }
 
         void On(Session session, CGGameClientReady request)
@@ -390,10 +393,11 @@ namespace GameServer
                 return Accounts[seat] == null || Game.PlayerList[seat].TrustAiRunning;
             }
 
+            // To the human of that seat while it is online and sits (a login again stands it up until it sits again).
             public void Send(int seat, object msg)
             {
                 Session session = Accounts[seat] != null ? m_server.Online(Accounts[seat]) : null;
-                if (session != null)
+                if (session != null && Seated[seat])
                 {
                     session.sendMessage(msg);
                 }
