@@ -35,7 +35,7 @@ public class GameTests
         string screen = client.Run("screen");
         while (!check(screen) && clock.Elapsed < TimeSpan.FromSeconds(seconds))
         {
-            client.Do("wait 0.1");
+            client.Step();
             screen = client.Run("screen");
         }
         Assert.True(check(screen), screen);
@@ -77,8 +77,8 @@ public class GameTests
         // Frames run at each client in turn while they walk to their seats; alice, first to sit, plays first.
         WaitUntil(clients[0], s =>
         {
-            clients[1].Do("wait 0.05");
-            clients[2].Do("wait 0.05");
+            clients[1].Step();
+            clients[2].Step();
             return s.Contains("PG_EndTurnButtonMyTurnOtherAction") && Cards(s, 0, "PG_HandCardGroup").Count == 6;
         });
     }
@@ -263,8 +263,8 @@ public class GameTests
             {
                 WaitUntil(clients[i], s =>
                 {
-                    clients[(i + 1) % 3].Do("wait 0.05");
-                    clients[(i + 2) % 3].Do("wait 0.05");
+                    clients[(i + 1) % 3].Step();
+                    clients[(i + 2) % 3].Step();
                     return s.Contains("ReportPanel(Clone)");
                 }, 60);
                 clients[i].Do("click PG_CloseButton");

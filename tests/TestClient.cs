@@ -121,8 +121,21 @@ public sealed class TestClient
     }
 
     /// <summary>
-    /// Runs frames one by one (the command after each, if any) until the screen has every line, for at most
-    /// 10 seconds; asserts it came, and returns that screen.
+    /// A few frames, then a short sleep for the sockets: the client's own delays and clips run four times as fast
+    /// as real time, which keeps the tests short.
+    /// </summary>
+    public void Step()
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            m_playerType.GetMethod("Frame").Invoke(m_player, null);
+        }
+        System.Threading.Thread.Sleep(30);
+    }
+
+    /// <summary>
+    /// Runs steps (the command after each, if any) until the screen has every line, for at most 10 seconds;
+    /// asserts it came, and returns that screen.
     /// </summary>
     public string WaitForScreenRepeating(string command, params string[] lines)
     {
@@ -130,7 +143,7 @@ public sealed class TestClient
         string screen = Run("screen");
         while (!HasLines(screen, lines) && clock.Elapsed < TimeSpan.FromSeconds(10))
         {
-            Do("wait 0.03");
+            Step();
             if (command != null) Do(command);
             screen = Run("screen");
         }
