@@ -42,6 +42,13 @@ public class GameTests
         return screen;
     }
 
+    /// <summary>The head panel of a side of the game panel (side 0 is the player's own).</summary>
+    static string Head(string screen, int side)
+    {
+        string head = screen.Substring(screen.IndexOf("PlayerHeadPanel0" + side + "(Clone)", StringComparison.Ordinal));
+        return head.Substring(0, head.IndexOf("\n      PG_", StringComparison.Ordinal));
+    }
+
     static string Rubbish(string screen)
     {
         return screen.Substring(screen.IndexOf("  PG_Rubbish\n", StringComparison.Ordinal));
@@ -90,7 +97,7 @@ public class GameTests
     }
 
     [Fact]
-    public void PracticeGame_DiscardAttackRefusalEndTurnTimeOutAndTrust_TheEndWithReportSettleAndMoney_ThenAQuitGame()
+    public void PracticeGame_DiscardAttackRefusalEndTurn_TheEndWithReportSettleAndMoney_ThenAQuitGame()
     {
         TestClient.WithServer(1, (clients, server, port) =>
         {
@@ -125,13 +132,10 @@ public class GameTests
             screen = alice.WaitForScreen("PG_HPDownEffect");
             Assert.Matches("PG_Energy \"[0-4]\"", screen);
 
-            // The turn ends; the AI players play theirs; then a turn let to run out hands the seat to the AI until
-            // the player takes it back, and the next one plays the game to its end.
+            // The turn ends; the AI players play theirs, and a turn let to run out hands alice's seat to the AI too,
+            // which play the game to its end.
             alice.Do("click PG_EndTurnButtonMyTurnMyAction");
             alice.WaitForScreen("PG_EndTurnButtonOtherTurn");
-            alice.WaitForScreen("PG_TrustCancelButton [button]", "PG_CancelTrustBackImg", "PG_EndTurnButtonOtherTurn");
-            alice.Do("click PG_TrustCancelButton");
-            WaitUntil(alice, s => !s.Contains("PG_CancelTrustBackImg"));
             screen = WaitUntil(alice, s => s.Contains("ReportPanel(Clone)"), 60);
             bool won = screen.Contains("PG_WinnerText \"你的获胜牌型\"");
             alice.Do("click PG_CloseButton");
@@ -153,24 +157,33 @@ public class GameTests
             alice.Do("click PG_QuitBtn");
             screen = alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"1050\"");
             Assert.DoesNotContain("GamePanel", screen);
-        }, configure: Quick);
+        }, configure: settings => { Quick(settings); settings.AiDelay = 0.05; settings.DebugDealer = true; });
     }
 
     [Fact]
-    public void PvpGame_ThreePlayersMatchedIntoOneRoom_EachSeesTheOthersMoves()
+    public void PvpGame_ThreePlayersMatchedIntoOneRoom_EachSeesTheOthersMoves_ATurnRunOutIsTrustedToTheAiUntilTakenBack()
     {
         TestClient.WithServer(3, (clients, server, port) =>
         {
             // Alice's discard lies on the rubbish pile at every table.
+            TestClient alice = clients[0], bob = clients[1], carol = clients[2];
             SeatThree(clients, server);
-            string screen = clients[0].Run("screen");
+            string screen = alice.Run("screen");
             string discarded = Cards(screen, 0, "PG_HandCardGroup")[0];
-            Act(clients[0], discarded, "PG_DiscardButton");
+            Act(alice, discarded, "PG_DiscardButton");
             foreach (TestClient client in clients)
             {
                 WaitUntil(client, s => s.Contains("GameTableInScene(Clone)") && Rubbish(s).Contains(discarded + "\n"));
             }
-        }, configure: Quick);
+
+            // Bob lets his turn run out: the AI plays it, the others' tables show him trusted, and he takes his seat back.
+            alice.WaitForScreen("PG_EndTurnButtonMyTurnMyAction [button]");
+            alice.Do("click PG_EndTurnButtonMyTurnMyAction");
+            WaitUntil(bob, s => s.Contains("PG_CancelTrustBackImg") && s.Contains("PG_EndTurnButtonOtherTurn"));
+            WaitUntil(alice, s => Head(s, 1).Contains("PG_TrustFlag"));
+            bob.Do("click PG_TrustCancelButton");
+            WaitUntil(bob, s => !s.Contains("PG_CancelTrustBackImg"));
+        }, configure: settings => { settings.TurnTime = 3; settings.AiDelay = 0.02; });
     }
 
     /// <summary>

@@ -564,12 +564,19 @@ namespace GameServer
                     return;
                 }
                 Move(seat, CardPositionType.Dealer, CardPositionType.InHand, Draw(1));
+                m_aiAttacked = false;
+                Countdown();
+                Allow();
+            }
+
+            // The current seat's countdown: a human's turn time (none for an AI player).
+            void Countdown()
+            {
+                int seat = Game.CurPlayerIndex;
                 PlayCounter++;
                 double turnTime = IsAi(seat) ? 0 : m_server.m_settings.TurnTime;
                 m_turnEnd = DateTime.Now.AddSeconds(turnTime);
                 SendAll(new GCSyncCountdownTime { seatIndex = seat, timeSetting = m_server.m_settings.TurnTime, remainTime = turnTime, isRunning = turnTime > 0, playCounter = PlayCounter });
-                m_aiAttacked = false;
-                Allow();
             }
 
             // The Strategy table's rows.
@@ -874,6 +881,11 @@ namespace GameServer
                 SendAll(new GCTrustAi { seatIndex = seat, trust = trust });
                 if (seat == Game.CurPlayerIndex)
                 {
+                    // A player who takes the seat back in its own turn gets the turn's time again.
+                    if (!trust)
+                    {
+                        Countdown();
+                    }
                     Allow();
                 }
             }
