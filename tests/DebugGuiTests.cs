@@ -132,6 +132,7 @@ public class DebugGuiTests
 
             gm.Do("gui Quick Fill : EndGame");
             gm.WaitForScreen("[textfield#1] true;0");
+            gm.Do("type textfield#1 false;0");
             gm.Do("gui Execute GM Command");
             gm.WaitForScreen("ReportPanel(Clone)", "PG_CloseButton [button]");
 

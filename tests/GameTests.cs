@@ -252,12 +252,17 @@ public class GameTests
         }, configure: settings => { settings.TurnTime = 60; settings.DebugDealer = true; });
     }
 
-    /// <summary>Dealt in the Card table's order, with every seat played by the AI, the round has a winner: bob.</summary>
+    /// <summary>
+    /// Three competitors; alice, with the GM rights granted inside the test, ends both rounds in a draw with the GM
+    /// command: the first waits for the next in the Hall's promotion panel, the last ends the competition.
+    /// </summary>
     [Fact]
-    public void CompetitionGame_TheRoundsWinnerTakesTheFirstPrize_TheOthersAreKnockedOutWithTheirShares()
+    public void CompetitionGame_ADrawnRoundWaitsInThePromotion_TheLastRoundRanksByCaptures_TheFirstTakesThePrize_TheOthersAreKnockedOut()
     {
         TestClient.WithServer(3, (clients, server, port) =>
         {
+            TestClient alice = clients[0];
+            DebugGuiTests.GrantHiddenGmCommand(alice);
             string[] names = { "alice", "bob", "carol" };
             for (int i = 0; i < 3; i++)
             {
@@ -268,24 +273,46 @@ public class GameTests
                 clients[i].Do("click CompetitionRoomButton(Clone)");
                 clients[i].Do("click PG_Joint_Btn");
             }
-            // Sign-up 100 gold each; the prizes share the 300 by Competition_DistributionBonusOfFixed's row of three.
-            string[] reports = { "PG_fail_title", "PG_win_title", "PG_fail_title" };
-            string[] lines = { "PG_Ranking \"2\"", "PG_Award_value \"+180\"", "PG_Ranking \"3\"" };
-            string[] gold = { "990", "1080", "930" };
+            WaitUntil(alice, s =>
+            {
+                clients[1].Step();
+                clients[2].Step();
+                return s.Contains("GamePanel(Clone)");
+            });
+            alice.Do("gui Debug GUI");
+            alice.Do("gui GmCommandPanel");
+            alice.Do("gui Quick Fill : EndGame");
+            alice.Do("type textfield#1 false;0");
+            alice.Do("gui Execute GM Command");
+            foreach (TestClient client in clients)
+            {
+                client.WaitForScreen("ReportPanel(Clone)", "PG_draw_title");
+                client.Do("click PG_CloseButton");
+                client.WaitForScreen("HallPanel(Clone)", "PG_Promo_Title_Text \"Gold competition: 100 gold\"", "PG_Promo_Award_Btn [button]");
+            }
+
+            // The next round starts by itself; drawn too, it is the last: the competitors rank by captures, then by
+            // seats: alice takes the first prize, 60% of the 300 sign-up gold, bob and carol are knocked out with
+            // 30% and 10%.
+            WaitUntil(alice, s =>
+            {
+                clients[1].Step();
+                clients[2].Step();
+                return s.Contains("GamePanel(Clone)");
+            });
+            alice.Do("gui Execute GM Command");
+            string[] reports = { "PG_win_title", "PG_fail_title", "PG_fail_title" };
+            string[] lines = { "PG_Award_value \"+180\"", "PG_Ranking \"2\"", "PG_Ranking \"3\"" };
+            string[] gold = { "1080", "990", "930" };
             for (int i = 0; i < 3; i++)
             {
-                WaitUntil(clients[i], s =>
-                {
-                    clients[(i + 1) % 3].Step();
-                    clients[(i + 2) % 3].Step();
-                    return s.Contains("ReportPanel(Clone)");
-                }, 60);
+                clients[i].WaitForScreen("ReportPanel(Clone)");
                 clients[i].Do("click PG_CloseButton");
                 clients[i].WaitForScreen("CompetitionReportPanel(Clone)", reports[i], lines[i]);
                 clients[i].Do("click PG_CloseButton");
                 clients[i].WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"" + gold[i] + "\"");
             }
-        }, configure: settings => { settings.TurnTime = 1; settings.AiDelay = 0.01; settings.DebugDealer = true; });
+        }, debugGui: true, configure: settings => settings.TurnTime = 60);
     }
 
     [Fact]

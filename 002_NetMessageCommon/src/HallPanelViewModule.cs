@@ -131,10 +131,11 @@ public class HallPanelViewModule : ViewModule
                 }
 		    case EventId.ID_LOCAL_OPEN_COMPETITION_PROMOTION:
 			    {
-				    // The state must be set before opening, because OnOpen calls Refresh, which
-				    // picks the panel from hallMenuStatus.
-				    hallMenuStatus = HallMenuStatus.PromotionWait;
+				    // Opening starts at the main menu (OnCreate), so the state is set once the view
+				    // is open and the view refreshed with it.
 				    OpenThisViewModule();
+				    hallMenuStatus = HallMenuStatus.PromotionWait;
+				    Refresh();
     				
 				    break;
 			    }

@@ -224,7 +224,7 @@ namespace GameServer
 
         // A drawn competition round is played again after this many seconds, up to this many rounds.
         const double NextRoundWait = 5;
-        const int CompetitionRounds = 3;
+        const int CompetitionRounds = 2;
 
         partial class Account
         {

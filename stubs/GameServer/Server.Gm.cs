@@ -91,10 +91,11 @@ namespace GameServer
 
         partial class GameTable
         {
-            // The GM command endGame: the game in play ends now (winner -1: a draw), with the results as usual.
+            // The GM command endGame: the game in play ends now (winner -1: a draw), with the results as usual; a
+            // winner must hold the winning combination, which the report shows.
             internal void EndByGm(int winner)
             {
-                if (Game.Status == Game.GameStatus.Play)
+                if (Game.Status == Game.GameStatus.Play && (winner < 0 || Wins(Game.PlayerList[winner])))
                 {
                     End(winner);
                 }
