@@ -48,19 +48,24 @@ public class GameServerTests : IDisposable
         return m_client.NetContextManager.GetNetContext(mark);
     }
 
-    // Sends the request (if any) and pumps the client until a message of type T comes; returns it.
     T Ask<T>(NetContext context, object request = null) where T : class
+    {
+        return Ask<T>(context, m_received, request);
+    }
+
+    // Sends the request (if any) and pumps the client until a message of type T comes (the others wait in received); returns it.
+    internal static T Ask<T>(NetContext context, List<object> received, object request = null) where T : class
     {
         if (request != null) context.sendMessage(request);
         var watch = Stopwatch.StartNew();
         while (watch.ElapsedMilliseconds < 10000)
         {
             context.SocketInfo.CheckNetContextWaitSendMessage();
-            m_received.AddRange(context.SocketInfo.ReceiveMessageQ.DequeueList().Select(m => m.ProbuffObject));
-            T reply = m_received.OfType<T>().FirstOrDefault();
+            received.AddRange(context.SocketInfo.ReceiveMessageQ.DequeueList().Select(m => m.ProbuffObject));
+            T reply = received.OfType<T>().FirstOrDefault();
             if (reply != null)
             {
-                m_received.Remove(reply);
+                received.Remove(reply);
                 return reply;
             }
             Thread.Sleep(5);

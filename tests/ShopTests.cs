@@ -124,24 +124,9 @@ public class ShopServerRulesTests : IDisposable
         m_server.Stop();
     }
 
-    // Sends the request (if any) and pumps until a message of type T comes; returns it.
     T Ask<T>(object request = null) where T : class
     {
-        if (request != null) m_context.sendMessage(request);
-        Stopwatch watch = Stopwatch.StartNew();
-        while (watch.ElapsedMilliseconds < 10000)
-        {
-            m_context.SocketInfo.CheckNetContextWaitSendMessage();
-            m_received.AddRange(m_context.SocketInfo.ReceiveMessageQ.DequeueList().Select(m => m.ProbuffObject));
-            T reply = m_received.OfType<T>().FirstOrDefault();
-            if (reply != null)
-            {
-                m_received.Remove(reply);
-                return reply;
-            }
-            Thread.Sleep(5);
-        }
-        throw new TimeoutException(typeof(T).Name);
+        return GameServerTests.Ask<T>(m_context, m_received, request);
     }
 
     static long Attribute(GCAccountInfo info, PlayerAttributeKey key)
