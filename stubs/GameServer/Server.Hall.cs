@@ -163,7 +163,7 @@ namespace GameServer
         }
 
         // A full match goes to its game; the others are told of the waiting count: the competitors by
-        // GCMatchGameProgressing, every player online by the room list broadcast.
+        // GCMatchGameProgressing, every player online by the room list broadcast (of rooms for several players).
         void MatchChanged(Match match)
         {
             if (match.Accounts.Count >= NeedHumans(match.Config))
@@ -181,6 +181,10 @@ namespace GameServer
                         session.sendMessage(new GCMatchGameProgressing { userName = account.UserName, gameConfigId = match.Config.Id, signedUpPlayerCount = WaitingCount(match.Config.Id) });
                     }
                 }
+                return;
+            }
+            if (NeedHumans(match.Config) == 1)
+            {
                 return;
             }
             GCRoomList broadcast = new GCRoomList { boardcast = true };
