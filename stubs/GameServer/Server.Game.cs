@@ -800,14 +800,19 @@ namespace GameServer
                 Game.SetTargetPlayer(-1);
             }
 
-            // The card's strategy, then the card to the rubbish pile: Ambush gives energy, Sow discord asks for a camp
-            // (SelectCamp), Recruit for an opponent's capture (TakeCapture) or, with none, draws two cards.
+            // The card's strategy, with its effect and start sound, then the card to the rubbish pile: Ambush gives
+            // energy, Sow discord asks for a camp (SelectCamp), Recruit for an opponent's capture (TakeCapture) or,
+            // with none, draws two cards.
             void Strategy(int seat, Card card)
             {
                 Player player = Game.PlayerList[seat];
                 Strategy_Strategy strategy = card.StrategyTemplate;
                 Attribute(seat, PlayerAttributeKey.Energy, player.Energy - strategy.StrategyCost, true);
                 SendAll(new GCPlayCardEffect { seatIndex = seat, cardTransferId = card.TransferId, effectname = strategy.EffectNameTextureRes });
+                if (!string.IsNullOrEmpty(strategy.StartSound))
+                {
+                    SendAll(new GCPlaySound { seatIndex = seat, soundPath = strategy.StartSound, block = false });
+                }
                 Move(seat, CardPositionType.InHand, CardPositionType.Rubbish, new List<Card> { card });
                 switch (strategy.Id)
                 {
