@@ -103,86 +103,69 @@ namespace GameServer
             table.Resync(request.seatIndex);
         }
 
-        void On(Session session, CGGameClientReady request)
+        // Hands the request to the table of the account's seat, if it sits at one.
+        void AtTable(Session session, Action<GameTable, int> action)
         {
             GameTable table = TableOf(session.Account);
             if (table != null)
             {
-                table.ClientReady(session.Account.Position.seatIndex);
+                action(table, session.Account.Position.seatIndex);
             }
+        }
+
+        void On(Session session, CGGameClientReady request)
+        {
+            AtTable(session, (table, seat) => table.ClientReady(seat));
         }
 
         void On(Session session, CGDecideSelectCardsAndAction request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null && request.cardTransferIds.Count > 0)
+            if (request.cardTransferIds.Count > 0)
             {
-                table.Decide(session.Account.Position.seatIndex, request.actionType, request.cardTransferIds[0]);
+                AtTable(session, (table, seat) => table.Decide(seat, request.actionType, request.cardTransferIds[0]));
             }
         }
 
         void On(Session session, CGEndTurn request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null)
-            {
-                table.EndTurnBy(session.Account.Position.seatIndex);
-            }
+            AtTable(session, (table, seat) => table.EndTurnBy(seat));
         }
 
         void On(Session session, CGTimeOut request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null && request.seatIndex == session.Account.Position.seatIndex && request.playCounter == table.PlayCounter)
+            AtTable(session, (table, seat) =>
             {
-                table.Trust(request.seatIndex, true);
-            }
+                if (request.seatIndex == seat && request.playCounter == table.PlayCounter)
+                {
+                    table.Trust(seat, true);
+                }
+            });
         }
 
         void On(Session session, CGTrustAi request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null)
-            {
-                table.Trust(session.Account.Position.seatIndex, request.trust);
-            }
+            AtTable(session, (table, seat) => table.Trust(seat, request.trust));
         }
 
         void On(Session session, CGSelectCamp request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null)
-            {
-                table.SelectCamp(session.Account.Position.seatIndex, request.campSelected);
-            }
+            AtTable(session, (table, seat) => table.SelectCamp(seat, request.campSelected));
         }
 
         void On(Session session, CGDecideSelectOpponentCapture request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null)
-            {
-                table.TakeCapture(session.Account.Position.seatIndex, request.seatIndex, request.cardTransferId);
-            }
+            AtTable(session, (table, seat) => table.TakeCapture(seat, request.seatIndex, request.cardTransferId));
         }
 
         void On(Session session, CGPromptBoxConfirm request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null)
-            {
-                table.Game.PlayerList[session.Account.Position.seatIndex].LastGCPromptBox = null;
-            }
+            AtTable(session, (table, seat) => table.Game.PlayerList[seat].LastGCPromptBox = null);
         }
 
         // A quick chat phrase shows at the player's head at every seat of the table.
         void On(Session session, CGQuickChat request)
         {
-            GameTable table = TableOf(session.Account);
-            if (table != null)
-            {
-                table.SendAll(new GCShowQuickChatMsg { seatIndex = session.Account.Position.seatIndex, selectIndex = request.selectIndex });
-            }
+            AtTable(session, (table, seat) => table.SendAll(new GCShowQuickChatMsg { seatIndex = seat, selectIndex = request.selectIndex }));
         }
 
         // Leaving is allowed while no other human plays at the table: the seat goes to an AI player.
