@@ -49,6 +49,19 @@ public class GameTests
         return head.Substring(0, head.IndexOf("\n      PG_", StringComparison.Ordinal));
     }
 
+    /// <summary>WaitUntil at the first client, with frames running at the others too, so they all go on.</summary>
+    static string WaitUntilAtAll(TestClient[] clients, Func<string, bool> check)
+    {
+        return WaitUntil(clients[0], s =>
+        {
+            foreach (TestClient other in clients.Skip(1))
+            {
+                other.Step();
+            }
+            return check(s);
+        });
+    }
+
     static string Rubbish(string screen)
     {
         return screen.Substring(screen.IndexOf("  PG_Rubbish\n", StringComparison.Ordinal));
@@ -82,12 +95,7 @@ public class GameTests
             clients[i].Do("click HallRoomButton(Clone)#0");
         }
         // Frames run at each client in turn while they walk to their seats; alice, first to sit, plays first.
-        WaitUntil(clients[0], s =>
-        {
-            clients[1].Step();
-            clients[2].Step();
-            return s.Contains("PG_EndTurnButtonMyTurnOtherAction") && Cards(s, 0, "PG_HandCardGroup").Count == 6;
-        });
+        WaitUntilAtAll(clients, s => s.Contains("PG_EndTurnButtonMyTurnOtherAction") && Cards(s, 0, "PG_HandCardGroup").Count == 6);
     }
 
     /// <summary>The seat's turn, with its cards dealt and drawn: the end-turn button or the discard before it.</summary>
@@ -273,12 +281,7 @@ public class GameTests
                 clients[i].Do("click CompetitionRoomButton(Clone)");
                 clients[i].Do("click PG_Joint_Btn");
             }
-            WaitUntil(alice, s =>
-            {
-                clients[1].Step();
-                clients[2].Step();
-                return s.Contains("GamePanel(Clone)");
-            });
+            WaitUntilAtAll(clients, s => s.Contains("GamePanel(Clone)"));
             alice.Do("gui Debug GUI");
             alice.Do("gui GmCommandPanel");
             alice.Do("gui Quick Fill : EndGame");
@@ -294,12 +297,7 @@ public class GameTests
             // The next round starts by itself; drawn too, it is the last: the competitors rank by captures, then by
             // seats: alice takes the first prize, 60% of the 300 sign-up gold, bob and carol are knocked out with
             // 30% and 10%.
-            WaitUntil(alice, s =>
-            {
-                clients[1].Step();
-                clients[2].Step();
-                return s.Contains("GamePanel(Clone)");
-            });
+            WaitUntilAtAll(clients, s => s.Contains("GamePanel(Clone)"));
             alice.Do("gui Execute GM Command");
             string[] reports = { "PG_win_title", "PG_fail_title", "PG_fail_title" };
             string[] lines = { "PG_Award_value \"+180\"", "PG_Ranking \"2\"", "PG_Ranking \"3\"" };
