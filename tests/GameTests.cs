@@ -72,7 +72,7 @@ public class GameTests
     {
         client.Do("click " + card);
         string screen = client.WaitForScreen("SelectActionPanel(Clone)", button + " [button]");
-        string name = Regex.Match(screen, "PG_Text \"[^#]*#\\w{6}([^\"]*?) do\\?\"").Groups[1].Value;
+        string name = Regex.Match(screen, "PG_Text \"What should <color=#\\w{6}>([^<]*)</color> do\\?\"").Groups[1].Value;
         client.Do("click " + button);
         return name;
     }
@@ -148,22 +148,26 @@ public class GameTests
             bool won = screen.Contains("PG_WinnerText \"你的获胜牌型\"");
             alice.Do("click PG_CloseButton");
             screen = alice.WaitForScreen("SettlePanel(Clone)", "PG_ReturnButton [button]");
-            // A practice game stakes nothing; its first completion pays 50 gold.
-            Assert.Contains("PG_NumMoneyUp \"+50\"", screen);
+            // A practice game stakes nothing; its first completion pays 50 gold, a win the first streak step too.
+            Assert.Contains(won ? "PG_NumMoneyUp \"+60\"" : "PG_NumMoneyUp \"+50\"", screen);
             alice.Do("click PG_ReturnButton");
             if (won)
             {
-                alice.WaitForScreen("StreakWinReportPanel(Clone)");
+                alice.WaitForScreen("StreakWinReportPanel(Clone)", "PG_Award_value \"10\"");
                 alice.Do("click PG_CloseButton");
             }
-            alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"1050\"");
+            string gold = won ? "1060" : "1050";
+            alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"" + gold + "\"");
+            alice.Do("click PG_InfoBtn");
+            alice.WaitForScreen("AccountInfoPanel(Clone)", won ? "PG_Record \"胜1 负0 平0\"" : "PG_Record \"胜0 负1 平0\"");
+            alice.Do("click PG_ReturnBtn");
 
             // A second game is left through the in-battle settings: back in the Hall, the money as it was.
             alice.Do("click PG_MainBtn_Practice");
             alice.WaitForScreen("GameControlPanel(Clone)", "PG_SettingButton [button]");
             alice.Do("click PG_SettingButton");
             alice.Do("click PG_QuitBtn");
-            screen = alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"1050\"");
+            screen = alice.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"" + gold + "\"");
             Assert.DoesNotContain("GamePanel", screen);
         }, configure: settings => { Quick(settings); settings.AiDelay = 0.05; settings.DebugDealer = true; });
     }
@@ -189,8 +193,9 @@ public class GameTests
             alice.Do("click PG_EndTurnButtonMyTurnMyAction");
             WaitUntil(bob, s => s.Contains("PG_CancelTrustBackImg") && s.Contains("PG_EndTurnButtonOtherTurn"));
             WaitUntil(alice, s => Head(s, 1).Contains("PG_TrustFlag"));
+            Assert.Contains("PG_TrustFlag", Head(bob.Run("screen"), 0));
             bob.Do("click PG_TrustCancelButton");
-            WaitUntil(bob, s => !s.Contains("PG_CancelTrustBackImg"));
+            WaitUntil(bob, s => !s.Contains("PG_CancelTrustBackImg") && !Head(s, 0).Contains("PG_TrustFlag"), 1);
         }, configure: settings => { settings.TurnTime = 3; settings.AiDelay = 0.02; });
     }
 

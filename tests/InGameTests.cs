@@ -90,7 +90,7 @@ public class InGameTests : IDisposable
         AllowSelect(ActionType.Attack | ActionType.Strategy);
         GameUtil.DispatchEvent(EventId.SelectCard, 100);
         Transform panel = GameObject.Find("SelectActionPanel(Clone)").transform;
-        Assert.Equal("What should #3b6fd6Wei Lord do?", panel.Find("PG_Text").GetComponent<Text>().text);
+        Assert.Equal("What should <color=#3b6fd6>Wei Lord</color> do?", panel.Find("PG_Text").GetComponent<Text>().text);
         Assert.False(panel.Find("PG_DiscardButton").gameObject.activeSelf);
         panel.Find("PG_AttackButton").GetComponent<Button>().onClick.Invoke();
         Assert.False(views.isOpened(ViewModuleName.SelectActionPanelViewModule));

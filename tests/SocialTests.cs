@@ -89,7 +89,8 @@ public class SocialTests
             OpenWorldChannel(bob);
             bob.WaitForScreen("PG_OhterNickNameText [button] \"" + Alice + "\"", "PG_OtherMessageText \"hello all\"", "PG_GiftInfoButton [button]");
             bob.Do("click PG_GiftInfoButton");
-            bob.WaitForScreen("GiftDetailPanel(Clone)", "PG_CountText \"30\"", "PG_DiamondCount \"130\"");
+            // The taker's name shows once his account info arrives.
+            bob.WaitForScreen("GiftDetailPanel(Clone)", "PG_CountText \"30\"", "PG_NickNameText \"" + Bob + "\"", "PG_DiamondCount \"130\"");
             bob.Do("click PG_CloseButton");
             bob.Do("type PG_InputField thanks");
             bob.Do("click PG_SendButton");

@@ -689,6 +689,7 @@ public class AccountDataModule : DataModule
                             AccountInfoForPublishs[info.userId] = info;
                         }
                     }
+                    GameUtil.DispatchEvent(EventId.OpenedGiftsUpdate);
                     break;
                 }
             case EventId.GCIapResponse:

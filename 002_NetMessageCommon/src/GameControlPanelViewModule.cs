@@ -131,6 +131,7 @@ public class GameControlPanelViewModule : ViewModule
 		// Raw event ids are used as they stand; 32780 carries a bool payload.
 		eventSystem.subscribeEvent(32780, this);
 		eventSystem.subscribeEvent(EventId.DiscardCapture_Close, this);
+		eventSystem.subscribeEvent(EventId.AiRunning, this);
 		// Event 560 closes the control panel.
 		eventSystem.subscribeEvent(560, this);
 	}
@@ -146,6 +147,7 @@ public class GameControlPanelViewModule : ViewModule
 				Refresh();
                 break;
             case EventId.DiscardCapture_Close:
+            case EventId.AiRunning:
 				Refresh();
                 break;
             case 560:

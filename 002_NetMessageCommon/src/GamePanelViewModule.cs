@@ -56,6 +56,7 @@ public class GamePanelViewModule : ViewModule
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.SHOW_QUICK_CHAT, this );
 
         eventSystem.subscribeEvent((int)NetMessageCommon.MessageTagCommand.PlayerAttributeChange, this);
+        eventSystem.subscribeEvent(EventId.AiRunning, this);
 
     }
 
@@ -188,6 +189,10 @@ public class GamePanelViewModule : ViewModule
                     var netMsg = eventObject.m_eventData as NetMessageCommon.GCMoveCards;
                     Refresh();
                 }
+                break;
+
+            case EventId.AiRunning:
+                Refresh();
                 break;
 
             case ((int)NetMessageCommon.MessageTagCommand.GameStatusChange):

@@ -233,6 +233,7 @@ namespace GameServer
             {
                 Account account = table.Accounts[seat];
                 long gold = 0, score = 0;
+                int streakReward = 0;
                 int completed;
                 account.GameConfigIdCompletedCount.TryGetValue(config.Id, out completed);
                 if (completed == 0)
@@ -246,7 +247,8 @@ namespace GameServer
                     int streak = ++account.WinStreakCount[gameType];
                     if (streakRewards.Length > 0)
                     {
-                        gold += streakRewards[Math.Min(streak, streakRewards.Length) - 1];
+                        streakReward = streakRewards[Math.Min(streak, streakRewards.Length) - 1];
+                        gold += streakReward;
                     }
                     score = 10;
                 }
@@ -281,9 +283,11 @@ namespace GameServer
                 account.Attributes[PlayerAttributeKey.Gold] += gold;
                 account.Attributes[PlayerAttributeKey.Score] += score;
                 account.Attributes[PlayerAttributeKey.Experience] += 10;
+                account.Attributes[winner < 0 ? PlayerAttributeKey.DRAWCOUNT : seat == winner ? PlayerAttributeKey.WINCOUNT : PlayerAttributeKey.FAILCOUNT] += 1;
                 account.Position = AccountPositionUtil.BuildPosition(m_settings.ServerId, -1, -1);
 
-                GCGameEnd end = new GCGameEnd { winnerSeatIndex = winner, showReport = true, gameTypeWinStreakCount = account.WinStreakCount[gameType], abortGame = false, abortGameReason = "", hintMessage = "" };
+                GCGameEnd end = new GCGameEnd { winnerSeatIndex = winner, showReport = true, gameTypeWinStreakCount = account.WinStreakCount[gameType],
+                    gameTypeWinStreakRewardGold = streakReward, gameType = gameType, gameConfigId = config.Id, abortGame = false, abortGameReason = "", hintMessage = "" };
                 if (winner >= 0)
                 {
                     end.winCardInHandList.AddRange(table.Game.ConvertCardList2CommonCardInfo(table.Game.PlayerList[winner].CardsInHand));
@@ -818,9 +822,9 @@ namespace GameServer
                 }
             }
 
-            // The winning combination as the report shows it: the captures full, and in hand a king of the camp
-            // missing from them with three more cards of that camp (GameLogicUtil.CalculateWinCardCompose, which
-            // fails when the hand holds no king).
+            // The winning combination as the report shows it: the captures full, and in hand (by
+            // GameLogicUtil.CalculateWinCardCompose, which fails when the hand holds no lead) a Finance-class lead of
+            // the main camp or Han and three more cards of them of another template (see the README).
             static bool Wins(Player player)
             {
                 if (player.CardsCapture.Count < GameConstant.MAX_CARD_COUNT_IN_CAPTURE)
