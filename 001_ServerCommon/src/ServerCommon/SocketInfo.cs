@@ -287,8 +287,8 @@ namespace ServerCommon
         /// </summary>
         public void BindNetContext(NetContext netContext, bool isServer, string reason)
         {
+            netContext.SetSocketInfo(this);
             m_netContext = netContext;
-            m_netContext.SetSocketInfo(this);
             m_bindNetContextMarkCache = m_netContext.GetNetContextMark();
 
             // This sets which side the connection represents, and that decides how
