@@ -10,7 +10,7 @@ namespace ClientServerCommon
     {        
         IPAddress m_ip;
         int m_listenPort;
-        private static Socket m_listenSocket;
+        private Socket m_listenSocket;
         MessageRegister messageRegisterRecevier;
         MessageRegister messageRegisterSender;
         NetChannel m_netChannel;
@@ -105,7 +105,7 @@ namespace ClientServerCommon
             catch (Exception e)
             {
                 LogUtilServer.All.Error("SocketServer.Init() error", e);
-                // m_listenSocket is static, so this may close a socket from an earlier start.
+                // m_listenSocket may still hold a socket from an earlier start of this service.
                 if (m_listenSocket != null)
                 {
                     m_listenSocket.Close();
