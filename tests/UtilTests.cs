@@ -135,9 +135,9 @@ public class UtilTests
     [InlineData("2024-03-05 23:10:00", PeriodType.Daily, "2024-03-06 00:00:00")]
     [InlineData("2024-03-04 08:00:00", PeriodType.Weekly, "2024-03-11 00:00:00")]
     [InlineData("2024-03-10 23:00:00", PeriodType.Weekly, "2024-03-11 00:00:00")]
-    [InlineData("2024-01-31 12:00:00", PeriodType.Monthly, "2024-02-29 00:00:00")]
-    [InlineData("2023-01-31 12:00:00", PeriodType.Monthly, "2023-02-28 00:00:00")]
-    [InlineData("2024-02-29 12:00:00", PeriodType.Year, "2025-02-28 00:00:00")]
+    [InlineData("2024-01-31 12:00:00", PeriodType.Monthly, "2024-02-01 00:00:00")]
+    [InlineData("2023-01-31 12:00:00", PeriodType.Monthly, "2023-02-01 00:00:00")]
+    [InlineData("2024-02-29 12:00:00", PeriodType.Year, "2025-01-01 00:00:00")]
     [InlineData("2024-02-29 12:00:00", PeriodType.Forever, "max")]
     public void PeriodUtil_NextNaturePeriodStart(string last, PeriodType periodType, string expected)
     {

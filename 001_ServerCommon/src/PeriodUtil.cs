@@ -102,13 +102,12 @@ public class PeriodUtil
                 break;
             case PeriodType.Monthly:
                 {
-                    // This keeps the day of month, so it is one month later at midnight, not the
-                    // 1st. Jan 31 becomes Feb 28 or 29, since AddMonths clamps the day.
+                    // This is the 1st of the next month at midnight.
                     DateTime yesTime = last.AddMonths(1);
                     ret = new DateTime(
                         yesTime.Year,
                         yesTime.Month,
-                        yesTime.Day,
+                        1,
                         0,
                         0,
                         0,
@@ -118,13 +117,12 @@ public class PeriodUtil
                 break;
             case PeriodType.Year:
                 {
-                    // Like Monthly, this is the same date next year at midnight. Feb 29 becomes
-                    // Feb 28.
+                    // Like Monthly, this is January 1st of the next year at midnight.
                     DateTime yesTime = last.AddYears(1);
                     ret = new DateTime(
                         yesTime.Year,
-                        yesTime.Month,
-                        yesTime.Day,
+                        1,
+                        1,
                         0,
                         0,
                         0,
