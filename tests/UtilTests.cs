@@ -282,10 +282,10 @@ public class UtilTests
     }
 
     [Fact]
-    public void PlayerAttribute_SubsetListWithUnknownKeyThrowsButSingleReturnsFalse()
+    public void PlayerAttribute_SubsetWithUnknownKeyReturnsFalse()
     {
         Dictionary<PlayerAttributeKey, long> a = Dict("0:10");
-        Assert.Throws<KeyNotFoundException>(() => PlayerAttributeUtil.EqualsSubset(a, L("1:10")));
+        Assert.False(PlayerAttributeUtil.EqualsSubset(a, L("1:10")));
         Assert.False(PlayerAttributeUtil.EqualsSubset(a, L("1:10")[0]));
         Assert.True(PlayerAttributeUtil.EqualsSubset(a, L("0:10")[0]));
     }

@@ -21,8 +21,7 @@ public class PlayerAttributeUtil
     }
 
     /// <summary>
-    /// B's keys are looked up by indexer. A key in B that is absent from A throws
-    /// KeyNotFoundException rather than returning false.
+    /// B's keys are looked up by indexer. A key in B that is absent from A returns false.
     /// </summary>
     public static bool EqualsSubset(Dictionary<PlayerAttributeKey, Int64> keyValuesA, List<PlayerAttributeKeyValue> keyValuesB)
     {
@@ -33,7 +32,7 @@ public class PlayerAttributeUtil
 
         foreach (PlayerAttributeKeyValue keyValueB in keyValuesB)
         {
-            if (keyValuesA[keyValueB.key] != keyValueB.value)
+            if (!keyValuesA.ContainsKey(keyValueB.key) || keyValuesA[keyValueB.key] != keyValueB.value)
             {
                 return false;
             }
