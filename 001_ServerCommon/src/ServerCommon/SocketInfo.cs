@@ -67,7 +67,7 @@ namespace ServerCommon
                 if (m_flag == null)
                 {
                     // This dereferences socket, so reading flag after close() has set socket to
-                    // null throws, as the final log line in close() does.
+                    // null throws; close() reads it before.
                     if (socket.Connected)
                     {
                         m_flag = string.Format("[ socket L:{0}({1}) <-> R:{2}({3}) ] ",
@@ -252,6 +252,7 @@ namespace ServerCommon
         /// </summary>
         public void close()
         {
+            string closeFlag = flag;
             try
             {
                 // Shutdown is only tried on a connected socket, because shutting down a
@@ -278,7 +279,7 @@ namespace ServerCommon
             }
             tempReceiveStream = null;
 
-            LogUtilServer.All.Info(flag + "<==== shutdown socket. real. ");
+            LogUtilServer.All.Info(closeFlag + "<==== shutdown socket. real. ");
         }
 
         /// <summary>
