@@ -112,7 +112,7 @@ public class TimeUtil
     {
         // Seven fraction digits keep the full tick precision; StringToDateTime parses this same
         // format.
-        return string.Format ("{0:" +
+        return string.Format (CultureInfo.InvariantCulture, "{0:" +
             "yyyy/MM/dd-HH:mm:ss-fffffff" +
             "}", dateTime ) ;
     }
