@@ -20,20 +20,30 @@ public class ShopTests
         return "PG_TextPrompt \"" + TestClient.LocalString(tip) + "\"";
     }
 
-    // The food tab (the shop's first) sells 100 food for 500 gold at 20% off, last on the shelf.
+    // The food tab (the shop's first) sells 100 food for 500 gold at 20% off, last on the shelf, and a private card for
+    // 200 gold, first.
     [Fact]
-    public void Shop_ShowsItsItems_BuyingFoodWithGoldLowersTheGoldInTheHallAndRaisesTheFood()
+    public void Shop_ShowsItsItems_BuyingFoodWithGoldLowersTheGoldInTheHallAndRaisesTheFood_ABoughtCardShowsOnTheAccountPage()
     {
         TestClient.WithServer((client, server, port) =>
         {
             client.RegisterAndEnterTheHall("alice");
+            // The account page, paged on while it has no card.
+            client.Do("click PG_InfoBtn");
+            client.WaitForScreen("AccountInfoPanel(Clone)", "PG_NoCardMsg");
+            client.Do("click PG_CardRightArrawBtn");
+            client.Do("click PG_ReturnBtn");
             client.Do("click PG_ShopBtn");
             client.WaitForScreen("ShopPanel(Clone)", "PG_BuyCount \"Private card x1\"", "PG_BuyCount \"100 food\"", "PG_Price \"500\"");
             client.Do("click PG_RMB_Buy_Btn");
             client.WaitForScreen(Prompt("ShopBuyItemSuccess"), "PG_FoodCount \"600\"");
+            client.Do("click PG_RMB_Buy_Btn#0");
+            client.WaitForScreen("PG_FoodCount \"400\"");
             client.Do("click PG_ReturnBtn");
-            string screen = client.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"600\"", "PG_DiamondCount \"100\"");
+            string screen = client.WaitForScreen("HallPanel(Clone)", "PG_FoodCount \"400\"", "PG_DiamondCount \"100\"");
             Assert.DoesNotContain("ShopPanel", screen);
+            client.Do("click PG_InfoBtn");
+            client.WaitForScreen("AccountInfoPanel(Clone)", "CardInHandPanel(Clone) [button]");
         });
     }
 

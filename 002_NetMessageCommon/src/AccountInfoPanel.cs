@@ -405,7 +405,7 @@ internal class AccountInfoPanel : ViewModule
         // the first refresh that has cards.
         if (m_curPage > m_maxPage)
         {
-            m_curPage = m_maxPage;
+            m_curPage = Math.Max(m_maxPage, 1);
         }
         else
         {
