@@ -323,10 +323,10 @@ internal class ActivityPanelViewModule : ViewModule
             // ResetPeriodType 0 means the offer never expires.
             if (finalMission.ResetPeriodType != 0)
             {
-                // The span is from StartTime to the next period boundary, not from now, so the
-                // text shows the full period length rather than the time left.
+                // The span is from now to the next period boundary after StartTime, so the
+                // text shows the time left.
                 DateTime nextTime = PeriodUtil.GetNextNaturePeriodTime(TimeUtil.StringToDateTime(info.StartTime), (NetMessageCommon.PeriodType)finalMission.ResetPeriodType);
-                TimeSpan span = nextTime - TimeUtil.StringToDateTime(info.StartTime);
+                TimeSpan span = nextTime - DateTime.Now;
                 String tips = "剩";
                 if (span.Days > 0)
                 {
@@ -454,7 +454,8 @@ internal class ActivityPanelViewModule : ViewModule
 
     /// <summary>
     /// Chooses the prompt from day 7's status: still UnComplete means not finished, any other
-    /// status means already claimed. A missing day-7 config or info throws here.
+    /// status means already claimed. Missing day-7 info counts as not finished; a missing day-7
+    /// config throws here.
     /// </summary>
     public void onGetAwardBtnDisablenClick()
     {
@@ -466,7 +467,7 @@ internal class ActivityPanelViewModule : ViewModule
         Mission_Mission finalMission = missionModels.Find(p => p.TriggerConditionCount == 7);
         NetMessageCommon.MissionInfo finalInfo = missionInfos.Find(p => p.MissionTemplateId == finalMission.Id);
         NetMessageCommon.StringTF errorMsg = new NetMessageCommon.StringTF();
-        if (finalInfo.MissionStatusType == NetMessageCommon.MissionStatusType.MCT_UnComplete)
+        if (finalInfo == null || finalInfo.MissionStatusType == NetMessageCommon.MissionStatusType.MCT_UnComplete)
         {
             errorMsg.stringId = "MissionIsNotComplete";
         }
