@@ -15,7 +15,8 @@ public class AnimationEventHandlerModuleManager : RegisterAble<string, Animation
 
         public void unregisterAnimationEventHandlerModule(AnimationEventHandlerModule module)
         {
-            // Removes only the entry; event subscriptions remain until unregisterAll.
+            // Removes the module's event subscriptions, then its entry.
+            Singleton<EventSystem>.getSingleton().unregisterByEventObserver(module);
             base.unregister(module.OnGetModuleName());
         }
 

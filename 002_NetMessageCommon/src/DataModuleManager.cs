@@ -32,10 +32,11 @@ public class DataModuleManager : RegisterAble<string, DataModule>
         }
 
         /// <summary>
-        /// Removes only the entry; event subscriptions remain until unregisterAll.
+        /// Removes the module's event subscriptions, then its entry.
         /// </summary>
         public void unregisterDataModule(DataModule dataModule)
         {
+            (m_specificEventSystem ?? Singleton<EventSystem>.getSingleton()).unregisterByEventObserver(dataModule);
             base.unregister(dataModule.OnGetModuleName());
         }
 

@@ -14,10 +14,11 @@ public class ModuleManager : RegisterAble<string, DataModule>
         }
 
         /// <summary>
-        /// Event subscriptions remain until unregisterAll.
+        /// Removes the module's event subscriptions, then its entry.
         /// </summary>
         public void unregisterDataModule(DataModule dataModule)
         {
+            Singleton<EventSystem>.getSingleton().unregisterByEventObserver(dataModule);
             base.unregister(dataModule.OnGetModuleName());
         }
 
