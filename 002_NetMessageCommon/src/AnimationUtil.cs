@@ -26,13 +26,14 @@ public class AnimationUtil
             return;
         }
 
-        // setCallBackFunction runs only when the delegate component is added here. If the object
-        // already has one, no callback is registered by this call.
-        if (null == gameObject.GetComponent<AnimationEventDelegate>())
+        // The delegate component is added here when the object has none. The callback is set on it
+        // in either case.
+        AnimationEventDelegate animationEventDelegate = gameObject.GetComponent<AnimationEventDelegate>();
+        if (null == animationEventDelegate)
         {
-            AnimationEventDelegate animationEventDelegate = gameObject.AddComponent<AnimationEventDelegate>();
-            animationEventDelegate.setCallBackFunction(clipName, callback);
+            animationEventDelegate = gameObject.AddComponent<AnimationEventDelegate>();
         }
+        animationEventDelegate.setCallBackFunction(clipName, callback);
 
         // Each call adds another event to the clip, so calling twice with the same time makes the
         // callback fire twice. The clip name travels in stringParameter.
