@@ -59,6 +59,8 @@ namespace BehaviourTree
 			{
 				base.AddCondNode(node);
 
+				condNodeNeedToReSort = true;
+
 				// Unsubscribing first prevents double subscription when the same condition is
 				// added again.
 				node.PriorityChangedEvent -= condNode_PriorityChangedEvent;
