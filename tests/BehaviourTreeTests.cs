@@ -66,7 +66,7 @@ public class BehaviourTreeTests
     }
 
     [Fact]
-    public void Sequence_StopsAtAFailingChildAndRunsNoChildWithoutAConditionNode()
+    public void Sequence_StopsAtAFailingChildAndRunsItsChildrenWithoutAConditionNode()
     {
         BehaviorTree bt = new BehaviorTree("s");
         SequenceNode seq = new SequenceNode(bt);
@@ -77,11 +77,11 @@ public class BehaviourTreeTests
         Assert.Equal(TaskState.Failure, seq.Update());
         Assert.Equal(0, after);
 
-        // No condition nodes: the sequence reports Running and never reaches its children.
+        // No condition nodes: the sequence runs its children.
         SequenceNode bare = new SequenceNode(bt);
         bare.AddNode(new ActionNode(bt) { Action = () => { after++; return TaskState.Success; } });
         Assert.Equal(TaskState.Running, bare.Update());
-        Assert.Equal(0, after);
+        Assert.Equal(1, after);
     }
 
     [Fact]

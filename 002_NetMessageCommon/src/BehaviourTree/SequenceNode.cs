@@ -102,7 +102,7 @@ namespace BehaviourTree
 				var condStatus = OnConditionNodesUpdate();
 
 				//只有条件节点返回Success时才继续执行子节点
-				if (condStatus == TaskState.Success)
+				if (condStatus == TaskState.Success || conditionNodes.Count == 0)
 				{
 					condStatus = OnChildrenNodesUpdate();
 				}
