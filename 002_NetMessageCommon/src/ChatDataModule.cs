@@ -148,13 +148,16 @@ public class ChatDataModule : DataModule,Module,EventObserver {
                 int chatGroupIndex = updateChatRecord.chatRecordInfos[0].ChatGroupIndex;
                 SortChatRecords(chatGroupIndex);
 
-                // Can be null if records arrive for a group not in the list; the next line would
-                // then throw.
+                // Can be null if records arrive for a group not in the list; the group is then
+                // left for a later group update.
                 ChatGroupInfo chatGroup = GetChatGroup(chatGroupIndex);
-                // The last record in the message becomes the group's latest, whatever its
-                // RecordIndex.
-                chatGroup.lastChatRecordInfo = updateChatRecord.chatRecordInfos[updateChatRecord.chatRecordInfos.Count-1];
-                SortChatGroup();
+                if(chatGroup != null)
+                {
+                    // The highest RecordIndex held for the group becomes the group's latest.
+                    List<ChatRecordInfo> groupRecords = m_groupChatRecordInfos[chatGroupIndex];
+                    chatGroup.lastChatRecordInfo = groupRecords[groupRecords.Count-1];
+                    SortChatGroup();
+                }
     
             }
             break;
