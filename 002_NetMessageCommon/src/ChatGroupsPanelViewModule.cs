@@ -29,6 +29,7 @@ public class ChatGroupsPanelViewModule : ViewModule
 
 
     private RecommendItem m_relationShipRecommend;
+    private Coroutine m_refreshTimer;
     public ChatGroupsPanelViewModule()
         : base() 
     {
@@ -84,9 +85,9 @@ public class ChatGroupsPanelViewModule : ViewModule
         ViewTools.subscribeButtonEvent(m_onTipsButtonObject, OnButtonOnTips);
         ViewTools.subscribeButtonEvent(m_offTipsButtonObject, OnButtonOffTips);
       
-        // Started once at creation; nothing shown here stops it, and it redraws the list every
+        // Started once at creation and stopped in OnClose; it redraws the list every
         // second.
-        StartCoroutine(RefreshTimer());
+        m_refreshTimer = StartCoroutine(RefreshTimer());
 
         return m_panelRoot;
     }
@@ -135,6 +136,12 @@ public class ChatGroupsPanelViewModule : ViewModule
 
         // Cancels a pending hide callback so it cannot run on the nulled fields.
         CancelInvoke();
+
+        if (m_refreshTimer != null)
+        {
+            StopCoroutine(m_refreshTimer);
+            m_refreshTimer = null;
+        }
     }
 
     ////////////////////////////////////////////////////////////////////////////////////////////////

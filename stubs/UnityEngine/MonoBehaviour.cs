@@ -61,6 +61,7 @@ namespace UnityEngine
             co.Step();
             return co;
         }
+        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(c => c == routine); }
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(c => c.m_Owner == this); }
     }
 
