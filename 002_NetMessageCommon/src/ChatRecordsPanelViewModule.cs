@@ -292,9 +292,12 @@ public class ChatRecordsPanelViewModule : ViewModule
 
     private void StopElasticity()
     {
-        // The current elasticity is saved so ResumeElasticity can restore it; calling this twice
-        // before the resume runs saves the zero instead.
-        m_oldElasticity = m_scrollRecordList.ScrollRect.elasticity;
+        // The current elasticity is saved so ResumeElasticity can restore it; while it is already
+        // stopped the earlier saved value is kept.
+        if (m_scrollRecordList.ScrollRect.elasticity != 0)
+        {
+            m_oldElasticity = m_scrollRecordList.ScrollRect.elasticity;
+        }
         m_scrollRecordList.ScrollRect.elasticity = 0;
         m_scrollRecordList.ScrollRect.inertia = false;
         // Bounce and inertia come back after 1 second unless the paging reply restores them
