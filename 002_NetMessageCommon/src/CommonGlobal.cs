@@ -293,12 +293,14 @@ public class AudioEffect : MonoBehaviour
     {
         AudioSource audio = audioSourceGameObject.GetComponent<AudioSource>();
         m_pauseTime = audio.time;
+        audio.Pause();
         m_pause = true;
     }
     
     public void resume()
     {
         AudioSource audio = audioSourceGameObject.GetComponent<AudioSource>();
+        audio.UnPause();
         m_pause = false;
     }
     
@@ -365,8 +367,8 @@ public class AudioEffect : MonoBehaviour
     public float m_curTime = 0.0f;
     
     /// <summary>
-    /// Blocking pauses socket receive dispatch until destory releases it, so destory must run for
-    /// every blocking effect.
+    /// Blocking pauses socket receive dispatch until destory, or destruction of the effect's
+    /// GameObject, releases it.
     /// </summary>
     public void SetBlock(bool block)
     {
@@ -377,11 +379,21 @@ public class AudioEffect : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        if (m_block)
+        {
+            GameUtil.setSocketClientBlockReciveDispatch(false);
+            m_block = false;
+        }
+    }
+
     public void destory()
     {
         if (m_block)
         {
             GameUtil.setSocketClientBlockReciveDispatch(false);
+            m_block = false;
         }
         if (audioSourceGameObject)
         {
@@ -414,7 +426,7 @@ public class AudioEffectDJ : MonoBehaviour
     }
     int m_wantToSoundId = -1;
     bool m_wantToImmediately = false;
-    int m_wantToGroupId;
+    int m_wantToGroupId = -1;
 
     /// <summary>
     /// Time.deltaTime returns the fixed step inside FixedUpdate. Scheduling runs once the total
@@ -482,6 +494,8 @@ public class AudioEffectDJ : MonoBehaviour
                 candidateGroup = SoundMenuTemplate.FindAll(p => p.Group == m_wantToGroupId);
             else
                 candidateGroup = SoundMenuTemplate.FindAll(p => p.AudioEffectType == (int)m_wantToAudioEffectType);
+            if (candidateGroup.Count == 0)
+                return;
             int weightTotal = 0;
             foreach (LocalModels.Bean.Sound_Sound candidate in candidateGroup)
             {
@@ -489,7 +503,7 @@ public class AudioEffectDJ : MonoBehaviour
             }
             // Weighted pick: subtract weights in order and take the first candidate where the
             // value drops below zero. With weights 3, 1, 2 and a draw of 3: 3-3=0, then 0-1=-1, so
-            // index 1 is picked. An empty candidate list makes the indexing below throw.
+            // index 1 is picked. An empty candidate list returns before this point.
             int randomValue = RandomUtil.Random(0, weightTotal - 1);
             int selectedIndex = 0;
             for (int i = 0; i < candidateGroup.Count; i++)
@@ -503,6 +517,8 @@ public class AudioEffectDJ : MonoBehaviour
             }
             theOneShouldBePlaySound = candidateGroup[selectedIndex];
         }
+        if (theOneShouldBePlaySound == null)
+            return;
 
 
         NetMessageCommon.AudioEffectType audioEffectType = (NetMessageCommon.AudioEffectType)theOneShouldBePlaySound.AudioEffectType;
@@ -761,7 +777,8 @@ public class AudioEffectManager
         float volumeFactor = GetAudioEffectVolumeFactor(audioEffectType);
         // The indexer throws for types missing from m_effectVolumes. Only the four types seeded in
         // the constructor, or types added through SetAudioEffectVolume, are present.
-        re.setVolume(m_effectVolumes[audioEffectType] * volumeFactor);
+        re.setVolume(GetAudioEffectEnable(audioEffectType) ? m_effectVolumes[audioEffectType] * volumeFactor : 0);
+        re.setSpeed(m_effectSpeed);
         m_allAudioEffects.Add(re);
 
         LogUtil.Info("PlaySound soundPath = " + path);

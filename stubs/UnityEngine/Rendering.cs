@@ -84,6 +84,8 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public void Play() { }
+        public void Pause() { }
+        public void UnPause() { }
     }
 
     public sealed class Animator : Behaviour
