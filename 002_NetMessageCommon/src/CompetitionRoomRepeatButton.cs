@@ -73,7 +73,7 @@ class CompetitionRoomRepeatButton : ViewModules.ViewCommon.RepeatViewItem
 			}else if (TitleType == 2) {
 				format = GameUtil.GetLocalString("CompetitionAwardFood",(int)food);
 			}else {
-				format = GameUtil.GetLocalString("CompetitionAwardFood",(int)first,(int)food);
+				format = GameUtil.GetLocalString("CompetitionAwardGold",(int)first) + " " + GameUtil.GetLocalString("CompetitionAwardFood",(int)food);
 			}
 		
 			m_info_text1.GetComponent<Text>().text = format;
