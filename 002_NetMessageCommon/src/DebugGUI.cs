@@ -109,6 +109,8 @@ public class DebugGUI : MonoBehaviour
         Singleton<GameSetting>.getSingleton().ShowDebugGUI = showGuiFlag;
         if (!showGuiFlag)
         {
+            GUILayout.EndHorizontal();
+            GUILayout.EndVertical();
             return;
         }
 
@@ -482,6 +484,8 @@ public class DebugGUI : MonoBehaviour
             GameUtil.InitProjectorShadow();
         }
         #endregion
+
+        GUILayout.EndHorizontal();
 
         GUILayout.EndVertical();
     }
