@@ -92,8 +92,8 @@ public class GameControlPanelViewModule : ViewModule
 		ViewTools.subscribeButtonEvent(m_buttonCancelTrust, new UnityAction(onButtonCancelTrust), true);
 		ViewTools.subscribeButtonEvent(m_settingBtn, new UnityAction(onButtonSettingClick), true);
 
-        // The effect object is optional in the prefab, but OnRefresh and OnClose use m_uieffect
-        // and m_EffectUI unconditionally, so a prefab without it throws there.
+        // The effect object is optional in the prefab; OnRefresh and OnClose skip m_uieffect
+        // and m_EffectUI when it is missing.
         if (allGameObjects.ContainsKey("PG_UIEffect") == true)
         {
             m_uieffect = new UIEffect();
@@ -117,7 +117,10 @@ public class GameControlPanelViewModule : ViewModule
         m_buttonEndTurnMyTurnOtherAction = null;
         m_buttonEndTurnOtherTurn = null;
 
-        m_uieffect.Destory();
+        if (m_uieffect != null)
+        {
+            m_uieffect.Destory();
+        }
         m_uieffect = null;
     }
 
@@ -186,15 +189,18 @@ public class GameControlPanelViewModule : ViewModule
         // ending the turn.
         bool canAttack = GameUtil.getGameDataModule().getSelf().CountOfCardsAvailableForEnergy(NetMessageCommon.ActionType.Attack) != 0 ;
         bool canStrategy= GameUtil.getGameDataModule().getSelf().CountOfCardsAvailableForEnergy(NetMessageCommon.ActionType.Strategy) != 0;
-        if (canAttack == false && canStrategy == false)
+        if (m_uieffect != null)
         {
-            m_EffectUI.SetActive(true);
-            m_uieffect.SetActive(true);
-        }
-        else
-        {
-            m_EffectUI.SetActive(false);
-            m_uieffect.SetActive(false);
+            if (canAttack == false && canStrategy == false)
+            {
+                m_EffectUI.SetActive(true);
+                m_uieffect.SetActive(true);
+            }
+            else
+            {
+                m_EffectUI.SetActive(false);
+                m_uieffect.SetActive(false);
+            }
         }
 
 
