@@ -823,7 +823,7 @@ namespace GameServer
             }
 
             // The winning combination as the report shows it: the captures full, and in hand (by
-            // GameLogicUtil.CalculateWinCardCompose, which fails when the hand holds no lead) a Finance-class lead of
+            // GameLogicUtil.CalculateWinCardCompose) a Finance-class lead of
             // the main camp or Han and three more cards of them of another template (see the README).
             static bool Wins(Player player)
             {
@@ -832,14 +832,7 @@ namespace GameServer
                     return false;
                 }
                 List<Card> kings = new List<Card>(), others = new List<Card>();
-                try
-                {
-                    GameLogicUtil.CalculateWinCardCompose(player.CardsCapture, player.CardsInHand, kings, others);
-                }
-                catch (ArgumentOutOfRangeException)
-                {
-                    return false;
-                }
+                GameLogicUtil.CalculateWinCardCompose(player.CardsCapture, player.CardsInHand, kings, others);
                 return kings.Count > 0 && others.Count >= 3;
             }
 

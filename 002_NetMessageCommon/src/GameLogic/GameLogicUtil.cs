@@ -68,10 +68,10 @@ namespace GameLogic
                 in_InHandList.FindAll(
                     delegate (Card p)
                     {
-                        // Fails with an index error when the king list is empty. Every card that
+                        // When the king list is empty no card is left out. Otherwise every card that
                         // shares the top king's template id is left out, and any other Finance
                         // cards stay in this list as well.
-                        return (p.TemplateId != out_KingList[0].TemplateId) && (p.Template.Camp == (int)MainCampType || p.Template.Camp == (int)NetMessageCommon.CampType.Han);
+                        return (out_KingList.Count == 0 || p.TemplateId != out_KingList[0].TemplateId) && (p.Template.Camp == (int)MainCampType || p.Template.Camp == (int)NetMessageCommon.CampType.Han);
                     }
                 )
             );
