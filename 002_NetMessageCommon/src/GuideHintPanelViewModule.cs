@@ -238,6 +238,10 @@ public class GuideHintPanelViewModule : ViewModule
             string hintUINodePrefab = guideTemplate.HintUINodePrefabs[i];
 
             GameObject objTargetUI = FindTargetUI(hintUINodeName);
+            if (objTargetUI == null)
+            {
+                continue;
+            }
 
             GameObject objHint;
             MountUiHintPrefab(hintUINodePrefab, objTargetUI, out objHint);
@@ -256,6 +260,10 @@ public class GuideHintPanelViewModule : ViewModule
             string hintCardNodePrefab = guideTemplate.HintActionCardPrefabs[i];
 
             CardAvatar objTargetUI = FindTargetCardInScene(ActionCardId);
+            if (objTargetUI == null)
+            {
+                continue;
+            }
 
             GameObject tt = objTargetUI.gameObject;
 
@@ -276,6 +284,10 @@ public class GuideHintPanelViewModule : ViewModule
             string hintUINodePrefab = guideTemplate.HintGameObjectInScenePrefabs[i];
 
             GameObject objTargetUI = GameObject.Find(hintUINodeName);
+            if (objTargetUI == null)
+            {
+                continue;
+            }
 
             GameObject objHint;
             MountHintPrefabGameObjectInScene(hintUINodePrefab, objTargetUI, out objHint);
