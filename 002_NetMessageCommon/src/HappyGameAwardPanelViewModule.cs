@@ -46,6 +46,8 @@ class HappyGameAwardPanelViewModule : ViewModule
                 var gcGameEnd= eventObject.m_eventData as GCGameEnd ;
                 if (gcGameEnd != null)
                 {
+                    dicBounds.Clear();
+                    m_HintMessage = string.Empty;
                     foreach (var pair in gcGameEnd.bounds)
                     {
                         if (dicBounds.ContainsKey(pair.key))
