@@ -52,8 +52,13 @@ public class HallTests
             alice.Do("click PG_ButtonClose");
             alice.WaitForScreen("PG_Green1");
 
-            // A wrong id is refused; the right one brings bob into alice's game, and she sees two players waiting.
+            // An id too long for a number asks again and a wrong id is refused; the right one brings bob into alice's
+            // game, and she sees two players waiting.
             bob.Do("click PG_ShowInputInviteIdBtn");
+            bob.Do("type PG_InviteIdInput 12345678901");
+            bob.Do("click PG_OKBtn");
+            bob.WaitForScreen(Prompt("Please enter an invite id."));
+            bob.Do("click PG_ButtonClose");
             bob.Do("type PG_InviteIdInput 1");
             bob.Do("click PG_OKBtn");
             bob.WaitForScreen(Prompt(Server.TextInviteIdUnknown));

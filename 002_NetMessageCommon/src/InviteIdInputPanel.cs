@@ -95,7 +95,13 @@ class InviteIdInputPanel : ViewModule
         CGMatchGame newGameArchive = new CGMatchGame();
         newGameArchive.userName = GameUtil.getAccountDataModule().UserName;
         newGameArchive.gameConfigId = -1;
-        newGameArchive.inviteId = int.Parse(m_InviteIdInput.GetComponent<InputField>().text);
+        int inviteId;
+        if (!int.TryParse(m_InviteIdInput.GetComponent<InputField>().text, out inviteId))
+        {
+            GameUtil.showPromptForSystemMessage(GameUtil.GetLocalString("PleaseInputInviteIdCode"));
+            return;
+        }
+        newGameArchive.inviteId = inviteId;
         GameUtil.GetSocketClient().SendMessage(newGameArchive);
 
         CloseThisViewModule();
