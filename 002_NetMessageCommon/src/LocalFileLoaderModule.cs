@@ -60,7 +60,7 @@ public class LocalFileLoaderModule : FileLoaderModule
         }
         //reset
         m_loadedNum = 0;
-        // m_loadedNum is never advanced here, so progress stays 0 until reset; with zero infos 0/0
+        // m_loadedNum is advanced once per info after its load finishes; with zero infos 0/0
         // gives NaN.
         m_totalNum = Infos.Count;
         for (int i = 0; i < Infos.Count; i++)
@@ -70,14 +70,14 @@ public class LocalFileLoaderModule : FileLoaderModule
             // File.ReadAllBytes cannot reach it and WWW is used instead.
             if(Application.platform == RuntimePlatform.Android)
             {
-                // Android loads start as separate coroutines and are not awaited, so the list may
-                // be cleared and the completed flag set before their bytes arrive.
-                StartCoroutine("LoadFileFromStreamingAssetsForAndroid", info);
+                // Android loads run as separate coroutines and are awaited before moving on.
+                yield return StartCoroutine("LoadFileFromStreamingAssetsForAndroid", info);
             }
             else
             {
                 LoadFileDllFromStreamingAssetsForOthers(info);
             }
+            m_loadedNum++;
             yield return null;
         }
         // Infos is cleared after the loop, so a later LoadingCoroutine only loads entries added
