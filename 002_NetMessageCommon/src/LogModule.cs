@@ -149,7 +149,7 @@ public class LogModule : MonoBehaviour {
             LogUtilServer.SetLogLevel(m_LogLevel);
         }
 
-        if (mWriteTxt.Count > 0)
+        if (mWriteTxt.Count > 0 && m_logWriter != null)
         {
             // If copying the buffer fails, the error text goes to the file, no entries are
             // written, and the buffer is still cleared.
@@ -166,8 +166,8 @@ public class LogModule : MonoBehaviour {
 
             foreach (var log in arrLogs)
             {
-                // With the writer closed by PauseLog, this throws, and the buffer keeps growing
-                // until it resumes.
+                // While the writer is closed by PauseLog, lines stay in the buffer until it
+                // resumes.
                 m_logWriter.WriteLine(log);
 
             }
