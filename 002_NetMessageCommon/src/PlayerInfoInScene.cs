@@ -113,6 +113,7 @@ public class PlayerInfoInScene : MonoBehaviour, EventObserver
 		RemoveCard(cardTransferId, NetMessageCommon.CardPositionType.WaitRecruit);
 		RemoveCard(cardTransferId, NetMessageCommon.CardPositionType.BattleFieldAttacker);
         RemoveCard(cardTransferId, NetMessageCommon.CardPositionType.BattleFieldOpponent);
+        RemoveCard(cardTransferId, NetMessageCommon.CardPositionType.BattleFieldStrategy);
         RemoveCard(cardTransferId, NetMessageCommon.CardPositionType.Dealer);
 		RemoveCard(cardTransferId, NetMessageCommon.CardPositionType.Rubbish);
     }
