@@ -202,14 +202,16 @@ public class ResourcesExt
 
     public static void loadAllCommonAssets()
     {
+        List<UnityEngine.Object> loadedAssets = new List<UnityEngine.Object>();
         foreach (KeyValuePair<string, BuildUnitInfo> pair in ResourceConfig.m_allBuildUnits)
         {
             AssetBundle assetBundle = loadCommonAssetBundle(pair.Key);
             if (assetBundle != null)
             {
-                // Each group overwrites m_commonAssets, so only the last loaded group's assets
-                // stay referenced.
-                m_commonAssets = assetBundle.LoadAllAssets();
+                // Assets of every loaded group are collected so that all of them stay
+                // referenced.
+                loadedAssets.AddRange(assetBundle.LoadAllAssets());
+                m_commonAssets = loadedAssets.ToArray();
                 unloadCommonAssetBundle(pair.Key);
             }
         }
