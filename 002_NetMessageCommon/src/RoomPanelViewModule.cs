@@ -79,7 +79,7 @@ public class RoomPanelViewModule : ViewModule
 
     public void onTableItemClicked(int index, System.Object data)
     {
-        GameUtil.getRoomDataModule().SendSelectTable(index);
+        GameUtil.getRoomDataModule().SendSelectTable((int)data);
         Singleton<ViewModuleManager>.getSingleton().closeView(this.OnGetModuleName());
         Singleton<ViewModuleManager>.getSingleton().openView(ViewModuleName.TablePanelViewModule);
     }
