@@ -54,11 +54,17 @@ public class ConfigListTests
 
     [Theory]
     [InlineData("<ServerList><Server serverId=\"1\" serverType=\"XX\" desc=\"\" internalDomain=\"127.0.0.1\" externalDomain=\"127.0.0.1\" port=\"1\" /></ServerList>", typeof(ArgumentException))]
-    [InlineData("<ServerList><Server serverId=\"1\" serverType=\"GS\" internalDomain=\"127.0.0.1\" externalDomain=\"127.0.0.1\" port=\"1\" /></ServerList>", typeof(NullReferenceException))]
-    [InlineData("<ServerList><!-- note --></ServerList>", typeof(InvalidCastException))]
     public void ServerList_MalformedEntryThrows(string xml, Type exceptionType)
     {
         Assert.Throws(exceptionType, () => new ServerListConfig().LoadConfigFromXml(Encoding.UTF8.GetBytes(xml)));
+    }
+
+    [Fact]
+    public void ServerList_SkipsACommentAndTakesAServerWithoutDesc()
+    {
+        ServerListConfig config = new ServerListConfig();
+        config.LoadConfigFromXml(Encoding.UTF8.GetBytes("<ServerList><!-- note --><Server serverId=\"1\" serverType=\"GS\" internalDomain=\"127.0.0.1\" externalDomain=\"127.0.0.1\" port=\"1\" /></ServerList>"));
+        Assert.Equal(1, config.GetRandomOne().serverId);
     }
 
     static VersionListConfig VersionList()

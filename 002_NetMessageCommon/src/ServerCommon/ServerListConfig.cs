@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Xml;
 
@@ -81,10 +82,9 @@ namespace ServerCommon
         private bool LoadConfigFromXmlDoc(XmlDocument xmldoc)
         {
             XmlNodeList nodelist = xmldoc.DocumentElement.ChildNodes;
-            // Every child of the root must be an element. A comment or text node there fails the
-            // cast to XmlElement and throws InvalidCastException. Elements not named Server are
-            // skipped.
-            foreach (XmlElement element in nodelist)
+            // Children of the root that are not elements, such as comments, are skipped. Elements
+            // not named Server are skipped.
+            foreach (XmlElement element in nodelist.OfType<XmlElement>())
             {
                 if (element.Name.Equals("Server"))
                 {
@@ -105,7 +105,7 @@ namespace ServerCommon
 
             serverUnitConfig.serverId = Int32.Parse(element.Attributes["serverId"].Value);
             serverUnitConfig.serverType = (ServerType)Enum.Parse(typeof(ServerType), element.Attributes["serverType"].Value);
-            serverUnitConfig.desc = element.Attributes["desc"].Value;
+            serverUnitConfig.desc = element.HasAttribute("desc") ? element.Attributes["desc"].Value : null;
             serverUnitConfig.internalDomain = element.Attributes["internalDomain"].Value;
             serverUnitConfig.externalDomain = element.Attributes["externalDomain"].Value;
             serverUnitConfig.port = Int32.Parse(element.Attributes["port"].Value);
@@ -246,13 +246,13 @@ namespace ServerCommon
         }
 
         /// <summary>
-        /// Same rules as the server list: every root child must be an element, only Version
-        /// elements are read, and repeated loads append.
+        /// Same rules as the server list: root children that are not elements are skipped, only
+        /// Version elements are read, and repeated loads append.
         /// </summary>
         private bool LoadConfigFromXmlDoc(XmlDocument xmldoc)
         {
             XmlNodeList nodelist = xmldoc.DocumentElement.ChildNodes;
-            foreach (XmlElement element in nodelist)
+            foreach (XmlElement element in nodelist.OfType<XmlElement>())
             {
                 if (element.Name.Equals("Version"))
                 {
