@@ -58,8 +58,8 @@ public class SettlePanelViewModule : ViewModule
 
     /// <summary>
     /// Keyed by attribute. dicBounds holds this match's change, dicBoundsSum the summed reward and
-    /// dicTotal the resulting totals. These dictionaries live as long as the module, so they carry
-    /// values across matches.
+    /// dicTotal the resulting totals. These dictionaries live as long as the module and are
+    /// refilled for each match.
     /// </summary>
     private Dictionary<PlayerAttributeKey,PlayerAttributeKeyValue> dicBounds = new Dictionary<PlayerAttributeKey, PlayerAttributeKeyValue>();
     private Dictionary<PlayerAttributeKey,PlayerAttributeKeyValue> dicBoundsSum = new Dictionary<PlayerAttributeKey, PlayerAttributeKeyValue>();
@@ -80,9 +80,11 @@ public class SettlePanelViewModule : ViewModule
                 {
                     m_msgGameEnd = eventObject.m_eventData as GCGameEnd;
 
-                    // Existing entries are overwritten in place, so the first object stored for a
-                    // key stays in the dictionary. A key absent from this message keeps the value
-                    // from an earlier match.
+                    // The dictionaries are emptied first, so a key absent from this message has no
+                    // entry.
+                    dicBounds.Clear();
+                    dicBoundsSum.Clear();
+                    dicTotal.Clear();
                     foreach(var value in m_msgGameEnd.bounds){
                         if(dicBounds.ContainsKey(value.key)){
                             dicBounds[value.key].value = value.value;
@@ -192,7 +194,7 @@ public class SettlePanelViewModule : ViewModule
                 break;
             }
         }
-        return ret.ScoreMin;
+        return (ret != null && curScore < ret.ScoreMin) ? ret.ScoreMin : curScore;
     }
     /// <summary>
     /// Only positive values get a "+". Zero stays "0", and negatives already carry their own "-",
