@@ -45,7 +45,7 @@ class ShopViewModule : ViewModule
     /// Recomputed on every refresh from the filtered item count and never below 1, so an empty tab
     /// still counts as one page.
     /// </summary>
-    int m_maxPage = 0;
+    int m_maxPage = 1;
 
     /// <summary>
     /// 点击下一页的按钮.
