@@ -141,9 +141,8 @@ namespace ViewModules.ViewCommon
                 {
                     DateTime dt = PeriodUtil.GetNextNaturePeriodTime(TimeUtil.StringToDateTime(info.StartTime),(PeriodType)missionTemplate.ResetPeriodType);
                     
-                    // The time left is measured from the start time, not from now, so it shows the
-                    // full period length.
-                    TimeSpan remainSpan = dt - TimeUtil.StringToDateTime(info.StartTime);
+                    // The time left is measured from now until the end of the current period.
+                    TimeSpan remainSpan = dt - DateTime.Now;
                     String str = "剩";
                     if (remainSpan.Days > 0)
                         str += remainSpan.Days + "天";
