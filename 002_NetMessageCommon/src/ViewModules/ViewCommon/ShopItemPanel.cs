@@ -52,7 +52,7 @@ namespace ViewModules.ViewCommon
             m_NormalBuyBtn = allGameObjects["PG_RMB_Buy_Btn"];
             m_BeanBuyBtn = allGameObjects["PG_Bean_Buy_Btn"];
 
-            m_recommend = allGameObjects["PG_Prompt_CanExchangeGoldByVoucher"];
+            allGameObjects.TryGetValue("PG_Prompt_CanExchangeGoldByVoucher", out m_recommend);
 
             ViewTools.subscribeButtonEvent(m_NormalBuyBtn, onBuyButtonClicked);
             ViewTools.subscribeButtonEvent(m_BeanBuyBtn, onBuyButtonClicked);
