@@ -47,11 +47,11 @@ public class GamePanelViewModule : ViewModule
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.UpdateGame, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.SHOW_CONTEND_STRATEGY_PLAYER_SELECT_CAMP, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.SHOW_CONTEND_STRATEGY_PLAYER_PROGRESS, this );
-        eventSystem.subscribeEvent( (int)EventId.SelectCard, this );
-        eventSystem.subscribeEvent( (int)EventId.SelectOneCardWithAllowedAction, this );
-        eventSystem.subscribeEvent( (int)EventId.RefreshCheckPanel, this );
-        eventSystem.subscribeEvent( (int)EventId.GetSelfStartGameInfo, this );
-        eventSystem.subscribeEvent( (int)EventId.CaptureCardSelected, this );
+        eventSystem.subscribeEvent( EventId.SelectCard, this );
+        eventSystem.subscribeEvent( EventId.SelectOneCardWithAllowedAction, this );
+        eventSystem.subscribeEvent( EventId.RefreshCheckPanel, this );
+        eventSystem.subscribeEvent( EventId.GetSelfStartGameInfo, this );
+        eventSystem.subscribeEvent( EventId.CaptureCardSelected, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.GAME_END, this );
         eventSystem.subscribeEvent( (int)NetMessageCommon.MessageTagCommand.SHOW_QUICK_CHAT, this );
 
@@ -92,7 +92,7 @@ public class GamePanelViewModule : ViewModule
                 }
                 break;
 
-            case ((int)EventId.SelectCard):
+            case EventId.SelectCard:
                 // While trust AI plays for the local player, card taps are ignored entirely and
                 // nothing is sent to the server.
                 if (GameUtil.getGameDataModule().getSelf().TrustAiRunning)
@@ -122,7 +122,7 @@ public class GamePanelViewModule : ViewModule
                         && GameUtil.getGameDataModule().getSelf().AllowSelectCards)
                     {
                         // A -1 card id is passed, the same value START_GAME uses.
-                        GameUtil.DispatchEvent((int)EventId.ShowActionPanel, -1);
+                        GameUtil.DispatchEvent(EventId.ShowActionPanel, -1);
                         // When AllowSelectCardsActionTypes equals 8, only the -1 event above is
                         // sent and the action select panel is not opened.
                         if(GameUtil.getGameDataModule().getSelf().AllowSelectCardsActionTypes != 8)
@@ -136,7 +136,7 @@ public class GamePanelViewModule : ViewModule
                 else if (ret == 2)
                 {
                     // 触发弹出60帧 选择操作界面的特效
-                    GameUtil.DispatchEvent((int)EventId.ShowActionPanel, cardTemplateId);
+                    GameUtil.DispatchEvent(EventId.ShowActionPanel, cardTemplateId);
 
                     GameUtil.ShowActionSelectActionPanelViewModule(cardTemplateId, actionTypes, failReasons);
                 }
@@ -173,12 +173,12 @@ public class GamePanelViewModule : ViewModule
 
             case( (int)NetMessageCommon.MessageTagCommand.START_GAME ):
                 {
-                    GameUtil.DispatchEvent((int)EventId.ShowActionPanel, -1);
+                    GameUtil.DispatchEvent(EventId.ShowActionPanel, -1);
                     Refresh();
                 }
                 break;
 
-            case( (int)EventId.GetSelfStartGameInfo ):
+            case EventId.GetSelfStartGameInfo:
                 {
                     // Nothing
                 }
@@ -232,13 +232,13 @@ public class GamePanelViewModule : ViewModule
                 }
                 break;
 
-            case ((int)EventId.RefreshCheckPanel):
+            case EventId.RefreshCheckPanel:
                 {
                     Refresh();
                 }
                 break;
 
-            case ((int)EventId.CaptureCardSelected):
+            case EventId.CaptureCardSelected:
                 {
 					refreshAttackButton();
                     Refresh();
@@ -623,18 +623,18 @@ public class GamePanelViewModule : ViewModule
                     if (GameUtil.getGameDataModule().getSelf().TrustAiRunning)
                     {
                         playerInfoPanel.showEndTurnButton(false);
-                        GameUtil.DispatchEvent((int)EventId.RefreshEndTurnButtonVisibleInFightPanel, false);
+                        GameUtil.DispatchEvent(EventId.RefreshEndTurnButtonVisibleInFightPanel, false);
                     }
                     else
                     {
                         playerInfoPanel.showEndTurnButton(GameUtil.getGameDataModule().IsShowButton[3]);
-                        GameUtil.DispatchEvent((int)EventId.RefreshEndTurnButtonVisibleInFightPanel, GameUtil.getGameDataModule().IsShowButton[3]);
+                        GameUtil.DispatchEvent(EventId.RefreshEndTurnButtonVisibleInFightPanel, GameUtil.getGameDataModule().IsShowButton[3]);
                     }
                 }
                 else
                 {
                     playerInfoPanel.showEndTurnButton(false);
-                    GameUtil.DispatchEvent((int)EventId.RefreshEndTurnButtonVisibleInFightPanel, false);
+                    GameUtil.DispatchEvent(EventId.RefreshEndTurnButtonVisibleInFightPanel, false);
                 }
             }
             else

@@ -433,24 +433,24 @@ public class GameTableInScene : MonoBehaviour, EventObserver
         eventSystem.subscribeEvent(ProtoMessageType.GC_MOVE_CARDS, this);
         eventSystem.subscribeEvent(ProtoMessageType.GCSyncCardsInfo, this);
         eventSystem.subscribeEvent(ProtoMessageType.GC_TRIm_CARD, this);
-        eventSystem.subscribeEvent((int)EventId.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
-        eventSystem.subscribeEvent((int)EventId.STRATEGY_CARD_MASK_EVENT, this);
+        eventSystem.subscribeEvent(EventId.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
+        eventSystem.subscribeEvent(EventId.STRATEGY_CARD_MASK_EVENT, this);
 
         eventSystem.subscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_RESULT, this);
         eventSystem.subscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_END, this);
 
-        eventSystem.subscribeEvent((int)EventId.Card_IsSelectedChange, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_ATTACK_START, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_ATTACK_SUCCESSFUL, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START, this);
-        eventSystem.subscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_END, this);
+        eventSystem.subscribeEvent(EventId.Card_IsSelectedChange, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_ATTACK_START, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_ATTACK_SUCCESSFUL, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_PASSIVE_SKILL_START, this);
+        eventSystem.subscribeEvent(EventId.ANIMATION_PASSIVE_SKILL_END, this);
 
         eventSystem.subscribeEvent(ProtoMessageType.GC_PLAY_CARD_EFFECT, this);
-        eventSystem.subscribeEvent((int)EventId.GC_REMAIN_CARD_REFRESH, this);
+        eventSystem.subscribeEvent(EventId.GC_REMAIN_CARD_REFRESH, this);
     }
 
     private void OnUnsubscribeEvents(EventSystem eventSystem)
@@ -461,23 +461,23 @@ public class GameTableInScene : MonoBehaviour, EventObserver
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_MOVE_CARDS, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GCSyncCardsInfo, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_TRIm_CARD, this);
-        eventSystem.unsubscribeEvent((int)EventId.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
-        eventSystem.unsubscribeEvent((int)EventId.STRATEGY_CARD_MASK_EVENT, this);
+        eventSystem.unsubscribeEvent(EventId.PLAY_CARD_ANIMATION_DEALER_MOVED_OVER, this);
+        eventSystem.unsubscribeEvent(EventId.STRATEGY_CARD_MASK_EVENT, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_RESULT, this);
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_NORMAL_ATTACK_END, this);
 
-        eventSystem.unsubscribeEvent((int)EventId.Card_IsSelectedChange, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_ATTACK_START, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_ATTACK_SUCCESSFUL, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_START, this);
-        eventSystem.unsubscribeEvent((int)EventId.ANIMATION_PASSIVE_SKILL_END, this);
+        eventSystem.unsubscribeEvent(EventId.Card_IsSelectedChange, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_NORMAL_ATTACK_CARD_BACK_TO_CARD_FACE_OVER, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_PASSIVE_SKILL_START_COMPLITE, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_ATTACK_START, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_NORMAL_ATTACK_SKILL_START, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_NORMAL_ATTACK_PASSIVE_SKILL_START, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_ATTACK_SUCCESSFUL, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_PASSIVE_SKILL_START, this);
+        eventSystem.unsubscribeEvent(EventId.ANIMATION_PASSIVE_SKILL_END, this);
 
         eventSystem.unsubscribeEvent(ProtoMessageType.GC_PLAY_CARD_EFFECT, this);
-        eventSystem.unsubscribeEvent((int)EventId.GC_REMAIN_CARD_REFRESH, this);
+        eventSystem.unsubscribeEvent(EventId.GC_REMAIN_CARD_REFRESH, this);
     }
     public void OnHandleEvent(EventObject eventObject)
     {

@@ -67,15 +67,15 @@ public class GiftDetailPanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)EventId.RefreshChatRecordInfo, this);
-        eventSystem.subscribeEvent((int)EventId.OpenedGiftsUpdate, this);
+        eventSystem.subscribeEvent(EventId.RefreshChatRecordInfo, this);
+        eventSystem.subscribeEvent(EventId.OpenedGiftsUpdate, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)EventId.RefreshChatRecordInfo:
+            case EventId.RefreshChatRecordInfo:
                 // Events arriving after close are ignored, because closing nulls the record. The
                 // record is re-fetched by RecordIndex from its group's list so the panel shows the
                 // updated copy. If Find matches nothing, the field becomes null.
@@ -90,7 +90,7 @@ public class GiftDetailPanelViewModule : ViewModule
                     Refresh();
                 }
                 break;
-            case (int)EventId.OpenedGiftsUpdate:
+            case EventId.OpenedGiftsUpdate:
                 Refresh();
                 break;
             default:

@@ -35,14 +35,14 @@ class QuickChatViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)EventDef.UI_EVENT_SHOW_CHAT,this);
+        eventSystem.subscribeEvent(EventDef.UI_EVENT_SHOW_CHAT,this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)EventDef.UI_EVENT_SHOW_CHAT:
+            case EventDef.UI_EVENT_SHOW_CHAT:
                 CloseThisViewModule();
                 break;
             default:

@@ -70,14 +70,14 @@ public class RankingPanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)EventDef.UI_EVENT_ROOM_SELECT_LISTDATA_OK, this);
+        eventSystem.subscribeEvent(EventDef.UI_EVENT_ROOM_SELECT_LISTDATA_OK, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)EventDef.UI_EVENT_ROOM_SELECT_LISTDATA_OK:
+            case EventDef.UI_EVENT_ROOM_SELECT_LISTDATA_OK:
                 {
                     serverDataRetrieving = false;
                     Refresh();

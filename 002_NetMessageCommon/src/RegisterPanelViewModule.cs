@@ -28,14 +28,14 @@ public class RegisterPanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)GameLogic.UIEvent.ViewEvent.Notify_Register, this);
+        eventSystem.subscribeEvent(GameLogic.UIEvent.ViewEvent.Notify_Register, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)GameLogic.UIEvent.ViewEvent.Notify_Register:
+            case GameLogic.UIEvent.ViewEvent.Notify_Register:
                 {
                     GCRegister msg = eventObject.m_eventData as GCRegister;
                     if (msg.result)

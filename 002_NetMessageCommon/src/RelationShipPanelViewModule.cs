@@ -51,14 +51,14 @@ public class RelationShipPanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)GameLogic.UIEvent.ViewEvent.Notify_RelationList, this);
+        eventSystem.subscribeEvent(GameLogic.UIEvent.ViewEvent.Notify_RelationList, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)GameLogic.UIEvent.ViewEvent.Notify_RelationList:
+            case GameLogic.UIEvent.ViewEvent.Notify_RelationList:
                 {
                     this.Refresh();
                     break;

@@ -41,15 +41,15 @@ public class ReportPanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)GameLogic.UIEvent.ViewEvent.Notify_GameEnd, this);
-        eventSystem.subscribeEvent((int)UIEvent.ViewEvent.Notify_CompetitionResult, this);
+        eventSystem.subscribeEvent(GameLogic.UIEvent.ViewEvent.Notify_GameEnd, this);
+        eventSystem.subscribeEvent(UIEvent.ViewEvent.Notify_CompetitionResult, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)GameLogic.UIEvent.ViewEvent.Notify_GameEnd:
+            case GameLogic.UIEvent.ViewEvent.Notify_GameEnd:
                 {
                     this.m_msgGameEnd = eventObject.m_eventData as GCGameEnd;
 
@@ -74,7 +74,7 @@ public class ReportPanelViewModule : ViewModule
                     this.OpenThisViewModule();
                     break;
                 }
-            case (int)UIEvent.ViewEvent.Notify_CompetitionResult:
+            case UIEvent.ViewEvent.Notify_CompetitionResult:
                 {
                     isEndFromCompetitionGame = true;
                     GCCompetitionResult result = eventObject.m_eventData as GCCompetitionResult;

@@ -21,14 +21,14 @@ public class RoomPanelViewModule : ViewModule
 
     public override void OnSubscribeEvents(EventSystem eventSystem)
     {
-        eventSystem.subscribeEvent((int)GameLogic.UIEvent.ViewEvent.Notify_EnterRoom, this);
+        eventSystem.subscribeEvent(GameLogic.UIEvent.ViewEvent.Notify_EnterRoom, this);
     }
 
     public override void OnHandleEvent(EventObject eventObject)
     {
         switch (eventObject.m_eventId)
         {
-            case (int)GameLogic.UIEvent.ViewEvent.Notify_EnterRoom:
+            case GameLogic.UIEvent.ViewEvent.Notify_EnterRoom:
                 {
                     GCEnterRoom msg = eventObject.m_eventData as GCEnterRoom;
                     if (!msg.isReloginToGame)
