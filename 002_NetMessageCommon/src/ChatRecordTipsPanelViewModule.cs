@@ -164,7 +164,7 @@ public class ChatRecordTipsPanelViewModule : ViewModule
     public override void OnRefresh()
     {
         if(m_info != null) {
-            ChatRecordInfo info = m_info as ChatRecordInfo;
+            ChatRecordInfo info = m_info;
             string messageText;
             // A gift that someone has opened replaces the text with a notice, chosen by whether
             // the current user sent it.

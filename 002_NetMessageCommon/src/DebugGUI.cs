@@ -533,7 +533,7 @@ public class DebugGUI : MonoBehaviour
                 {
                     CommonCardInfo cardInfo = new CommonCardInfo();
                     // New test cards can be activated both actively and passively.
-                    cardInfo.canActiveTypes = (int)((int)CardActiveTypeBitFlag.CAN_PASSIVE_ACTIVE | (int)CardActiveTypeBitFlag.CAN_ACTIVE);
+                    cardInfo.canActiveTypes = (int)CardActiveTypeBitFlag.CAN_PASSIVE_ACTIVE | (int)CardActiveTypeBitFlag.CAN_ACTIVE;
                     // Pre-increment, so the first generated transfer id is 1 and each new test
                     // card gets a distinct id.
                     cardInfo.cardTransferId = ++m_cardTransferId;
@@ -589,7 +589,7 @@ public class DebugGUI : MonoBehaviour
                 // When no avatar exists yet, a new card is built with the same flags and id scheme
                 // as "create card". Otherwise the existing card's info is moved.
                 cardInfo = new CommonCardInfo();
-                cardInfo.canActiveTypes = (int)((int)CardActiveTypeBitFlag.CAN_PASSIVE_ACTIVE | (int)CardActiveTypeBitFlag.CAN_ACTIVE);
+                cardInfo.canActiveTypes = (int)CardActiveTypeBitFlag.CAN_PASSIVE_ACTIVE | (int)CardActiveTypeBitFlag.CAN_ACTIVE;
                 cardInfo.cardTransferId = ++m_cardTransferId;
                 cardInfo.done = false;
                 cardInfo.cardTemplateId = m_cardTemplateId;

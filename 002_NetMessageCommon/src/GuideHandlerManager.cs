@@ -50,7 +50,7 @@ public class GuideHandlerManager : RegisterAble<GuideType, IGuideHandler>
         var guideTypeList = CheckGuideType(guideTemplate);
         foreach (var guideType in guideTypeList)
         {
-            var handler = this.getByKey((GuideType)guideType);
+            var handler = this.getByKey(guideType);
             if (handler == null)
             {
                 LogUtil.Error("GuideType's Handle didn't find. guideTemplateId = " + guideTemplateId + " GuideType = " + guideType);
@@ -77,7 +77,7 @@ public class GuideHandlerManager : RegisterAble<GuideType, IGuideHandler>
         var guideTypeList = CheckGuideType(curGuideTemplate);
         foreach (var guideType in guideTypeList)
         {
-            var handler = this.getByKey((GuideType)guideType);
+            var handler = this.getByKey(guideType);
             if (handler == null)
             {
                 LogUtil.Error("GuideType's Handle didn't find. guideTemplateId = " + guideTemplateId + " GuideType = " + guideType);

@@ -87,7 +87,7 @@ public class ScrollList : MonoBehaviour
     {
         while (m_listItems.Count < m_itemCount)
         {
-            GameObject row = (GameObject)Object.Instantiate(Template);
+            GameObject row = Object.Instantiate(Template);
             row.transform.SetParent(Content, false);
             ListItem listItem = new ListItem();
             listItem.GameObject = row;

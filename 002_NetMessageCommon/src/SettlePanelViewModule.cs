@@ -72,7 +72,7 @@ public class SettlePanelViewModule : ViewModule
 
     public override void OnHandleEvent(EventObject eventObject)
     {
-        int eventId = (int)eventObject.m_eventId;
+        int eventId = eventObject.m_eventId;
 
         switch (eventId)
         {

@@ -68,9 +68,9 @@ public class UIEffect
         // 创建一个Image渲染器将渲染的贴图显示出来（添加组件，设置特效贴图，创建一个Material添加到Image上）
         m_rawImage = uiEffectPanelGameObject.AddComponent<RawImage>();
         m_rawImage.texture = m_renderTexture;
-        Material material = (Material)ResourcesManager.Load("UIEffect/UIEffectParticle", typeof(Material)) as Material;
+        Material material = ResourcesManager.Load("UIEffect/UIEffectParticle", typeof(Material)) as Material;
         // Each effect gets its own material copy, so changing it does not affect other panels.
-        Material materialIns = (Material)UnityEngine.Object.Instantiate(material) as Material;
+        Material materialIns = UnityEngine.Object.Instantiate(material) as Material;
         m_rawImage.material = materialIns;
     }
 
