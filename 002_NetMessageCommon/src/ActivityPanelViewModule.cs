@@ -149,7 +149,7 @@ internal class ActivityPanelViewModule : ViewModule
         List<Mission_Mission> missionModels = LocalModels.LocalModelManager.Instance.GetMission_MissionModelInstance().GetAllElements();
         // Seven-day missions are activity type 1 with record key 7, and TriggerConditionCount is
         // the day number 1..7.
-        missionModels = missionModels.FindAll(p => p.MissionActivityType == 1 && p.ActionRecordKey == 7);
+        missionModels = missionModels.FindAll(p => p.MissionActivityType == (int)MissionActivityType.Daily && p.ActionRecordKey == 7);
         // Fewer than seven configs makes the panel build no day slots. More than seven is
         // accepted, and Find below takes the first match for each day.
         if (missionModels.Count < 7)
@@ -273,7 +273,7 @@ internal class ActivityPanelViewModule : ViewModule
         List<Mission_Mission> missionModels = LocalModels.LocalModelManager.Instance.GetMission_MissionModelInstance().GetAllElements();
         // First-recharge missions are record key 6. Only the first match is used, so extra configs
         // are ignored.
-        missionModels = missionModels.FindAll(p => p.MissionActivityType == 1 && p.ActionRecordKey == 6);
+        missionModels = missionModels.FindAll(p => p.MissionActivityType == (int)MissionActivityType.Daily && p.ActionRecordKey == 6);
         if (missionModels.Count == 0)
         {
             GameUtil.showPromptForSystemMessage("首充的配置不正确！");
@@ -437,7 +437,7 @@ internal class ActivityPanelViewModule : ViewModule
         }
         GameUtil.PlaySound("UI/U02_anniu", false);
         List<Mission_Mission> missionModels = LocalModels.LocalModelManager.Instance.GetMission_MissionModelInstance().GetAllElements();
-        missionModels = missionModels.FindAll(p => p.MissionActivityType == 1 && p.ActionRecordKey == 7);
+        missionModels = missionModels.FindAll(p => p.MissionActivityType == (int)MissionActivityType.Daily && p.ActionRecordKey == 7);
 
         Mission_Mission mission = missionModels.Find(p => p.TriggerConditionCount == m_minNotGetRewardIndex);
 
@@ -461,7 +461,7 @@ internal class ActivityPanelViewModule : ViewModule
     {
         GameUtil.PlaySound("UI/U02_anniu", false);
         List<Mission_Mission> missionModels = LocalModels.LocalModelManager.Instance.GetMission_MissionModelInstance().GetAllElements();
-        missionModels = missionModels.FindAll(p => p.MissionActivityType == 1 && p.ActionRecordKey == 7);
+        missionModels = missionModels.FindAll(p => p.MissionActivityType == (int)MissionActivityType.Daily && p.ActionRecordKey == 7);
 
         List<NetMessageCommon.MissionInfo> missionInfos = GameUtil.getAccountDataModule().MissionInfos;
         Mission_Mission finalMission = missionModels.Find(p => p.TriggerConditionCount == 7);
@@ -490,7 +490,7 @@ internal class ActivityPanelViewModule : ViewModule
     {
         GameUtil.PlaySound("UI/U02_anniu", false);
         List<Mission_Mission> missionModels = LocalModels.LocalModelManager.Instance.GetMission_MissionModelInstance().GetAllElements();
-        missionModels = missionModels.FindAll(p => p.MissionActivityType == 1 && p.ActionRecordKey == 6);
+        missionModels = missionModels.FindAll(p => p.MissionActivityType == (int)MissionActivityType.Daily && p.ActionRecordKey == 6);
 
         if (missionModels.Count > 0)
         {

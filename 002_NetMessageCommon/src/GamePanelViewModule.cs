@@ -515,12 +515,12 @@ public class GamePanelViewModule : ViewModule
             var playerHeadPanel = m_playerHeadPanelList[i];
             if (GameUtil.getGameDataModule().SideIndex2SeatIndex(playerInfoPanel.Index ) != GameUtil.getGameDataModule().SelfSeatIndex)
             {
-                // Opponents show IsShowButton[1] only when the array has a second entry. Otherwise
+                // Opponents show the BtnAttack entry only when the array has a second entry. Otherwise
                 // their buttons keep their previous state.
                 if (GameUtil.getGameDataModule().IsShowButton.Length > 1 )
                 {
-                    playerInfoPanel.showAttackButton(GameUtil.getGameDataModule().IsShowButton[1]);
-                    playerHeadPanel.showAttackButton(GameUtil.getGameDataModule().IsShowButton[1]);
+                    playerInfoPanel.showAttackButton(GameUtil.getGameDataModule().IsShowButton[(int)NetMessageCommon.ButtonType.BtnAttack]);
+                    playerHeadPanel.showAttackButton(GameUtil.getGameDataModule().IsShowButton[(int)NetMessageCommon.ButtonType.BtnAttack]);
                 }
             }else{
                 playerInfoPanel.showAttackButton(false);
@@ -550,8 +550,8 @@ public class GamePanelViewModule : ViewModule
         {
             if (GameUtil.getGameDataModule().SideIndex2SeatIndex(playerInfoPanel.Index ) == GameUtil.getGameDataModule().SelfSeatIndex)
             {
-                // The cancel button follows IsShowButton[2] and appears only on the local seat.
-                playerInfoPanel.showCancelButton(GameUtil.getGameDataModule().IsShowButton[2]);
+                // The cancel button follows the BtnCancel entry and appears only on the local seat.
+                playerInfoPanel.showCancelButton(GameUtil.getGameDataModule().IsShowButton[(int)NetMessageCommon.ButtonType.BtnCancel]);
             }
             else
             {
@@ -627,8 +627,8 @@ public class GamePanelViewModule : ViewModule
                     }
                     else
                     {
-                        playerInfoPanel.showEndTurnButton(GameUtil.getGameDataModule().IsShowButton[3]);
-                        GameUtil.DispatchEvent(EventId.RefreshEndTurnButtonVisibleInFightPanel, GameUtil.getGameDataModule().IsShowButton[3]);
+                        playerInfoPanel.showEndTurnButton(GameUtil.getGameDataModule().IsShowButton[(int)NetMessageCommon.ButtonType.BtnEndTurn]);
+                        GameUtil.DispatchEvent(EventId.RefreshEndTurnButtonVisibleInFightPanel, GameUtil.getGameDataModule().IsShowButton[(int)NetMessageCommon.ButtonType.BtnEndTurn]);
                     }
                 }
                 else

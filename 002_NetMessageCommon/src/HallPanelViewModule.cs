@@ -224,7 +224,7 @@ public class HallPanelViewModule : ViewModule
                     if (msg2.matched == true)
                     {
                         LocalModels.Bean.GameConfig_GameConfig item = GameUtil.GetGameConfigTemplate(msg2.gameConfigId);
-                        if (item.CompetitionType != 1)
+                        if (item.CompetitionType != (int)CompetitionType.Normal)
                         {
                             ShowCompetitionDetaiWaitOnly();
                         }
@@ -1351,11 +1351,11 @@ public class HallPanelViewModule : ViewModule
 			m_MemberCnt_Text.GetComponent<Text>().text = GameUtil.GetLocalString("CompetitionNeedPlayerCnt", info.CompetitionNeedPlayerCount);
 			// Only competition type 2 shows the gold fee. Any other type shows the fee in both
 			// currencies.
-			if (info.CompetitionType == 2)
+			if (info.CompetitionType == (int)CompetitionType.Gold)
 			{
 				m_Join_Fee.GetComponent<Text>().text = GameUtil.GetLocalString("CompetitionJointFee_Gold", info.CompetitionSignUpCostGold);
 			}
-			else if (info.CompetitionType == 2)
+			else if (info.CompetitionType == (int)CompetitionType.Gold)
 			{
 				m_Join_Fee.GetComponent<Text>().text = GameUtil.GetLocalString("CompetitionJointFee_Food", info.CompetitionSignUpCostDiamond);
 			}

@@ -563,7 +563,7 @@ class ShopViewModule : ViewModule
             // Assumes a product price template exists for this shelf; otherwise reading ProductId
             // fails.
             String productID = GameUtil.getShopDataModule().GetProductPriceTemplateByShopShelfId(shopShelfItem.Id).ProductId;
-            if (itemData.PayType == 1)
+            if (itemData.PayType == (int)ShopPayType.RMB)
             {
                 if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
@@ -594,7 +594,7 @@ class ShopViewModule : ViewModule
     bool IsMustUseRmb(int salePackageId)
     {
         Shop_SalePackage data = LocalModels.LocalModelManager.Instance.GetShop_SalePackageModelInstance().GetElementById(salePackageId);
-        return data.PayType == 1; // 1表示人民币.
+        return data.PayType == (int)ShopPayType.RMB; // 1表示人民币.
     }
 
     /// <summary>
@@ -606,7 +606,7 @@ class ShopViewModule : ViewModule
     {
         Shop_SalePackage itemData = LocalModelManager.Instance.GetShop_SalePackageModelInstance().GetElementById(shelf.SalePackageId);
         // PayType 1 always passes this check, so the store itself settles the payment.
-        if (itemData.PayType == 1)
+        if (itemData.PayType == (int)ShopPayType.RMB)
         {
             // Rmb 购买, 总是可以购买的. 实际上承载RMB的SalePackage配置的价格都是0
             return true;

@@ -126,7 +126,7 @@ namespace ViewModules.ViewCommon
                 m_IconRMB.SetActive(false);
                 m_IconGold.SetActive(false);
             }
-            else if (salePackage.PayType == 1)
+            else if (salePackage.PayType == (int)ShopPayType.RMB)
             {
                 m_IconFood.SetActive(false);
                 m_IconBean.SetActive(false);
@@ -144,7 +144,7 @@ namespace ViewModules.ViewCommon
 
             //设置价格
                 //人民币的特殊处理
-            if (salePackage.PayType == 1)
+            if (salePackage.PayType == (int)ShopPayType.RMB)
             {
                 var ppp = LocalModelManager.Instance.GetProductPrice_ProductPriceModelInstance().
                     GetElementById(salePackage.Price);
