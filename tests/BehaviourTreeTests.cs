@@ -66,7 +66,7 @@ public class BehaviourTreeTests
     }
 
     [Fact]
-    public void Sequence_StopsAtAFailingChildAndRunsItsChildrenWithoutAConditionNode()
+    public void Sequence_StopsAtAFailingChild_WaitsForARunningOne_AndRunsItsChildrenWithoutAConditionNode()
     {
         BehaviorTree bt = new BehaviorTree("s");
         SequenceNode seq = new SequenceNode(bt);
@@ -81,6 +81,13 @@ public class BehaviourTreeTests
         SequenceNode bare = new SequenceNode(bt);
         bare.AddNode(new ActionNode(bt) { Action = () => { after++; return TaskState.Success; } });
         Assert.Equal(TaskState.Running, bare.Update());
+        Assert.Equal(1, after);
+
+        // A running child is waited for: the children after it don't run on that tick.
+        SequenceNode waiting = new SequenceNode(bt);
+        waiting.AddNode(new ActionNode(bt) { Action = () => TaskState.Running });
+        waiting.AddNode(new ActionNode(bt) { Action = () => { after++; return TaskState.Success; } });
+        Assert.Equal(TaskState.Running, waiting.Update());
         Assert.Equal(1, after);
     }
 

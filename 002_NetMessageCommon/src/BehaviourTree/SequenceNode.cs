@@ -74,15 +74,16 @@ namespace BehaviourTree
 
 				var status = child.Update();
 
-				// Every non-failure state continues, so the sequence reports Running even after
-				// all children succeed; only Failure stops it.
+				// Inactive and Success go on to the next child, so the sequence reports Running even
+				// after all children succeed; a Running child is waited for; Failure stops it.
 				switch (status)
 				{
 					case TaskState.Inactive:
 					case TaskState.Success:
+						continue;
 					case TaskState.Running:
 						//这里，只有当子节点遇到强制暂停才跳过，否则也报告Sequence Running
-						continue;
+						return TaskState.Running;
 				}
 
 				if (status == TaskState.Failure)
