@@ -204,7 +204,7 @@ class CompetitionReportPanelViewModule : ViewModule
                 int iSignUpCost = gameConfigTemplate.CompetitionSignUpCostGold;
                 signUpCost = iSignUpCost.ToString() + GameUtil.GetPriceTypeName(hallRoomConfig.TitleType) + GameUtil.GetCompetitionTypeName(gameConfigTemplate.CompetitionType);
             }
-            else if (hallRoomConfig.TitleType == 1)
+            else if (hallRoomConfig.TitleType == 2)
             {
                 int iSignUpCost = gameConfigTemplate.CompetitionSignUpCostDiamond;
                 signUpCost = iSignUpCost.ToString() + GameUtil.GetPriceTypeName(hallRoomConfig.TitleType) + GameUtil.GetCompetitionTypeName(gameConfigTemplate.CompetitionType);
