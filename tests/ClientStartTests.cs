@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>
@@ -16,7 +20,7 @@ public class ClientStartTests
     }
 
     [Fact]
-    public void Start_ShowsLogin_EnablesItOnceTheServerListLoads_OrSaysTheConfigFailed_AndOpensRegister()
+    public void Start_ShowsLogin_EnablesItOnceTheServerListLoads_AlsoAfterARetriedDownload_OrSaysTheConfigFailed_AndOpensRegister()
     {
         string root = Path.Combine(Path.GetTempPath(), "ClientStart-" + Guid.NewGuid().ToString("N"));
         try
@@ -34,6 +38,30 @@ public class ClientStartTests
                 "PG_NickNameInputField [input] \"\"", "PG_RegisterButton [button]", "PG_CancelButton [button]");
             Assert.DoesNotContain("PG_ButtonLogin", screen);
             client.Stop();
+
+            // The gameconfig's first download fails and its retry succeeds: the chain goes on.
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            using (HttpListener http = new HttpListener())
+            {
+                http.Prefixes.Add(url);
+                http.Start();
+                client = new TestClient(Path.Combine(root, "retry"));
+                string gameConfig = Path.Combine(root, "retry", "PersistentData", "gameconfig.xml");
+                byte[] served = File.ReadAllBytes(gameConfig);
+                File.WriteAllText(gameConfig, Regex.Replace(File.ReadAllText(gameConfig), "<GameConfigUrl>.*</GameConfigUrl>", "<GameConfigUrl>" + url + "gameconfig.xml</GameConfigUrl>"));
+                Task.Run(() =>
+                {
+                    HttpListenerResponse unavailable = http.GetContext().Response;
+                    unavailable.StatusCode = 503;
+                    unavailable.Close();
+                    http.GetContext().Response.Close(served, false);
+                });
+                client.WaitForScreen("PG_ButtonLogin [button]", "PG_ButtonRigist [button]");
+                client.Stop();
+            }
 
             // The gameconfig is not there: Login stays disabled and says so.
             client = new TestClient(Path.Combine(root, "missing"), gameConfigFile: "no-such-gameconfig.xml");

@@ -171,10 +171,6 @@ public class HttpFileLoaderModule : FileLoaderModule
 
                 yield return m_www;
 
-                // Finish is set after every attempt, even a failed one; Update may remove the
-                // entry before all retries are used.
-                info.status = FileLoaderStatus.Finish;
-
                 if (m_www.error != null)
                 {
                     result = false;
@@ -199,6 +195,8 @@ public class HttpFileLoaderModule : FileLoaderModule
                 }
             }
 
+            // Finish is set once the retries are over, so Update removes the entry only then.
+            info.status = FileLoaderStatus.Finish;
 
             info.sucess = result;
 
