@@ -157,6 +157,13 @@ public class SettingsTests
             client.Do("click PG_ButtonClose");
             string screen = client.WaitForScreen("PG_TextPrompt \"Double gold this weekend\"");
             AssertNoLines(screen, "SystemNotificationPanel(Clone)");
+
+            // A panel notification waits while the prompt is open, and shows when it closes.
+            server.Command("globalSystemNotification GlobalSystemNotification;活动;周末双倍");
+            client.Do("wait 0.5");
+            AssertNoLines(client.Run("screen"), "SystemNotificationPanel(Clone)");
+            client.Do("click PG_ButtonClose");
+            client.WaitForScreen("SystemNotificationPanel(Clone)", "PG_TextTitle \"活动\"", "PG_TextContext \"周末双倍\"");
         }, debugGui: true);
     }
 

@@ -44,6 +44,14 @@ public class PromptViewModule : ViewModule
         m_textPrompt = null;
     }
 
+    /// <summary>
+    /// A system notification that waited for this prompt shows now.
+    /// </summary>
+    public override void OnClosed()
+    {
+        Singleton<ViewModuleManager>.getSingleton().getViewModule<SystemNotificationPanelViewModule>(ViewModuleName.SystemNotificationPanelViewModule).PopCheck();
+    }
+
     public override void OnRefresh()
     {
         m_textPrompt.text = m_text;

@@ -129,10 +129,10 @@ public class SystemNotificationPanelViewModule:ViewModule
         m_textContext.text = m_currentSystemNotification.context;
     }
 
-    void PopCheck()
+    public void PopCheck()
     {
         // While the view showing the previous notification is open, the new one waits. The list is
-        // checked again when this panel closes.
+        // checked again when that view (this panel or the prompt) closes.
         if (m_currentShowView != null && Singleton<ViewModuleManager>.getSingleton().isOpened(m_currentShowView.OnGetModuleName()))
         {
             return;
