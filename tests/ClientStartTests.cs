@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -40,10 +39,7 @@ public class ClientStartTests
             client.Stop();
 
             // The gameconfig's first download fails and its retry succeeds: the chain goes on.
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-            free.Stop();
+            string url = "http://127.0.0.1:" + SocketTests.FreePort() + "/";
             using (HttpListener http = new HttpListener())
             {
                 http.Prefixes.Add(url);

@@ -25,7 +25,7 @@ public class SocketTests
         public override void OnBeforeCheckNetContextWaitSendMessage() { }
     }
 
-    static int FreePort()
+    internal static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
